@@ -1,0 +1,61 @@
+using System;
+using System.Collections;
+using Boo.Lang;
+using UnityEngine;
+
+/// <summary>
+/// The base class keeps only the success callback. Error callbacks are accepted and ignored.
+/// </summary>
+[Serializable]
+public class BasePlatform
+{
+    protected ICallable m_call;
+    protected PlatformUser m_user;
+    private string m_appkey;
+    
+    public bool isCalled;
+    public bool socialError;
+
+    
+    public BasePlatform()
+    {
+        m_appkey = "YOUR_APP_KEY";
+    }
+    
+    public virtual string appkey  {
+        get {
+            return m_appkey;
+        }
+        set {
+            m_appkey = value;
+        }
+    }
+    
+    public virtual void initialAndAuthorize(ICallable p_callback, ICallable p_errorCallback)
+    {
+        m_call = p_callback;
+    }
+    
+    public virtual void loginWithLocalAccount(ICallable p_callback, ICallable p_errorCallback)
+    {
+        m_call = p_callback;
+    }
+    
+    public virtual PlatformUser platformUser  {
+        get {
+            return m_user;
+        }
+    }
+    
+    /// <summary>
+    /// The constructor leaves m_user null, so subclasses that read it need this called first.
+    /// </summary>
+    public virtual void initializeUser()
+    {
+        m_user = new PlatformUser();
+    }
+    
+    public virtual void upgradeAccount(ICallable p_callback, ICallable p_errorCallback, Hashtable data)
+    {
+    }
+}

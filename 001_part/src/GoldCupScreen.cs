@@ -1,0 +1,20 @@
+[System.Serializable]
+public class GoldCupScreen : UIWindowWithBar
+{
+	
+	public GoldCupScreen(c p_game) :
+		base(p_game)
+	{
+		GoldCupScreen _t = this;
+		parseFile("UIData/GoldCupScreen");
+		name = "GoldCupScreen";
+		_t._setupLocal();
+	}
+
+	/// <summary>
+	/// Nothing is set up here; the screen shows only what its layout file defines.
+	/// </summary>
+	private void _setupLocal()
+	{
+	}
+}

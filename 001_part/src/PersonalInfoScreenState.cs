@@ -1,0 +1,30 @@
+[System.Serializable]
+public class PersonalInfoScreenState : GameState
+{
+    public override void enter(GameController p_gameController)
+    {
+        base.enter(p_gameController);
+        UILayer ui = p_gameController.game.getUI();
+        // Only the current layer is cleared.
+        ui.wipeCurrent();
+
+        ui.showScreen((int)UILayer.ScreenName.PersonalInfoScreen);
+    }
+
+    public override void update(GameController p_gameController, int p_time)
+    {
+        base.update(p_gameController, p_time);
+
+        // Null keeps the personal info screen active.
+        string param1 = (string)p_gameController.takeState(GameState.SCREEN_PERSONALINFO);
+        if (null != param1)
+        {
+            p_gameController.changeState(param1);
+        }
+    }
+
+    public override void exit(GameController p_gameController)
+    {
+        base.exit(p_gameController);
+    }
+}

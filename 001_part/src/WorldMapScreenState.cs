@@ -1,0 +1,31 @@
+[System.Serializable]
+public class WorldMapScreenState : GameState
+{
+    public override void enter(GameController p_gameController)
+    {
+        base.enter(p_gameController);
+        UILayer ui = p_gameController.game.getUI();
+        ui.wipeCurrent();
+        // Clears popups along with the current screen.
+        ui.wipeOver();
+        ui.showScreen((int)UILayer.ScreenName.WorldScreen);
+
+    }
+
+    public override void update(GameController p_gameController, int p_time)
+    {
+        base.update(p_gameController, p_time);
+        
+        // Null keeps the world map active.
+        string param1 = (string)p_gameController.takeState(GameState.SCREEN_WORLDMAP);
+        if (null != param1)
+        {
+            p_gameController.changeState(param1);
+        }
+    }
+
+    public override void exit(GameController p_gameController)
+    {
+        base.exit(p_gameController);
+    }
+}
