@@ -13,6 +13,10 @@ public class ActionCallable : ICallable
         m_action = p_action;
     }
 
+    public ActionCallable(Action p_action) : this(args => p_action())
+    {
+    }
+
     public object Call(object[] args)
     {
         m_action(args);

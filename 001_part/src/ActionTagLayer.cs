@@ -31,7 +31,7 @@ public class ActionTagLayer : MatchHUD
 	[NonSerialized]
 	private static int TAG_MAX = 8;
 
-	public c m_game;
+	public Game m_game;
 
 	public bool m_currentFunction;
 
@@ -79,7 +79,7 @@ public class ActionTagLayer : MatchHUD
 
 	public System.Collections.Generic.List<Vector2D> m_buttonLocations;
 
-	public ActionTagLayer(c p_game)
+	public ActionTagLayer(Game p_game)
 		: base(true)
 	{
 		m_game = p_game;

@@ -7,7 +7,7 @@ using Boo.Lang;
 [System.Serializable]
 public class AppStoreProxy {
 
-	private c m_game;
+	private Game m_game;
 	// app store
 	private int m_otoId = -1;
 
@@ -34,7 +34,7 @@ public class AppStoreProxy {
 	[DllImport ("__Internal")]
 	public static extern void _purchase(string id);
 
-	public AppStoreProxy(c p_game) {
+	public AppStoreProxy(Game p_game) {
 		m_otoId = -1;
 		m_game = p_game;
 

@@ -9,7 +9,7 @@ using Boo.Lang;
 public class BasePopup : UIWindow
 {
 	protected bool m_showIcon;
-	protected CoreGame m_game;
+	protected Game m_game;
 	
 	protected UIButton m_closeButton;
 	protected UILabel m_closeLabel;
@@ -17,7 +17,7 @@ public class BasePopup : UIWindow
 	protected UILabel m_wholeLineLabel;
 	protected UIImage m_iconImage;
 
-	public BasePopup (CoreGame p_game)
+	public BasePopup (Game p_game)
 	{
 		m_showIcon = true;
 		m_game = p_game;

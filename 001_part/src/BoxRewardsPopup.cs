@@ -5,9 +5,9 @@ using Boo.Lang;
 [Serializable]
 public class BoxRewardsPopup : UIWindow
 {
-	private CoreGame m_game;
+	private Game m_game;
 
-	public  BoxRewardsPopup (CoreGame p_game)
+	public  BoxRewardsPopup (Game p_game)
 	{
 		this.parseFile ("UIData/BoxRewardsPopup");
 		m_game = p_game;

@@ -7,7 +7,7 @@ public class BuyItemState : GameAPIState
     private int m_itemId;
     private Array m_cards;
     private StoreRevealAnimation m_rewardScreen;
-    private GameModel m_game;
+    private Game m_game;
     private int m_status;
     private bool m_callFinished;
 

@@ -9,6 +9,9 @@ public class CallableDelegate : ICallable {
 		m_function = p_function;
 	}
 
+	public CallableDelegate(Delegate p_target) : this(args => p_target.DynamicInvoke(args)) {
+	}
+
 	public object Call(object[] args) {
 		return m_function(args);
 	}

@@ -4,7 +4,7 @@ using System.Collections;
 public class CheckBuyItemState : GameAPIState
 {
     private int m_status;
-    private GameModel m_game;
+    private Game m_game;
     private CheckBuyItemVo m_unlock;
 
     public CheckBuyItemState()

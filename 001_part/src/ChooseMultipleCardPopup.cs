@@ -36,7 +36,7 @@ public class ChooseMultipleCardPopup : UIEADBarWindow {
 	protected UIButton			m_submitBtn;
 	
 	// ---------------------------------------------------------------------------------------------------------
-	public ChooseMultipleCardPopup(GameEAD p_game) : base(p_game) {
+	public ChooseMultipleCardPopup(Game p_game) : base(p_game) {
 		showPolish = false;
 		
 		// The layout must be parsed before _setupLocal and _addListener, because both look up

@@ -10,13 +10,13 @@ using Boo.Lang;
 [Serializable]
 public class CircleTagLayer : UIContainer
 {
-	private c m_game;
+	private Game m_game;
 
 	private Texture2D m_buttonTexture;
 
 	private Texture2D m_completeTexture;
 
-	public CircleTagLayer(c p_game)
+	public CircleTagLayer(Game p_game)
 		: base(true)
 	{
 		m_game = p_game;

@@ -3,7 +3,7 @@ using System;
 
 [System.Serializable]
 public class ComingSoonPopup : FullScreenPopup {
-	public ComingSoonPopup(GameEAD p_game) : base(p_game) {
+	public ComingSoonPopup(Game p_game) : base(p_game) {
 		// Shows the coming-soon layout; the text is filled in by setTitleAndContent.
 		parseFile("UIData/ComingSoonPopup");
 	}

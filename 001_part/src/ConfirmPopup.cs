@@ -9,7 +9,7 @@ using Boo.Lang;
 public class ConfirmPopup : UIWindow {
 	
 	// Variable(s)
-	private GameEAD			m_game;
+	private Game			m_game;
 	
 	// UI elements
 	private UILabel			m_title;
@@ -18,7 +18,7 @@ public class ConfirmPopup : UIWindow {
 	private UIButton		m_confirm;
 	private UIImage         m_image;
 	
-	public ConfirmPopup(GameEAD		p_game) {
+	public ConfirmPopup(Game		p_game) {
 		m_game					= p_game;
 		
 		parseFile("UIData/ConfirmPopup");

@@ -3,7 +3,7 @@ using System.Collections;
 [System.Serializable]
 public class CreateTeamState : GameAPIState
 {
-	private GameModel m_game;
+	private Game m_game;
 	private int m_status;
 	private bool m_callFinished;
 	

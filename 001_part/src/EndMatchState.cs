@@ -3,7 +3,7 @@ using System.Collections;
 [System.Serializable]
 public class EndMatchState : GameAPIState
 {
-    private GameModel m_game;
+    private Game m_game;
 
     public EndMatchState()
     {

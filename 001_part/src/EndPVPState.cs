@@ -4,7 +4,7 @@ using UnityScript.Lang;
 [System.Serializable]
 public class EndPVPState : GameAPIState
 {
-    private GameModel m_game;
+    private Game m_game;
     private int m_status;
     private Array m_cards;
     private bool m_isForfeit;

@@ -41,7 +41,7 @@ public class EnergyRefillPopup : InlinePurchaseScreen
     private void toStore(UIButton p_button)
     {
         BaseService.apiData["storeCategory"] = (int) StoreCategory.ENERGY;
-        this.m_game.handleMessage((int) MessageType.STATE, (int) GameState.GOTO_STORE);
+        this.m_game.handleMessage((int) MessageType.STATE, GameState.GOTO_STORE);
         this.onDone(p_button);
     }
 
@@ -58,7 +58,7 @@ public class EnergyRefillPopup : InlinePurchaseScreen
             }
             else
             {
-                this.m_game.handleMessage((int) MessageType.STATE, (int) GameState.ADD_ENERGY);
+                this.m_game.handleMessage((int) MessageType.STATE, GameState.ADD_ENERGY);
             }
         }
         else

@@ -6,7 +6,7 @@ using UnityScript.Lang;
 public class EnhanceCardStateV2 : GameAPIState
 {
 	private GameController m_gameController;
-	private GameModel m_game;
+	private Game m_game;
 	private Card m_card1;
 	private Array m_equipCards;
 	private int m_status;

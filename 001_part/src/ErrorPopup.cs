@@ -6,13 +6,13 @@ public class ErrorPopup : UIWindow
 	
 	// Variable(s)
 	private bool m_isRemoved;
-	private GameEAD m_game;
+	private Game m_game;
 	private string m_errorMessage;
 	private string m_errorTitle;
 	
 	// ---------------------------------------------------------------------------------------------------------
 	
-	public ErrorPopup(GameEAD p_game, string p_errorTitle, string p_errorMessage) {
+	public ErrorPopup(Game p_game, string p_errorTitle, string p_errorMessage) {
 		parseFile("UIData/ErrorPopup");
 		
 		m_game			= p_game;
@@ -31,12 +31,12 @@ public class ErrorPopup : UIWindow
 	/// Only removable popups get the close listener. Otherwise the button does nothing unless
 	/// addCloseFunction is used.
 	/// </summary>
-	public ErrorPopup(GameEAD p_game, string p_errorTitle, string p_errorMessage, bool p_canRemove) : this(p_game, p_errorTitle, p_errorMessage) {
+	public ErrorPopup(Game p_game, string p_errorTitle, string p_errorMessage, bool p_canRemove) : this(p_game, p_errorTitle, p_errorMessage) {
 		if (p_canRemove) 
 			_addListener();
 	}
 	
-	public ErrorPopup(GameEAD p_game, string p_errorTitle, string p_errorMessage, bool p_canRemove, string p_btnDock) : this(p_game, p_errorTitle, p_errorMessage, p_canRemove) {
+	public ErrorPopup(Game p_game, string p_errorTitle, string p_errorMessage, bool p_canRemove, string p_btnDock) : this(p_game, p_errorTitle, p_errorMessage, p_canRemove) {
 		(this.getView("button2") as UIButton).dock = p_btnDock;
 	}
 	

@@ -6,7 +6,7 @@ using System;
 public class ErrorPopup2 : BasePopup {
 	
 	// ---------------------------------------------------------------------------------------------------------
-	public ErrorPopup2(GameEAD p_game) : base(p_game) {
+	public ErrorPopup2(Game p_game) : base(p_game) {
 	}
 	
 	protected override void _setupLocal() {

@@ -4,7 +4,7 @@ using UnityEngine;
 [System.Serializable]
 public class EvolveCardState : GameAPIState
 {
-	private GameModel m_game;
+	private Game m_game;
 	private bool m_callFinished;
     private Card m_card1;
     private Card m_card2;

@@ -3,10 +3,11 @@ using UnityEngine;
 using Boo.Lang;
 
 /// <summary>
-/// Single member at 0; every other value has no name.
+/// EnhancePlayerScreenV2 is 0; Unknown (1) is the store's value when no screen sent the player there.
 /// </summary>
 [Serializable]
 public enum FromScreen
 {
     EnhancePlayerScreenV2,
+    Unknown,
 }

@@ -3,7 +3,7 @@ using System;
 
 [System.Serializable]
 public class FullScreenPopup : UIWindowWithBar {
-	public FullScreenPopup(GameEAD p_game) : base(p_game) {
+	public FullScreenPopup(Game p_game) : base(p_game) {
 	}
 	
 	/// <summary>

@@ -34,6 +34,7 @@ public class GameController
 		// the first instead of throwing.
 		m_states[GameState.GAME_LOADED] = new GameLoadedState();
 		m_states[GameState.MAIN_MENU_STATE] = new MainMenuState();
+		m_states[GameState.MAINMENU_FADEOUT_STATE] = new MainMenuFadeOutState();
 		m_states[GameState.INITIALIZE_GAME_STATE] = new InitializeGameState();
 		m_states[GameState.GAME_AUTHORIZING_STATE] = new GameAuthorizingState();
 		

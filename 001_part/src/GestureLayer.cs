@@ -27,7 +27,7 @@ public class GestureLayer : UIContainer
 
 	private Vector2 m_cache;
 
-	public GestureLayer(c p_game)
+	public GestureLayer(Game p_game)
 		: base(true)
 	{
 		m_rootView = p_game.getRoot3D();

@@ -4,7 +4,7 @@ using System;
 [System.Serializable]
 public class HelpPopup : UIWindow
 {
-	public HelpPopup(GameEAD p_game) {
+	public HelpPopup(Game p_game) {
 		m_game		= p_game;
 		
 		parseFile("UIData/HelpPopup");
@@ -55,5 +55,5 @@ public class HelpPopup : UIWindow
 	UILabel			m_text;
 
 	// Variable
-	GameEAD			m_game;
+	Game			m_game;
 }

@@ -12,13 +12,14 @@ public enum HttpRequestMethod
 }
 
 /// <summary>
-/// InProgress is 0, so an unset status reads as in progress.
+/// InProgress is 0, so an unset status reads as in progress. The values are ints because they are
+/// compared with HttpRequest.status, an int; COMPLETE is the name the states use for Finished.
 /// </summary>
-[Serializable]
-public enum HttpRequestStatus
+public static class HttpRequestStatus
 {
-    InProgress,
-    Finished,
-    Error,
-    Timeout,
+    public const int InProgress = 0;
+    public const int Finished = 1;
+    public const int Error = 2;
+    public const int Timeout = 3;
+    public const int COMPLETE = Finished;
 }

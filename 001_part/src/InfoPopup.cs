@@ -4,7 +4,7 @@ using System;
 [System.Serializable]
 public class InfoPopup : BasePopup {
 	// ---------------------------------------------------------------------------------------------------------
-	public InfoPopup(GameEAD p_game) : base(p_game) {
+	public InfoPopup(Game p_game) : base(p_game) {
 	}
 	
 	protected override void _setupLocal() {

@@ -13,9 +13,9 @@ public class MatchBuyBoostScreen : UIContainer
     private LoadingScreen m_loadScreen;
 	private bool m_disposed;
 	
-	protected c m_game;
+	protected Game m_game;
 
-    public MatchBuyBoostScreen(c p_game) : base(true)
+    public MatchBuyBoostScreen(Game p_game) : base(true)
     {
         // Store item id 1 is the boost bought by this screen; subclasses can change it.
         m_storeItemId = 1;

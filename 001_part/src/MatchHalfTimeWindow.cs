@@ -7,9 +7,9 @@ using BestHTTP;
 [Serializable]
 public class MatchHalfTimeWindow : UIWindow
 {
-    protected c m_game;
+    protected Game m_game;
     
-    public MatchHalfTimeWindow(c p_game) 
+    public MatchHalfTimeWindow(Game p_game) 
     {
         m_game = p_game;
         

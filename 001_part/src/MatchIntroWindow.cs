@@ -5,13 +5,13 @@ using UnityEngine;
 [Serializable]
 public class MatchIntroWindow : UIContainer
 {
-    private c m_game;
+    private Game m_game;
     
     /// <summary>
     /// Opening this window starts the match at once; PVP and normal matches send different start
     /// messages.
     /// </summary>
-    public MatchIntroWindow(c p_game) : base(true) 
+    public MatchIntroWindow(Game p_game) : base(true) 
     {
         m_game = p_game;
         if (m_game.getMatch().isPvp)

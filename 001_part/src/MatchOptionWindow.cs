@@ -8,9 +8,9 @@ using Array = UnityScript.Lang.Array;
 public class MatchOptionWindow : UIWindow
 {
     private bool m_doNotUnpause;
-    private c m_game;
+    private Game m_game;
     
-    public MatchOptionWindow(c p_game) 
+    public MatchOptionWindow(Game p_game) 
     {
         m_game = p_game;
         parseFile("UIData/MatchOptionWindow");

@@ -4,7 +4,7 @@ using BestHTTP;
 [Serializable]
 public class MatchOvertimeWindow : MatchHalfTimeWindow
 {
-    public MatchOvertimeWindow(c p_game): base(p_game)
+    public MatchOvertimeWindow(Game p_game): base(p_game)
     {
         _setupOT();
     }

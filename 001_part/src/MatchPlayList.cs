@@ -6,12 +6,12 @@
 public class MatchPlayList : UIContainer {
   private string m_playName;
   private bool m_offense;
-  private c m_game;
+  private Game m_game;
 
   private UIPageTable m_pageTable;
   private UIRadioButton m_button;
 
-  public MatchPlayList( bool p_offense , c p_game ) : base (true) {
+  public MatchPlayList( bool p_offense , Game p_game ) : base (true) {
     parseFile( "UIData/MatchPlayList" );
     m_game = p_game;
     m_offense = p_offense;

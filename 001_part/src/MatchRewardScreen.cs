@@ -6,7 +6,7 @@ using System.Collections;
 /// </summary>
 [System.Serializable]
 public class MatchRewardScreen : UIWindow {
-  private c m_game;
+  private Game m_game;
 
   private Match match;
   private UserV2 user; private Wallet wallet;
@@ -25,7 +25,7 @@ public class MatchRewardScreen : UIWindow {
   private bool lvAnimation;
   private bool leagueAnimation;
 
-  public MatchRewardScreen( c p_game ) {
+  public MatchRewardScreen( Game p_game ) {
     m_game = p_game;
 
     // The PvP flag picks both the layout file and the setup path, and the two read differently

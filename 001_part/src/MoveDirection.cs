@@ -11,4 +11,7 @@ public enum MoveDirection
     LEFT,
     RIGHT,
     NONE,
+    Left = LEFT,
+    Right = RIGHT,
+    Stop = NONE,
 }

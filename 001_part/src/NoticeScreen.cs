@@ -13,9 +13,9 @@ public class NoticeScreen : UIWindow
 	[NonSerialized]
 	public static bool s_noticeIsClosed = false;
 	
-	private CoreGame m_game;
+	private Game m_game;
 	
-	public NoticeScreen (CoreGame p_game):base()
+	public NoticeScreen (Game p_game):base()
 	{
 		
 		m_game = p_game;

@@ -16,7 +16,7 @@ public class PVPScreen : UIHonorBarWindow
 		380,400,420,
 		480,500,520};
 	
-	public PVPScreen (CoreGame p_game):base(p_game)
+	public PVPScreen (Game p_game):base(p_game)
 	{
 		
 		this.parseFile ("UIData/PVPScreen");

@@ -15,7 +15,7 @@ public class PVPScreenStart : UIWindowWithBar
 
 	private Match m_match;
 		
-	public PVPScreenStart (CoreGame p_game):base(p_game)
+	public PVPScreenStart (Game p_game):base(p_game)
 	{
 		
 		this.parseFile ("UIData/ScreenPVPStart");

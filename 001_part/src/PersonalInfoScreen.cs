@@ -11,7 +11,7 @@ public class PersonalInfoScreen : UIWindowWithBar
 	private UIPageTable m_achievementTable;
 
 
-	public PersonalInfoScreen (CoreGame p_game):base(p_game)
+	public PersonalInfoScreen (Game p_game):base(p_game)
 	{
 		this.parseFile ("UIData/PersonalInfoScreen");
 		

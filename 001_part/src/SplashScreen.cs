@@ -23,7 +23,7 @@ public class SplashScreen : UIContainer
     int m_hintIndex;
     Hashtable m_hintLevels;
     UILabel m_hints;
-    c m_game;
+    Game m_game;
     UIMeterFill m_meter;
     UIImage m_touch;
     UIImage m_meterOut;
@@ -57,7 +57,7 @@ public class SplashScreen : UIContainer
     float m_startTime;
     float m_endTime;
 
-    public SplashScreen(c p_game) : base(true)
+    public SplashScreen(Game p_game) : base(true)
     {
         m_game = p_game;
         parseFile("UIData/Splash");

@@ -55,7 +55,7 @@ using UnityScript.Lang;
 		/// Construction order matters: _setupLocal creates the category and page tables that
 		/// _setupItemList fills, so it has to run first.
 		/// </summary>
-		public StoreScreen(GameManager p_game) : base(p_game)
+		public StoreScreen(Game p_game) : base(p_game)
 		{
 			parseFile("UIData/StoreMain");
 			name = "storeScreen";
@@ -256,7 +256,7 @@ using UnityScript.Lang;
 				name = m_category.name.Substring(m_category.name.Length-1);
 				int index = UnityBuiltins.parseInt(name);
 				BaseService.apiData["storeCategory"] = CATEGORY_ID[index];
-				m_game.handleMessage(GameManager.USER_ACTION, GameState.GET_STOREDATA);
+				m_game.handleMessage(Game.USER_ACTION, GameState.GET_STOREDATA);
 				
 				m_categoryInt = CATEGORY_ID[index];
 			    // APP_END
@@ -373,7 +373,7 @@ using UnityScript.Lang;
 		
 // APP_START
 		private void toCardControl() {
-			m_game.handleMessage(GameManager.USER_ACTION, GameState.GOTO_CARDCONTROL);
+			m_game.handleMessage(Game.USER_ACTION, GameState.GOTO_CARDCONTROL);
 		}
 
 		private void onPurchaseItem(UIButton p_button)
@@ -568,7 +568,7 @@ using UnityScript.Lang;
 				apiData["sign"] = sign;
 				apiData["storeItemId"] = itemId;
 				apiData["type"] = "server";
-				m_game.handleMessage(GameManager.USER_ACTION, GameState.BUY_ITEM);
+				m_game.handleMessage(Game.USER_ACTION, GameState.BUY_ITEM);
 				
 				// 存储物件
 				(m_game.user as User).incrementItemList(UnityBuiltins.parseInt(itemId));
@@ -589,7 +589,7 @@ using UnityScript.Lang;
 				apiData["storeItemId"] = itemId;
 				apiData["type"] = "server";
 				apiData["receipt"] = receipt;
-				m_game.handleMessage(GameManager.USER_ACTION, GameState.BUY_ITEM);
+				m_game.handleMessage(Game.USER_ACTION, GameState.BUY_ITEM);
 				
 				// 存储物件
 				(m_game.user as User).incrementItemList(UnityBuiltins.parseInt(itemId));
@@ -611,7 +611,7 @@ using UnityScript.Lang;
 				apiData["sign"] = sign;
 				apiData["storeItemId"] = itemId;
 				apiData["type"] = "server";
-				m_game.handleMessage(GameManager.USER_ACTION, GameState.BUY_ITEM);
+				m_game.handleMessage(Game.USER_ACTION, GameState.BUY_ITEM);
 				
 				// 存储物件
 				(m_game.user as User).incrementItemList(UnityBuiltins.parseInt(itemId));
@@ -635,7 +635,7 @@ using UnityScript.Lang;
 				// When funds are short, the button that openPopup disabled is turned back on,
 				// since no BUY_ITEM follows.
 				if(cost > userCoins){
-					m_game.handleMessage(GameManager.USER_ACTION, GameState.ERROR_NOCOINS);
+					m_game.handleMessage(Game.USER_ACTION, GameState.ERROR_NOCOINS);
 					enableButton();
 				}else{
 					purchaseItemByDiamondOrCoin(itemData);
@@ -644,7 +644,7 @@ using UnityScript.Lang;
 				// Purchase with diamonds
 				int userDiamonds = (m_game.user as User).wallet.diamond;
 				if(cost > userDiamonds){
-					m_game.handleMessage(GameManager.USER_ACTION, GameState.ERROR_NODIAMONDS);
+					m_game.handleMessage(Game.USER_ACTION, GameState.ERROR_NODIAMONDS);
 					enableButton();
 				}else{
 					purchaseItemByDiamondOrCoin(itemData);
@@ -680,7 +680,7 @@ using UnityScript.Lang;
 					if (itemId == itemData2.itemId && !itemData2.unlimited) --itemData2.limit;
 				}
 			}
-			m_game.handleMessage(GameManager.USER_ACTION, GameState.BUY_ITEM);
+			m_game.handleMessage(Game.USER_ACTION, GameState.BUY_ITEM);
 		}
 		
 		private void drawCategroyElement(object p_data, int p_index)

@@ -15,7 +15,9 @@ using UnityEngine;
 /// delivery without a compile error.
 /// </summary>
 [System.Serializable]
-public class c : MonoBehaviour {
+public class Game : MonoBehaviour {
+        /// <summary>Message type of a state change asked for by a player's tap.</summary>
+        public static int USER_ACTION = 1;
         private GameController m_gameController;
         private CameraManager m_cameraManager;
         private UILayer m_uiLayer;
@@ -70,15 +72,16 @@ public class c : MonoBehaviour {
         [DllImport("__Internal")]
         public static extern void setGameObjectNameAndCallback(string gameObjectName, string callback);
 
-        public c()
+        public Game()
         {
                 this.UNIQUE_DEVICE_ID = string.Empty;
                 // Stays "editor" until onRegisteredForPushNotifications supplies a real token, so
                 // code reading it must not treat it as a registered device.
                 this.deviceToken = "editor";
+                this.m_initialized = false;
         }
 
-        static c()
+        static Game()
         {
         }
 
@@ -328,11 +331,6 @@ public class c : MonoBehaviour {
                                 }
                         }
                 }
-        }
-
-        public virtual void Game()
-        {
-                this.m_initialized = false;
         }
 
         public virtual void OnGUI()
