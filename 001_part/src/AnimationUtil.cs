@@ -4,7 +4,11 @@ using UnityScript.Lang;
 
 [System.Serializable]
 public class AnimationUtil{
-	public static void showRewardPopup(c p_game, bool p_showAnimation, Boo.Lang.ICallable p_callback, Hashtable p_rewardData) {
+	public static void showRewardPopup(Game p_game, bool p_showAnimation, System.Delegate p_callback, Hashtable p_rewardData) {
+		showRewardPopup(p_game, p_showAnimation, new CallableDelegate(p_callback), p_rewardData);
+	}
+
+	public static void showRewardPopup(Game p_game, bool p_showAnimation, Boo.Lang.ICallable p_callback, Hashtable p_rewardData) {
         // Both the animated and the text path read this card list.
         UnityScript.Lang.Array cards = p_rewardData[RewardType.Cards] as UnityScript.Lang.Array;
 

@@ -47,7 +47,7 @@ public class AssistantScreen : UIEADBarWindow {
     /// parseFile must run before _setupLocal and _addListener, because those look up views by name
     /// in the parsed layout.
     /// </summary>
-    public AssistantScreen(c p_game) : 
+    public AssistantScreen(Game p_game) : 
             base(p_game) {
         AssistantScreen self_ = this;
         self_.m_clickIndex = -1;
@@ -1598,7 +1598,7 @@ public class AssistantScreen : UIEADBarWindow {
     /// Leaving for the stadium disposes of this screen. The gate above keeps a mid-reveal search
     /// from being abandoned.
     /// </summary>
-    protected override void toLanding() {
+    public override void toLanding() {
         ErrorPopup errorPopup = null;
         if (((!m_isSlideCard) 
                     && !m_isNeedSearch)) {

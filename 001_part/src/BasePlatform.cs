@@ -40,6 +40,19 @@ public class BasePlatform
     {
         m_call = p_callback;
     }
+
+    /// <summary>
+    /// The Delegate overloads take methods passed by name and wrap them as callables.
+    /// </summary>
+    public virtual void initialAndAuthorize(Delegate p_callback, Delegate p_errorCallback)
+    {
+        initialAndAuthorize(new CallableDelegate(p_callback), new CallableDelegate(p_errorCallback));
+    }
+
+    public virtual void loginWithLocalAccount(Delegate p_callback, Delegate p_errorCallback)
+    {
+        loginWithLocalAccount(new CallableDelegate(p_callback), new CallableDelegate(p_errorCallback));
+    }
     
     public virtual PlatformUser platformUser  {
         get {
@@ -57,5 +70,10 @@ public class BasePlatform
     
     public virtual void upgradeAccount(ICallable p_callback, ICallable p_errorCallback, Hashtable data)
     {
+    }
+
+    public virtual void upgradeAccount(Delegate p_callback, Delegate p_errorCallback, Hashtable data)
+    {
+        upgradeAccount(new CallableDelegate(p_callback), new CallableDelegate(p_errorCallback), data);
     }
 }

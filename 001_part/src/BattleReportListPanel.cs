@@ -10,10 +10,10 @@ using UnityEngine;
 [Serializable]
 public class BattleReportListPanel : UIContainer
 {
-	private c m_game;
+	private Game m_game;
 	private UISwipeListVertical m_swipeList;
 	
-	public BattleReportListPanel(c p_game, UnityScript.Lang.Array p_reports) : base(true)
+	public BattleReportListPanel(Game p_game, UnityScript.Lang.Array p_reports) : base(true)
 	{
 		var _this = this;
 		m_game = p_game;

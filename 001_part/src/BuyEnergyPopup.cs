@@ -1,10 +1,7 @@
 using System;
 using Boo.Lang;
 using Boo.Lang.Runtime;
-using Common.ScaleForm;
-using Game.UI;
 using UnityEngine;
-using A4b6;
 
 [Serializable]
 public class BuyEnergyPopup : UIEADBarWindow
@@ -31,7 +28,7 @@ public class BuyEnergyPopup : UIEADBarWindow
 	/// </summary>
 	private bool m_clickable = true;
 	
-	public BuyEnergyPopup(c p_game) : base(p_game)
+	public BuyEnergyPopup(Game p_game) : base(p_game)
 	{
 		parseFile("UIData/BuyEnergyPopup");
 		name = "BuyEnergyPopup";

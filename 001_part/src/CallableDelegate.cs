@@ -9,7 +9,19 @@ public class CallableDelegate : ICallable {
 		m_function = p_function;
 	}
 
-	public CallableDelegate(Delegate p_target) : this(args => p_target.DynamicInvoke(args)) {
+	/// <summary>
+	/// A method passed where a callable is expected: it gets as many of the call's arguments as it
+	/// takes, missing ones as null.
+	/// </summary>
+	public CallableDelegate(Delegate p_target) : this(args => p_target.DynamicInvoke(fit(args, p_target.Method.GetParameters().Length))) {
+	}
+
+	private static object[] fit(object[] p_args, int p_count) {
+		object[] args = new object[p_count];
+		if (null != p_args) {
+			Array.Copy(p_args, args, Math.Min(p_count, p_args.Length));
+		}
+		return args;
 	}
 
 	public object Call(object[] args) {

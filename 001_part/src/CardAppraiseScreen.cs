@@ -44,7 +44,7 @@ public class CardAppraiseScreen : UIEADBarWindow
 	/// </summary>
 	private int m_appraisePrice = 2000;
 	
-	public CardAppraiseScreen (c p_game) : base(p_game)
+	public CardAppraiseScreen (Game p_game) : base(p_game)
 	{
 		parseFile ("UIData/CardAppraiseScreen");
 		name = "CardAppraiseScreen";

@@ -19,7 +19,7 @@ public class CardContorlPanelScreen : UIWindowWithBar
 	private UIButton m_sellButton;
 	private UIButton m_infoButton;
 	
-	public CardContorlPanelScreen (c p_game) : base(p_game)
+	public CardContorlPanelScreen (Game p_game) : base(p_game)
 	{
 		parseFile ("UIData/CardContorlPanel");
 		name = "CardContorlPanelScreen";

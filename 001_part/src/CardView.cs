@@ -83,7 +83,7 @@ public class CardView : UIWindow {
 		private UIImage m_flash2;
 		private UISpinner m_spinner;
 		
-		public CardView(c p_game){
+		public CardView(Game p_game){
 			parseFile("UIData/CardView");
 			
 			_setupLocal();

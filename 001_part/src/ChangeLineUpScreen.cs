@@ -20,7 +20,7 @@ public class ChangeLineUpScreen : UIWindowWithBar
 	private int rating;
 	private int selectedCardId;
 
-	public ChangeLineUpScreen( c p_game ): base( p_game )
+	public ChangeLineUpScreen( Game p_game ): base( p_game )
 	{
 		parseFile("UIData/ChangeLineUpScreen");
 		_setupLocals();

@@ -1,10 +1,7 @@
 using System;
 using Boo.Lang;
 using Boo.Lang.Runtime;
-using Common.ScaleForm;
-using Game.UI;
 using UnityEngine;
-using A4b6;
 
 [Serializable]
 public class ChooseCardPopup : UIEADBarWindow
@@ -29,7 +26,7 @@ public class ChooseCardPopup : UIEADBarWindow
 	/// </summary>
 	protected System.Collections.Hashtable m_flipped = new System.Collections.Hashtable();
 	
-	public ChooseCardPopup(c p_game) : base(p_game)
+	public ChooseCardPopup(Game p_game) : base(p_game)
 	{
 		showPolish = false;
 		parseFile("UIData/ChooseCardPopup");

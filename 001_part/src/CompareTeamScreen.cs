@@ -3,22 +3,20 @@ using Boo.Lang;
 using System.Collections;
 using UnityEngine;
 using UnityScript.Lang;
-using SmartFoxClientAPI;
 using System.Text.RegularExpressions;
-using BestHTTP;
 using Array = UnityScript.Lang.Array;
 
 [Serializable]
 public class CompareTeamScreen : UIWindow
 {
-    private c m_game;
+    private Game m_game;
     private Match m_match;
     private BaseTeamVo2 homeTeam;
     private BaseTeamVo2 awayTeam;
     private Array homeCards;
     private Array awayCards;
 
-	public CompareTeamScreen(c p_game) 
+	public CompareTeamScreen(Game p_game) 
 	{
         m_game = p_game;
         m_match = m_game.getMatch();

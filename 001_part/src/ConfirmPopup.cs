@@ -87,6 +87,10 @@ public class ConfirmPopup : UIWindow {
 		m_cancel.addClickCallback	(dispose);
 	}
 
+	public virtual void addCallback(Delegate p_confirm) {
+		addCallback(new CallableDelegate(p_confirm));
+	}
+
 	public virtual void addCallback(ICallable p_confirm, ICallable p_cancel) {
 		// Confirm button
 		m_confirm.wipeCallbacks();

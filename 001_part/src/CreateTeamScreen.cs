@@ -270,8 +270,8 @@ public class CreateTeamScreen : UIEADBarWindow
 	{
 		// Item buttons are named "<key><hit target>,<item>", for example
 		// "primaryBtnBackground.0,3".
-		addListenerToSwipeList(m_homeTeamColorTable, "primaryBtnBackground.", onHomeTeamColorItemClicked);
-		addListenerToSwipeList(m_guestTeamColorTable, "secondaryBtnBackground.", onGuestTeamColorItemClicked);
+		addListenerToSwipeList(m_homeTeamColorTable, "primaryBtnBackground.", new ClickCallable<UIRadioButton>(onHomeTeamColorItemClicked));
+		addListenerToSwipeList(m_guestTeamColorTable, "secondaryBtnBackground.", new ClickCallable<UIRadioButton>(onGuestTeamColorItemClicked));
 		m_teamLogoBtn.addClickCallback(editTeamLogo);
 		m_saveBtn.addClickCallback(saveTeam);
 		addReturnCallback(handleForwardToScreen);
@@ -308,7 +308,7 @@ public class CreateTeamScreen : UIEADBarWindow
 	private void editTeamLogo(UIButton p_button)
 	{
 		ChooseTeamLogoPopup.m_selectedLogo = m_selectedLogo;
-		ChooseTeamLogoPopup teamLogoPopup = m_game.getUI().showScreenOver(ScreenRes.CHOOSE_TEAM_LOGO_POPUP) as ChooseTeamLogoPopup;
+		ChooseTeamLogoPopup teamLogoPopup = m_game.getUI().showScreenOver(UIScreenFactory.CHOOSE_TEAM_LOGO) as ChooseTeamLogoPopup;
 		teamLogoPopup.addCloseCallback(chooseTeamLogoFinished);
 	}
 	
@@ -452,7 +452,7 @@ public class CreateTeamScreen : UIEADBarWindow
 		if (teamName.get_length() <= 0)
 		{
 			m_screenLoader.visible = false;
-			var errorPop = m_game.getUI().showScreenOver(ScreenRes.ENHANCE_SCREEN_ERROR) as EnhanceErrorPopup;	
+			var errorPop = m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP) as EnhanceErrorPopup;	
 			errorPop.setTitle(Localization.getString("TXT_TITLE_TEAMNAME"));
 			errorPop.setMessage("TXT_ERROR_NEEDTEAMNAME", new UnityScript.Lang.Array());
 			errorPop.showOneButton();
@@ -498,7 +498,7 @@ public class CreateTeamScreen : UIEADBarWindow
 		}
 		else
 		{
-			var errorPop = m_game.getUI().showScreenOver(ScreenRes.ENHANCE_SCREEN_ERROR) as EnhanceErrorPopup;	
+			var errorPop = m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP) as EnhanceErrorPopup;	
 			errorPop.setTitle(Localization.getString("TXT_TITLE_TEAMNAME"));
 			errorPop.setMessage("TXT_ERROR_TEAMNAMEFORBIDDEN", new UnityScript.Lang.Array());
 			errorPop.showOneButton();
@@ -542,10 +542,10 @@ public class CreateTeamScreen : UIEADBarWindow
 				doneDisplay = showUpdateTeamErrorPopup(Localization.getString("TXT_CREATE_TEAM_SUCCESS"));
 				// After the first creation, closing the message leaves this screen. Edits stay on
 				// the screen.
-				doneDisplay.addCloseFunction(() => {
+				doneDisplay.addCloseFunction(new ClickCallable(() => {
 					this.fadeOut(this.dispose);
 					this.forwardToScreen(false);
-				});
+				}));
 			}
 		}
 		else

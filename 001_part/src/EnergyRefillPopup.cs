@@ -11,7 +11,7 @@ using UnityScript.Lang;
 [Serializable]
 public class EnergyRefillPopup : InlinePurchaseScreen
 {
-    public EnergyRefillPopup(c p_game) : base(p_game)
+    public EnergyRefillPopup(Game p_game) : base(p_game)
     {
         this.parseFile("UIData/EnergyRefillPopup");
         this.name = "energyRefillRoot";

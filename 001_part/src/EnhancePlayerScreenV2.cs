@@ -28,7 +28,7 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 	public static UnityScript.Lang.Array s_selectedEquipments = new UnityScript.Lang.Array(); //the equipments which are in the deck
 	[NonSerialized]
 	public static PlayerCard s_selectedPlayerCard;
-	public EnhancePlayerScreenV2(c p_game) :
+	public EnhancePlayerScreenV2(Game p_game) :
 		base(p_game)
 
 	{

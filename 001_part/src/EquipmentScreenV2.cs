@@ -23,7 +23,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 	[NonSerialized]
 	public static UnityScript.Lang.Array s_selectedEquips;
 
-	public EquipmentScreenV2(c p_game) : base(p_game)
+	public EquipmentScreenV2(Game p_game) : base(p_game)
 	{
 		m_canClick = true;
 		m_flipped = new System.Collections.Hashtable();

@@ -47,7 +47,7 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 
 	protected UILabel m_moneyLabel;
 
-	public EvolvePlayerScreenV2(c p_game)
+	public EvolvePlayerScreenV2(Game p_game)
 		: base(p_game)
 	{
 		m_needRefresh = true;
@@ -407,6 +407,10 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 			}
 			m_secondCard.assignCard(m_selectSecondCard);
 			m_secondCardBtn.visible = false;
+			// With both cards chosen, the server previews the evolved card; update shows it.
+			BaseService.apiData["cardOne"] = m_selectCard;
+			BaseService.apiData["cardTwo"] = m_selectSecondCard;
+			m_game.handleMessage(0, GameState.PREVIEW_EVOLVE);
 		}
 	}
 

@@ -5,7 +5,7 @@ public class FansInfoScreen : UIWindowWithBar
 {
 	[NonSerialized]
 	public static System.Collections.Hashtable s_fansInfo;
-	public FansInfoScreen(c p_game) :
+	public FansInfoScreen(Game p_game) :
 		base(p_game)
 	{
 		FansInfoScreen _t = this;

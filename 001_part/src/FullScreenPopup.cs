@@ -9,7 +9,7 @@ public class FullScreenPopup : UIWindowWithBar {
 	/// <summary>
 	/// Leaving to the landing screen just closes this popup.
 	/// </summary>
-	protected override void toLanding() {
+	public override void toLanding() {
 		dispose();
 	}
 	

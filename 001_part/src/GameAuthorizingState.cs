@@ -98,9 +98,7 @@ public class GameAuthorizingState : GameState
 				
 			errPopup = new ErrorPopup(m_game, title, content, true);
 			m_game.getUI().errorLayer.addElement(errPopup);
-			errPopup.addCloseFunction(delegate{
-				retry();
-			});
+			errPopup.addCloseFunction(new ApiCallback(retry));
 		}
 
         // Moves on only after a successful login reply with status 0, since m_connError is cleared

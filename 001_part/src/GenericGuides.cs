@@ -39,7 +39,7 @@ public class BoostsAvailable : Guide
 	/// </summary>
 	public override bool triggered( TutorialController p_controller)
 	{
-		c game = p_controller.game;
+		Game game = p_controller.game;
 		if(game.getMatch().isTournament) return false;
 		if(game.getUI().findScreenByName("actionTagLayer") != null
 		   && game.user.teamVo.level >= 3)
@@ -121,7 +121,7 @@ public class ClockReset : Guide
 	/// </summary>
 	public override bool triggered( TutorialController p_controller)
 	{
-		c game = p_controller.game;
+		Game game = p_controller.game;
 		var ui = game.getUI();
 		var s = ui.findScreenByName("SeasonScreen");
 		if(s != null
@@ -174,7 +174,7 @@ public class AggressionMeter : Guide
 	/// </summary>
 	public override bool triggered( TutorialController p_controller)
 	{
-		c game = p_controller.game;
+		Game game = p_controller.game;
 		var match = game.getMatch();
 		var controller = game.gameController;
 		var footRoot = game.getUI().findScreenByName("matchFoot");

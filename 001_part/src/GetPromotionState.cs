@@ -81,9 +81,7 @@ public class GetPromotionState : GameState
         {        
 			ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(LayerConstant.ERROR_POPUP2) as ErrorPopup2; 
             errorPopup.setContent(Localization.getString("TXT_LABEL_REVISIONERROR"));
-			errorPopup.addCallback(delegate{
-				 quit();
-			}); 
+			errorPopup.addCallback(new ApiCallback(quit));
 		}
 	}
     private void quit(){

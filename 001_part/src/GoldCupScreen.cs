@@ -2,7 +2,7 @@
 public class GoldCupScreen : UIWindowWithBar
 {
 	
-	public GoldCupScreen(c p_game) :
+	public GoldCupScreen(Game p_game) :
 		base(p_game)
 	{
 		GoldCupScreen _t = this;

@@ -8,11 +8,11 @@ using UnityEngine;
 public class InlinePurchaseScreen : UIWindow
 {
     protected int m_storeItemId;
-    protected c m_game;
+    protected Game m_game;
     protected bool m_canCall;
     protected LoadingScreen m_loadScreen;
     protected bool m_disposed;
-    public InlinePurchaseScreen(c p_game)
+    public InlinePurchaseScreen(Game p_game)
     {
         this.m_game = p_game;
         this.m_canCall = true;

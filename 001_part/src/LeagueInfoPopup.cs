@@ -14,7 +14,7 @@ public class LeagueInfoPopup : UIWindowWithBar
 
 	private Hashtable m_leagueData;
 
-	public LeagueInfoPopup(c p_game)
+	public LeagueInfoPopup(Game p_game)
 		: base(p_game)
 	{
 
@@ -243,7 +243,7 @@ public class LeagueInfoPopup : UIWindowWithBar
 	public override void addReturnCallback(ICallable p_closeCallback)
 	{
 		// Wraps the caller's callback so the popup is disposed right after it runs.
-		base.addReturnCallback(new CallableAction(delegate
+		base.addReturnCallback(new CallableAction(delegate()
 		{
 			p_closeCallback.Call(new object[0]);
 			dispose();

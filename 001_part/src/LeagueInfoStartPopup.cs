@@ -11,7 +11,7 @@ public class LeagueInfoStartPopup : UIWindowWithBar
 
 	private Hashtable m_leagueData;
 
-	public LeagueInfoStartPopup(c p_game)
+	public LeagueInfoStartPopup(Game p_game)
 		: base(p_game)
 	{
 
@@ -170,7 +170,7 @@ public class LeagueInfoStartPopup : UIWindowWithBar
 
 	public override void addReturnCallback(ICallable p_closeCallback)
 	{
-		base.addReturnCallback(new CallableAction(delegate
+		base.addReturnCallback(new CallableAction(delegate()
 		{
 			p_closeCallback.Call(new object[0]);
 			dispose();

@@ -9,7 +9,7 @@ public class LineupScreen : UIWindowWithBar
 	private UIPageTable m_pageTable;
 	//the current viewed card in the page
 	private Card m_currViewedCard;
-	public LineupScreen(c p_game) :
+	public LineupScreen(Game p_game) :
 		base(p_game)
 	{
 		LineupScreen _t = this;

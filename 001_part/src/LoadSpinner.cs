@@ -1,5 +1,4 @@
 using System;
-using SmartFoxClientAPI;
 
 [Serializable]
 public class LoadSpinner : UIWindow
@@ -7,7 +6,7 @@ public class LoadSpinner : UIWindow
 	/// <summary>
 	/// Window built only from its UI layout file; the game argument is not kept.
 	/// </summary>
-	public LoadSpinner(c p_game) 
+	public LoadSpinner(Game p_game) 
     {
 		parseFile("UIData/LoadSpinner");
         name = "LoadSpinner";

@@ -1,6 +1,4 @@
 using System;
-using BestHTTP;
-using SmartFoxClientAPI;
 using System.Collections;
 using MiniJSON;
 

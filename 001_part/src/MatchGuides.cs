@@ -53,7 +53,7 @@ public class GestureBegin : MatchGuide
 		base.enter(p_controller);
 		// CURR_ACTION stays DRIVE until exit sets it back to NOACTION.
 		Guide.CURR_ACTION = Button.DRIVE;
-		c game = p_controller.game;
+		Game game = p_controller.game;
 		
 		game.handleMessage(0, GameState.PAUSE_MATCH_STATE);
 		
@@ -117,7 +117,7 @@ public class GestureBegin : MatchGuide
 
 public class ActionGuide : MatchGuide
 {
-	private c m_game;
+	private Game m_game;
 	
 	private static int UNIT_ANGLE = 35;
 	private static double TAG_WIDTH = 100;
@@ -140,7 +140,7 @@ public class ActionGuide : MatchGuide
 	public override bool triggered( TutorialController p_controller)
 	{
 		if(!base.triggered(p_controller)) return false;
-		c game = p_controller.game;
+		Game game = p_controller.game;
 		UIContainer root = game.getUI().findScreenByName("actionTagLayer");
 		if(root != null)
 		{
@@ -178,7 +178,7 @@ public class ActionGuide : MatchGuide
 		else
 		{
 			Guide.CURR_ACTION = m_skill;
-			c game = p_controller.game;
+			Game game = p_controller.game;
 			m_game = game;
 			
 			game.handleMessage(0, GameState.PAUSE_MATCH_STATE);
@@ -345,7 +345,7 @@ public class ActionBegin : MatchGuide
 	public override bool triggered( TutorialController p_controller)
 	{	
 		if(!base.triggered(p_controller)) return false;
-		c game = p_controller.game;
+		Game game = p_controller.game;
 		if(game.getMatch().isTournament) return false;
 		UIContainer root = game.getUI().findScreenByName("actionTagLayer");
 		if(root != null)
@@ -374,7 +374,7 @@ public class ActionBegin : MatchGuide
 		m_game = p_controller.game;
 		p_controller.game.handleMessage(0, GameState.PAUSE_MATCH_STATE);
 		label.text = Localization.getString("TXT_GUIDE_23");
-		c game = p_controller.game;
+		Game game = p_controller.game;
 		var actionTags = game.getUI().findScreenByName("actionTagLayer");
 		if(actionTags != null)
 		{
@@ -513,7 +513,7 @@ public class ActionBegin : MatchGuide
 		base.exit(p_controller);
 	}
 	
-	c m_game;
+	Game m_game;
 	
 	private void continueToNextState()
 	{
@@ -639,7 +639,7 @@ public class ActionEnd : MatchGuide
 	public override bool triggered( TutorialController p_controller)
 	{	
 		if(!base.triggered(p_controller)) return false;
-		c game = p_controller.game;
+		Game game = p_controller.game;
 		if(game.getMatch().isTournament) return false;
 		UIContainer root = game.getUI().findScreenByName("actionTagLayer");
 		if(root != null)

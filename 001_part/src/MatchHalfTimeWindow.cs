@@ -1,5 +1,4 @@
 using System;
-using BestHTTP;
 
 /**
  * A window for match half time stats

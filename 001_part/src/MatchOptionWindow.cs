@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using BestHTTP;
 using Array = UnityScript.Lang.Array;
 
 [Serializable] 

@@ -1,5 +1,4 @@
 using System;
-using BestHTTP;
 
 [Serializable]
 public class MatchOvertimeWindow : MatchHalfTimeWindow

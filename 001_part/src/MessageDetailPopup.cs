@@ -17,7 +17,7 @@ public class MessageDetailPopup : UIWindowWithBar
 
 	private UILabel m_dateLbl;
 
-	public MessageDetailPopup(c p_game)
+	public MessageDetailPopup(Game p_game)
 		: base(p_game)
 	{
 

@@ -8,10 +8,10 @@ using System.Linq;
 [Serializable]
 public class MessageListPanel : UIContainer
 {
-	private c m_game;
+	private Game m_game;
 	private UISwipeListVertical m_swipeList;
 
-	public MessageListPanel(c p_game, UnityScript.Lang.Array p_messages) : base(true)
+	public MessageListPanel(Game p_game, UnityScript.Lang.Array p_messages) : base(true)
 	{
 		var _this = this;
 		m_game = p_game;

@@ -29,7 +29,7 @@ public class MessageScreen : UIEADBarWindow
 	private MessageTabs m_messageTabs;
 	private UnityScript.Lang.Array m_noticeIcons = new UnityScript.Lang.Array();
 
-	public MessageScreen(c p_game) : base(p_game)
+	public MessageScreen(Game p_game) : base(p_game)
 	{
 		MessageScreen _this;
 		_this = this;

@@ -13,7 +13,7 @@ public class MessageTabs : UIContainer
 	private UIImage m_newOffense;
 	private UIImage m_newDefense;
 
-	public MessageTabs(c p_game): base((UnityEngine.Object)p_game != null)
+	public MessageTabs(Game p_game): base((UnityEngine.Object)p_game != null)
 	{
 		parseFile("UIData/MessageTabs");
 		name = "messageTabs";

@@ -7,7 +7,7 @@ using Array = UnityScript.Lang.Array;
 [Serializable]
 public class MyGroupPanel : UIContainer
 {
-    private c m_game;
+    private Game m_game;
     private UISwipeListVertical m_swipeList;
     private UIContainer m_myGroupContainer;
     private UIContainer m_aroundGroupContainer;
@@ -15,7 +15,7 @@ public class MyGroupPanel : UIContainer
     /// Private: build through formatPanelWithResponse, which fills all three areas. p_pvpGroup is
     /// not used.
     /// </summary>
-    private MyGroupPanel(c p_game, int p_pvpGroup) : base(true)
+    private MyGroupPanel(Game p_game, int p_pvpGroup) : base(true)
     {
         m_game = p_game;
         parseFile("UIData/MyGroupPanel");
@@ -29,7 +29,7 @@ public class MyGroupPanel : UIContainer
     /// Builds the panel from a MyGroup: the current group widget with its expiry days and hours,
     /// the next and passed groups, then the ranking rows.
     /// </summary>
-    public static UIContainer formatPanelWithResponse(c p_game, MyGroup p_myGroup)
+    public static UIContainer formatPanelWithResponse(Game p_game, MyGroup p_myGroup)
     {
         UIContainer p_widget = null;
         var game = p_game;

@@ -32,7 +32,7 @@ public class NavigationBarBottom : UIContainer
 
 	private TickerBar m_ticker;
 
-	private c m_game;
+	private Game m_game;
 
 	private UIContainer m_profileRoot;
 
@@ -42,7 +42,7 @@ public class NavigationBarBottom : UIContainer
 
 	private UIImage m_newAssistant;
 
-	public NavigationBarBottom(c p_game)
+	public NavigationBarBottom(Game p_game)
 		: base(true)
 	{
 		NavigationBarBottom navigationBarBottom = this;

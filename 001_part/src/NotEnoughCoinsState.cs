@@ -1,7 +1,7 @@
 [System.Serializable]
 public class NotEnoughCoinsState : GameState
 {
-    private c m_game;
+    private Game m_game;
     private EnhanceErrorPopup m_screen;
 
     public override void enter(GameController p_gameController)

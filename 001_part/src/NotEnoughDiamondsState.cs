@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class NotEnoughDiamondsState : GameState
 {
-    private c m_game;
+    private Game m_game;
     private EnhanceErrorPopup m_screen;
 
     public override void enter(GameController p_gameController)

@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang;
 using UnityEngine;
-using UI;
 
 [Serializable]
 public class PVPScreen : UIHonorBarWindow
@@ -76,7 +75,7 @@ public class PVPScreen : UIHonorBarWindow
 		// The fee is only compared with the balance here; nothing is deducted on this screen.
 		if( expense > userCoins )
 		{
-			var popup = m_game.getUI().showScreenOver(UIManager.BASE_ERROR_POPUP) as EnhanceErrorPopup;
+			var popup = m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP) as EnhanceErrorPopup;
 			popup.setMessage("TXT_ERROR_NOCOINS", new UnityScript.Lang.Array(new string[]{""}));
 			popup.setTitle(Localization.getString("TXT_TITLE_ERRORNOCOINS"));
 			popup.storeCategory = Store.CATEGORY_IGC;

@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang;
 using UnityEngine;
-using UI;
 
 [Serializable]
 public class PVPScreenStart : UIWindowWithBar
@@ -116,7 +115,7 @@ public class PVPScreenStart : UIWindowWithBar
 
 		if( expense > userCoins )
 		{
-			var popup = m_game.getUI().showScreenOver(UIManager.BASE_ERROR_POPUP) as EnhanceErrorPopup;
+			var popup = m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP) as EnhanceErrorPopup;
 			popup.setMessage("TXT_ERROR_NOCOINS", new UnityScript.Lang.Array(new string[]{""}));
 			popup.setTitle(Localization.getString("TXT_TITLE_ERRORNOCOINS"));
 			popup.storeCategory = Store.CATEGORY_IGC;
@@ -154,7 +153,7 @@ public class PVPScreenStart : UIWindowWithBar
 	
 	private void compareTeam (UIButton p_button)
 	{		
-		var compareTeamScreen = m_game.getUI().showScreenOver(UIManager.BASE_COMPARE_TEAM) as CompareTeamScreen;
+		var compareTeamScreen = m_game.getUI().showScreenOver((int)UIScreen.CompareTeamScreen) as CompareTeamScreen;
 		
 		compareTeamScreen.initForPVPMatch();
 	}
@@ -188,7 +187,7 @@ public class PVPScreenStart : UIWindowWithBar
 			dispose();
 		}else
 		{
-			var dialog = m_game.getUI().showScreenOver(UIManager.BASE_ERROR_POPUP2) as ErrorPopup2;
+			var dialog = m_game.getUI().showScreenOver(UIScreenFactory.ERROR_POPUP) as ErrorPopup2;
 			dialog.setContent( Localization.getString("TXT_LABEL_NOMOREENERGY") );
 			dialog.setButton( Localization.getString("TXT_BUTTON_BACK") );	
 		}

@@ -6,10 +6,10 @@ using System;
 [Serializable]
 public class PlacementPanel:UIContainer
 {
-	private c m_game;
+	private Game m_game;
 	private UILabel m_contentLbl;
 	
-	public PlacementPanel(c p_game) : base(true)
+	public PlacementPanel(Game p_game) : base(true)
 	{
 		m_game = p_game;
 		parseFile("UIData/PlacementPanel");

@@ -7,7 +7,7 @@ using Array = UnityScript.Lang.Array;
 [Serializable]
 public class PlayerAttrListPanel : UIContainer
 {
-    private c m_game;
+    private Game m_game;
     private UISwipeListVertical m_swipeList;
     private int m_type;
     private UIImage m_rankingItem;
@@ -31,7 +31,7 @@ public class PlayerAttrListPanel : UIContainer
     /// <summary>
     /// p_type is one of the PlayerAttrConst codes and decides which stat labels each row shows.
     /// </summary>
-    public PlayerAttrListPanel(c p_game, Array p_datas, int p_type) : base(true)
+    public PlayerAttrListPanel(Game p_game, Array p_datas, int p_type) : base(true)
     {
         var self = this;
         m_game = p_game;

@@ -19,7 +19,7 @@ public class PlayerInfoScreenV2 : UIWindowWithBar
 	private UICard m_card;
 	private UIButton m_cardChooseBtn;
 
-	public PlayerInfoScreenV2(c p_game) : base(p_game)
+	public PlayerInfoScreenV2(Game p_game) : base(p_game)
 	{
 		m_canClick = true;
 		m_flipped = new Hashtable();

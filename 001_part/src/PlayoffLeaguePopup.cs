@@ -22,7 +22,7 @@ public class PlayoffLeaguePopup : UIWindowWithBar
     private Array m_playoff4 = (Array) (System.Array) new object[0];
     private Array m_playoff8 = (Array) (System.Array) new object[0];
 
-    public PlayoffLeaguePopup(c p_game) : base(p_game)
+    public PlayoffLeaguePopup(Game p_game) : base(p_game)
     {
         this.m_leagueData = (Hashtable) BaseService.apiData["playoffLeague"];
         this.m_leagueInfoVo = new BaseLeagueInfoVo();

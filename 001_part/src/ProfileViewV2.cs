@@ -29,7 +29,7 @@ public class ProfileViewV2 : UIContainer
 
 	private UserLevelBar m_levelBar;
 
-	private c m_game;
+	private Game m_game;
 
 	private long m_lastTime;
 
@@ -45,7 +45,7 @@ public class ProfileViewV2 : UIContainer
 
 	private CoinCount m_maxCoinsCount;
 
-	public ProfileViewV2(c p_game, TickerBar p_ticker)
+	public ProfileViewV2(Game p_game, TickerBar p_ticker)
 		: base(true)
 	{
 		ProfileViewV2 profileViewV = this;

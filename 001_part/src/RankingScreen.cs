@@ -12,7 +12,7 @@ public class RankingScreen : UIEADBarWindow
     private UIImage m_contentContainer;
     private UITabWidget m_tabs;
     private TopPlayerListPanel m_topPlayerListPanel;
-    public RankingScreen(c p_game) : base(p_game)
+    public RankingScreen(Game p_game) : base(p_game)
     {
         var self = this;
         // -1 means no tab chosen yet.

@@ -17,7 +17,7 @@ public class RegularSeasonPopup : UIWindowWithBar
     private Hashtable m_leagueData;
     private Hashtable m_uiTable;
 
-    public RegularSeasonPopup(c p_game) : base(p_game)
+    public RegularSeasonPopup(Game p_game) : base(p_game)
     {
         this.m_leagueData = (Hashtable) BaseService.apiData["regularLeague"];
         this.m_leagueInfoVo = new BaseLeagueInfoVo();

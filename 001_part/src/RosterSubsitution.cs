@@ -17,7 +17,7 @@ public class RosterSubsitution : Guide
     /// </summary>
     public override bool triggered(TutorialController p_controller)
     {
-        c game = p_controller.game;
+        Game game = p_controller.game;
         UILayer ui = game.getUI();
         UIContainer lineupScreen = ui.findScreenByName("LineupScreen");
 

@@ -9,7 +9,7 @@ using UnityEngine;
 [Serializable]
 public class SeasonBuyClockPopup : MatchBuyBoostScreen
 {
-    public SeasonBuyClockPopup(c p_game) : base(p_game)
+    public SeasonBuyClockPopup(Game p_game) : base(p_game)
     {
         // Set after the base constructor runs, so anything in the base setup that reads the item
         // id sees the earlier value.

@@ -6,7 +6,7 @@ using System;
 /// </summary>
 [System.Serializable]
 public class SeasonInfoWindow : UIContainer {
-  private c m_game;
+  private Game m_game;
 
   private static int PLAYOFF_START = 2;
   private static int NEWSEASON_START = 3;
@@ -22,7 +22,7 @@ public class SeasonInfoWindow : UIContainer {
   	PLAYOFF_LOOSE,   Localization.TXT_ERS_3
   );
 	
-  public SeasonInfoWindow( c p_game ):base (true) {
+  public SeasonInfoWindow( Game p_game ):base (true) {
     m_game = p_game;
 
     parseFile( "UIData/SeasonInfoWindow" );

@@ -22,7 +22,7 @@ public class SellCardScreenV2 : UIEADBarWindow
 	protected Hashtable m_selected;
 	private UnityScript.Lang.Array m_cards;
 
-	public SellCardScreenV2(c p_game) : base(p_game)
+	public SellCardScreenV2(Game p_game) : base(p_game)
 	{
 		m_flipped = new Hashtable();
 		m_selected = new Hashtable();

@@ -18,7 +18,7 @@ public class SlideButton : UIWindow
 	[NonSerialized]
 	public static int ON_INDEX = 1;
 	
-	private c m_game;
+	private Game m_game;
 
 	private UISliderBar m_slider;
 
@@ -26,7 +26,7 @@ public class SlideButton : UIWindow
 
 	private ICallable m_offCallback;
 
-	public SlideButton(c p_game, bool p_isOff, string p_name, ICallable p_onCallback, ICallable p_offCallback)
+	public SlideButton(Game p_game, bool p_isOff, string p_name, ICallable p_onCallback, ICallable p_offCallback)
 	{
 		SlideButton slideButton = this;
 		parseFile("UIData/SlideButton");
@@ -35,6 +35,11 @@ public class SlideButton : UIWindow
 		m_onCallback = p_onCallback;
 		m_offCallback = p_offCallback;
 		slideButton._setup(p_isOff);
+	}
+
+	public SlideButton(Game p_game, bool p_isOff, string p_name, Delegate p_onCallback, Delegate p_offCallback)
+		: this(p_game, p_isOff, p_name, new CallableDelegate(p_onCallback), new CallableDelegate(p_offCallback))
+	{
 	}
 
 	private void _setup(bool p_isOff)

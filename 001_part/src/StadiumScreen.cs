@@ -12,9 +12,9 @@ using UnityScript.Lang;
 [Serializable]
 public class StadiumScreen : UIWindow
 {
-	private c m_game;
+	private Game m_game;
 
-	public StadiumScreen(c p_game) : base()
+	public StadiumScreen(Game p_game) : base()
 	{
 		StadiumScreen stadiumScreen = this;
 		this.m_game = p_game;

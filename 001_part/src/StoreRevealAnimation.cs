@@ -31,7 +31,7 @@ public class StoreRevealAnimation : UIContainer
 
 	private UICard m_uiCard;
 
-	private c m_game;
+	private Game m_game;
 
 	private Hashtable m_timingData;
 
@@ -53,7 +53,7 @@ public class StoreRevealAnimation : UIContainer
 
 	private bool m_disposed;
 
-	public StoreRevealAnimation(c p_game) : base(true)
+	public StoreRevealAnimation(Game p_game) : base(true)
 	{
 		// No-op default so dispose can always call m_disposeFunc even when no callback was
 		// registered.

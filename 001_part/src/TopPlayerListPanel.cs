@@ -6,14 +6,14 @@ using Array = UnityScript.Lang.Array;
 [Serializable]
 public class TopPlayerListPanel : UIContainer
 {
-    private c m_game;
+    private Game m_game;
     private int m_tabIndex;
     private UILayer m_uiLayer;
     private UIContainer m_tabContainer;
     private UIImage m_contentContainer;
     private UITabWidget m_tabs;
     private int m_paramType;
-    public TopPlayerListPanel(c p_game) : base(true)
+    public TopPlayerListPanel(Game p_game) : base(true)
     {
         var self = this;
         m_tabIndex = -1;

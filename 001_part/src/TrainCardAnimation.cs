@@ -25,11 +25,11 @@ private UnityScript.Lang.Array m_trainingCards;
 
 private UnityScript.Lang.Array m_uiCards;
 
-private c m_game;
+private Game m_game;
 
 private UICard m_mainCard;
 
-public TrainCardAnimation(c p_game)
+public TrainCardAnimation(Game p_game)
 {
 m_uiCards = new UnityScript.Lang.Array();
 m_game = p_game;

@@ -79,7 +79,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 
 	private UserExperienceBar m_levelBar;
 
-	public TrainPlayerScreenV2(c p_game)
+	public TrainPlayerScreenV2(Game p_game)
 		: base(p_game)
 	{
 		TrainPlayerScreenV2 trainPlayerScreenV = this;

@@ -8,11 +8,11 @@ using UnityEngine;
 [System.Serializable]
 public class TutorialController
 {
-    private c m_game;
+    private Game m_game;
     private Guide m_guide;
     private UnityScript.Lang.Array m_guides;
 
-    public TutorialController(c p_game)
+    public TutorialController(Game p_game)
     {
         m_game = p_game;
         m_guides = new UnityScript.Lang.Array();
@@ -242,7 +242,7 @@ public class TutorialController
         return guide;
     }
 
-    public virtual c game
+    public virtual Game game
     {
         get
         {

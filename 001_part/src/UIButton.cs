@@ -8,6 +8,8 @@ using UnityScript.Lang;
 [Serializable]
 public class UIButton : UIWindow
 {
+	public delegate void OnClick(UIButton p_button);
+
 	[NonSerialized]
 	public static UIButton s_currButton;
 
@@ -296,6 +298,29 @@ public class UIButton : UIWindow
 		addClickCallback(p_function, false);
 	}
 
+	public virtual void addClickCallback(Delegate p_function, bool p_top)
+	{
+		addClickCallback(new CallableDelegate(p_function), p_top);
+	}
+
+	public virtual void addClickCallback(Delegate p_function)
+	{
+		addClickCallback(new CallableDelegate(p_function), false);
+	}
+
+	/// <summary>
+	/// Takes an overloaded method such as dispose, whose group has no single delegate type.
+	/// </summary>
+	public virtual void addClickCallback(Action p_function, bool p_top)
+	{
+		addClickCallback(new CallableDelegate(p_function), p_top);
+	}
+
+	public virtual void addClickCallback(Action p_function)
+	{
+		addClickCallback(new CallableDelegate(p_function), false);
+	}
+
 	public virtual void addHoldCallback(ICallable p_function)
 	{
 		m_holdCallbacks.push(p_function);
@@ -304,6 +329,11 @@ public class UIButton : UIWindow
 	public virtual void addSwipeCallback(ICallable p_function)
 	{
 		m_swipeUpCallbacks.push(p_function);
+	}
+
+	public virtual void addSwipeCallback(Delegate p_function)
+	{
+		addSwipeCallback(new CallableDelegate(p_function));
 	}
 
 	public virtual UnityScript.Lang.Array getCallbacks()

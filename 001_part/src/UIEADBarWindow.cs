@@ -8,7 +8,7 @@ protected CoinCount m_coins;
 
 protected CoinCount m_diamonds;
 
-public UIEADBarWindow(c p_game) : base(p_game)
+public UIEADBarWindow(Game p_game) : base(p_game)
 {
 }
 

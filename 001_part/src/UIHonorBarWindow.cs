@@ -6,7 +6,7 @@ public class UIHonorBarWindow : UIWindowWithBar
 	
 protected System.Int32 m_honor;
 
-public UIHonorBarWindow(c p_game) : base(p_game)
+public UIHonorBarWindow(Game p_game) : base(p_game)
 {
 }
 

@@ -15,6 +15,37 @@ using System.Collections.Generic;
 //	Combines all UI under it
 public class UILayer : UIContainer
 {
+	/// <summary>
+	/// Screen ids (UIScreenFactory) by screen; the two store ones are store categories.
+	/// </summary>
+	public enum ScreenName
+	{
+		CreateTeamScreen = 3,
+		ErrorPopup = 7,
+		DiamondStoreScreen = 10,
+		CoinStoreScreen = 11,
+		StadiumScreen = 11,
+		SeasonScreen = 12,
+		PVPStartScreen = 13,
+		ManageTeamScreen = 15,
+		MatchRewardScreen = 21,
+		LetterScreen = 24,
+		RankingScreen = 26,
+		StrategyScreen = 27,
+		StoreScreen = 29,
+		WorldScreen = 35,
+		PVPSearchScreen = 36,
+		PersonalInfoScreen = 39,
+		CompareTeamScreen = 43,
+		SellScreen = 51,
+		PlayerInfoScreen = 52,
+		EquipmentScreen = 54,
+		TrainPlayerScreen = 56,
+		EvolvePlayerScreen = 57,
+		FansInfoScreen = 59,
+		GoldCupScreen = 61
+	}
+
 	private		int							m_orientation;
 	private		Game						m_game;
 	

@@ -326,7 +326,7 @@ public class UISwipeList : UIContainer
             drawPoint = (UnityEngine.Vector2)m_drawPoints[i];
             shiftUI = m_hitTargets.shift() as UIContainer;
 
-            shiftUI.x = lastUI.x + m_separation + drawPoint.x;
+            shiftUI.x = lastUI.x - ((UnityEngine.Vector2)m_drawPoints[m_drawPoints.length - 1]).x + m_separation + drawPoint.x;
             this.draw(shiftUI, i, 1);
             m_hitTargets.push(shiftUI);
         }
@@ -348,7 +348,7 @@ public class UISwipeList : UIContainer
             drawPoint = (UnityEngine.Vector2)m_drawPoints[i];
             shiftUI = m_hitTargets.pop() as UIContainer;
 
-            shiftUI.x = firstUI.x - m_separation + drawPoint.x;
+            shiftUI.x = firstUI.x - ((UnityEngine.Vector2)m_drawPoints[0]).x - m_separation + drawPoint.x;
             this.draw(shiftUI, i, -1);
             m_hitTargets.unshift(shiftUI);
         }

@@ -10,7 +10,7 @@ public class VisitDeck : Guide
 
     public override bool triggered(TutorialController p_controller)
     {
-        c game = p_controller.game;
+        Game game = p_controller.game;
         Deck deck = game.user.deck;
         UIContainer deckScreen = game.getUI().findScreenByName("deckScreen");
         // The deck screen only has to exist, not be visible.

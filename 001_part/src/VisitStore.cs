@@ -19,7 +19,7 @@ public class VisitStore : NoOverScreensOnLanding
         {
             return false;
         }
-        c game = p_controller.game;
+        Game game = p_controller.game;
         return game.user.currentLeagueInfo.leagueRound == 4;
     }
 

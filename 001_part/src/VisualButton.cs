@@ -114,6 +114,11 @@ public class VisualButton : UIWindow
 		m_callbacks.push(p_function);
 	}
 	
+	public virtual void addClickCallback( System.Delegate p_function )
+	{
+		addClickCallback( new CallableDelegate(p_function) );
+	}
+	
 	public virtual Array getCallbacks()
 	{
 		return m_callbacks;

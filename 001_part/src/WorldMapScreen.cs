@@ -21,7 +21,7 @@ public class WorldMapScreen : UIWindowWithBar
     public static int s_selectLeagueId;
     private ArrayList m_seasonList;
 
-    public WorldMapScreen(c p_game)
+    public WorldMapScreen(Game p_game)
         : base(p_game)
     {
         m_canClick = true;
@@ -73,12 +73,12 @@ public class WorldMapScreen : UIWindowWithBar
                 // 4 is the same status that setLeagueInfo uses to mark the current league.
                 if (4 == leagueStatus)
                 {
-                    LeagueInfoStartPopup leagueStartPopup = m_game.getUI().showScreenOver((int)Screens.LeagueInfoStartPopup) as LeagueInfoStartPopup;
+                    LeagueInfoStartPopup leagueStartPopup = m_game.getUI().showScreenOver((int)UIScreen.LeagueInfoStartPopup) as LeagueInfoStartPopup;
                     leagueStartPopup.addReturnCallback(new ActionCallable(args => { onClosePopup(); }));
                 }
                 else
                 {
-                    LeagueInfoPopup leagueInfoPopup = m_game.getUI().showScreenOver((int)Screens.LeagueInfoPopup) as LeagueInfoPopup;
+                    LeagueInfoPopup leagueInfoPopup = m_game.getUI().showScreenOver((int)UIScreen.LeagueInfoPopup) as LeagueInfoPopup;
                     leagueInfoPopup.addReturnCallback(new ActionCallable(args => { onClosePopup(); }));
                 }
 
@@ -93,7 +93,7 @@ public class WorldMapScreen : UIWindowWithBar
         var regularData = BaseService.apiData["regularLeague"] as Hashtable;
         if (null != regularData)
         {
-            RegularSeasonPopup regularPopup = m_game.getUI().showScreenOver((int)Screens.RegularSeasonPopup) as RegularSeasonPopup;
+            RegularSeasonPopup regularPopup = m_game.getUI().showScreenOver((int)UIScreen.RegularSeasonPopup) as RegularSeasonPopup;
             regularPopup.addReturnCallback(null);
             BaseService.apiData.Clear();
         }
@@ -101,7 +101,7 @@ public class WorldMapScreen : UIWindowWithBar
         var playoffData = BaseService.apiData["playoffLeague"] as Hashtable;
         if (null != playoffData)
         {
-            PlayoffLeaguePopup playoffPopup = m_game.getUI().showScreenOver((int)Screens.PlayoffLeaguePopup) as PlayoffLeaguePopup;
+            PlayoffLeaguePopup playoffPopup = m_game.getUI().showScreenOver((int)UIScreen.PlayoffLeaguePopup) as PlayoffLeaguePopup;
             playoffPopup.addReturnCallback(null);
             BaseService.apiData.Clear();
         }
@@ -248,7 +248,7 @@ public class WorldMapScreen : UIWindowWithBar
         }
         else
         {
-            ConfirmPopup popup = m_game.getUI().showScreenOver((int)Screens.ConfirmPopup) as ConfirmPopup;
+            ConfirmPopup popup = m_game.getUI().showScreenOver((int)UIScreen.ConfirmPopup) as ConfirmPopup;
             string tips = Localization.getString("TXT_LABEL_BUYENERGY");
 
             popup.setText(Localization.getString("TXT_LABEL_TIPS"), tips);
@@ -260,7 +260,7 @@ public class WorldMapScreen : UIWindowWithBar
 
     private void buyEnergy()
     {
-        BuyEnergyPopup buyEnergyPop = m_game.getUI().showScreenOver((int)Screens.BuyEnergyPopup) as BuyEnergyPopup;
+        BuyEnergyPopup buyEnergyPop = m_game.getUI().showScreenOver((int)UIScreen.BuyEnergyPopup) as BuyEnergyPopup;
         buyEnergyPop.isToLanding = true;
     }
 

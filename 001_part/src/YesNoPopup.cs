@@ -10,10 +10,10 @@ using UnityScript.Lang;
 [Serializable]
 public class YesNoPopup : UIWindow
 {
-    private c m_game;
+    private Game m_game;
     private string m_errorMessage;
 
-    public YesNoPopup(c p_game, string p_errorMessage)
+    public YesNoPopup(Game p_game, string p_errorMessage)
     {
         this.parseFile("UIData/YesNoPopup");
         this.m_game = p_game;

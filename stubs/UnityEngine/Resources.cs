@@ -70,6 +70,11 @@ namespace UnityEngine
 			}
 			m_pixels[p_y * m_width + p_x] = p_color;
 		}
+
+		/// <summary>Nothing to upload: the pixels are already kept.</summary>
+		public void Apply()
+		{
+		}
 	}
 
 	public class AsyncOperation

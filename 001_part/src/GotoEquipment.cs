@@ -1,0 +1,22 @@
+/// <summary>
+/// Registers the chain fade out, show the equipment screen, fade in.
+/// </summary>
+[System.Serializable]
+public class GotoEquipment : GameState
+{
+	public override void enter(GameController p_gameController)
+	{
+		base.enter(p_gameController);
+		p_gameController.connectState(GameState.GOTO_EQUIPMENT, GameState.FADE_OUT_STATE);
+		p_gameController.connectState(GameState.FADE_OUT_STATE, GameState.SCREEN_EQUIPMENTSCREEN);
+		p_gameController.connectState(GameState.SCREEN_EQUIPMENTSCREEN, GameState.FADE_IN_STATE);
+	}
+
+	public override void update(GameController p_gameController, int p_time)
+	{
+		base.update(p_gameController, p_time);
+		string next = p_gameController.takeState(GameState.GOTO_EQUIPMENT);
+		if (null != next)
+			p_gameController.changeState(next);
+	}
+}

@@ -1,0 +1,22 @@
+/// <summary>
+/// Registers the chain fade out, show the lineup (the manage team screen), fade in.
+/// </summary>
+[System.Serializable]
+public class GotoLineup : GameState
+{
+	public override void enter(GameController p_gameController)
+	{
+		base.enter(p_gameController);
+		p_gameController.connectState(GameState.GOTO_LINEUP, GameState.FADE_OUT_STATE);
+		p_gameController.connectState(GameState.FADE_OUT_STATE, GameState.SCREEN_MANAGETEAM);
+		p_gameController.connectState(GameState.SCREEN_MANAGETEAM, GameState.FADE_IN_STATE);
+	}
+
+	public override void update(GameController p_gameController, int p_time)
+	{
+		base.update(p_gameController, p_time);
+		string next = p_gameController.takeState(GameState.GOTO_LINEUP);
+		if (null != next)
+			p_gameController.changeState(next);
+	}
+}

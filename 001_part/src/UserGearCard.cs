@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// A gear card the user owns.
+/// </summary>
+[Serializable]
+public class UserGearCard : GearCard
+{
+	public UserGearCard()
+	{
+	}
+}
