@@ -11,17 +11,9 @@ public class CallableDelegate : ICallable {
 
 	/// <summary>
 	/// A method passed where a callable is expected: it gets as many of the call's arguments as it
-	/// takes, missing ones as null.
+	/// takes, missing ones as null (see UICallable).
 	/// </summary>
-	public CallableDelegate(Delegate p_target) : this(args => p_target.DynamicInvoke(fit(args, p_target.Method.GetParameters().Length))) {
-	}
-
-	private static object[] fit(object[] p_args, int p_count) {
-		object[] args = new object[p_count];
-		if (null != p_args) {
-			Array.Copy(p_args, args, Math.Min(p_count, p_args.Length));
-		}
-		return args;
+	public CallableDelegate(Delegate p_target) : this(new UICallable(p_target).Call) {
 	}
 
 	public object Call(object[] args) {

@@ -639,8 +639,8 @@ public class SplashScreen : UIContainer
     }
 
     /// <summary>
-    /// Wraps a C# delegate so it can be passed to the Boo-style UI callbacks. The call arguments
-    /// are forwarded as they are through DynamicInvoke.
+    /// Wraps a C# delegate so it can be passed to the Boo-style UI callbacks. The target gets as
+    /// many of the call arguments as it takes (a button passes itself to a no-argument handler).
     /// </summary>
     private sealed class CallableAdapter : ICallable
     {
@@ -653,7 +653,7 @@ public class SplashScreen : UIContainer
 
         public object Call(object[] args)
         {
-            return m_target.DynamicInvoke(args);
+            return new UICallable(m_target).Call(args);
         }
     }
 }

@@ -9,6 +9,9 @@ public class GameHost
 {
 	public const float FRAME_TIME = 1f / 30f;
 
+	/// <summary>Real milliseconds each frame lasts, so that the server's answers arrive as the frames go by.</summary>
+	public int m_frameMilliseconds = 33;
+
 	private Game m_game;
 	private List<Event> m_events = new List<Event>();
 	private List<GUIDrawn> m_screen = new List<GUIDrawn>();
@@ -114,8 +117,9 @@ public class GameHost
 
 	private void frame()
 	{
+		System.Threading.Thread.Sleep(m_frameMilliseconds);
 		Engine.step(FRAME_TIME);
-		m_game.Update();
+		run(m_game.Update);
 		// Unity sends a Layout event before each input event and the Repaint.
 		List<Event> events = m_events;
 		m_events = new List<Event>();
@@ -123,7 +127,7 @@ public class GameHost
 		{
 			onGUI(EventType.Layout);
 			Event.current = e;
-			m_game.OnGUI();
+			run(m_game.OnGUI);
 		}
 		onGUI(EventType.Layout);
 		GUI.s_drawn.Clear();
@@ -137,6 +141,19 @@ public class GameHost
 		e.type = p_type;
 		e.mousePosition = m_mouse;
 		Event.current = e;
-		m_game.OnGUI();
+		run(m_game.OnGUI);
+	}
+
+	/// <summary>As Unity does, an exception in a script is logged and the frame goes on.</summary>
+	private static void run(System.Action p_method)
+	{
+		try
+		{
+			p_method();
+		}
+		catch (System.Exception e)
+		{
+			Debug.Log(e);
+		}
 	}
 }

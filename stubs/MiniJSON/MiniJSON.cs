@@ -1,5 +1,5 @@
 // Replaces the MiniJSON library the game bundles (class MiniJSON.MiniJSON): JSON text to and from
-// Hashtable / ArrayList / string / double / bool / null. Parsing is handed on to System.Text.Json.
+// Hashtable / ArrayList (as UnityScript.Lang.Array) / string / double / bool / null. Parsing is handed on to System.Text.Json.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -66,7 +66,8 @@ namespace MiniJSON
 					}
 					return table;
 				case JsonValueKind.Array:
-					ArrayList list = new ArrayList();
+					// UnityScript's Array is an ArrayList, so callers may take a list as either.
+					ArrayList list = new UnityScript.Lang.Array();
 					foreach (JsonElement item in p_element.EnumerateArray())
 					{
 						list.Add(toValue(item));

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace UnityScript.Lang
 {
 	[Serializable]
-	public class Array : CollectionBase
+	public class Array : ArrayList
 	{
 		public Array()
 		{
@@ -15,14 +15,14 @@ namespace UnityScript.Lang
 
 		public Array(params object[] p_items)
 		{
-			InnerList.AddRange(p_items);
+			AddRange(p_items);
 		}
 
 		public Array(IEnumerable p_items)
 		{
 			foreach (object item in p_items)
 			{
-				InnerList.Add(item);
+				base.Add(item);
 			}
 		}
 
@@ -33,34 +33,29 @@ namespace UnityScript.Lang
 		}
 
 		/// <summary>Setting an index past the end grows the list, filling the gap with null.</summary>
-		public object this[int p_index]
+		public override object this[int p_index]
 		{
-			get { return InnerList[p_index]; }
+			get { return base[p_index]; }
 			set
 			{
-				while (InnerList.Count <= p_index)
+				while (Count <= p_index)
 				{
-					InnerList.Add(null);
+					base.Add(null);
 				}
-				InnerList[p_index] = value;
+				base[p_index] = value;
 			}
 		}
 
 		public int length
 		{
-			get { return InnerList.Count; }
-		}
-
-		public void Add(object p_value)
-		{
-			InnerList.Add(p_value);
+			get { return base.Count; }
 		}
 
 		/// <summary>Appends the value and returns the new length.</summary>
 		public int Push(object p_value)
 		{
-			InnerList.Add(p_value);
-			return InnerList.Count;
+			base.Add(p_value);
+			return base.Count;
 		}
 
 		public int push(object p_value)
@@ -71,9 +66,9 @@ namespace UnityScript.Lang
 		/// <summary>Removes and returns the last element.</summary>
 		public object Pop()
 		{
-			int last = InnerList.Count - 1;
-			object value = InnerList[last];
-			InnerList.RemoveAt(last);
+			int last = base.Count - 1;
+			object value = base[last];
+			base.RemoveAt(last);
 			return value;
 		}
 
@@ -85,8 +80,8 @@ namespace UnityScript.Lang
 		/// <summary>Removes and returns the first element.</summary>
 		public object Shift()
 		{
-			object value = InnerList[0];
-			InnerList.RemoveAt(0);
+			object value = base[0];
+			base.RemoveAt(0);
 			return value;
 		}
 
@@ -98,8 +93,8 @@ namespace UnityScript.Lang
 		/// <summary>Puts the values at the front, in the order given, and returns the new length.</summary>
 		public int Unshift(params object[] p_items)
 		{
-			InnerList.InsertRange(0, p_items);
-			return InnerList.Count;
+			base.InsertRange(0, p_items);
+			return base.Count;
 		}
 
 		public int unshift(params object[] p_items)
@@ -107,24 +102,18 @@ namespace UnityScript.Lang
 			return Unshift(p_items);
 		}
 
-		/// <summary>Removes the first element equal to the value.</summary>
-		public void Remove(object p_value)
-		{
-			InnerList.Remove(p_value);
-		}
-
 		/// <summary>A new Array with this one's elements followed by the given ones; neither changes.</summary>
 		public Array Concat(ICollection p_items)
 		{
-			Array result = new Array((IEnumerable)InnerList);
-			result.InnerList.AddRange(p_items);
+			Array result = new Array((IEnumerable)this);
+			result.AddRange(p_items);
 			return result;
 		}
 
 		/// <summary>Sorts in place; the comparer returns less than, equal to or more than zero.</summary>
 		public void sort(Comparison<object> p_comparer)
 		{
-			InnerList.Sort(Comparer<object>.Create(p_comparer));
+			Sort(Comparer<object>.Create(p_comparer));
 		}
 	}
 }

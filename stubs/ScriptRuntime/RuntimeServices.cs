@@ -167,12 +167,34 @@ namespace Boo.Lang.Runtime
 			{
 				return Convert.ChangeType(p_value, p_toType, CultureInfo.InvariantCulture);
 			}
+			if (p_toType == typeof(ICallable) && p_value is Delegate)
+			{
+				return new DelegateCallable((Delegate)p_value);
+			}
 			MethodInfo conversion = FindConversion(p_value.GetType(), p_toType);
 			if (null != conversion)
 			{
 				return conversion.Invoke(null, new object[] { p_value });
 			}
 			return p_value;
+		}
+
+		/// <summary>A method coerced to a callable: it gets as many of the call's arguments as it takes, missing ones as null.</summary>
+		private class DelegateCallable : ICallable
+		{
+			private Delegate m_target;
+
+			public DelegateCallable(Delegate p_target)
+			{
+				m_target = p_target;
+			}
+
+			public object Call(object[] p_args)
+			{
+				object[] args = new object[m_target.Method.GetParameters().Length];
+				System.Array.Copy(p_args, args, Math.Min(args.Length, p_args.Length));
+				return m_target.DynamicInvoke(args);
+			}
 		}
 
 		private static bool IsNumeric(object p_value)
