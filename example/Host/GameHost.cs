@@ -30,6 +30,12 @@ public class GameHost
 		get { return m_game; }
 	}
 
+	/// <summary>What the last Repaint pass drew.</summary>
+	public List<GUIDrawn> drawn
+	{
+		get { return m_screen; }
+	}
+
 	public bool quit
 	{
 		get { return Application.s_quit; }

@@ -58,6 +58,19 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>For a host that starts the game again in the same process: forgets every GameObject, coroutine, queued answer and held input, as a new player process would.</summary>
+		public static void reset()
+		{
+			GameObject.s_objects.Clear();
+			s_coroutines.Clear();
+			s_answers.Clear();
+			Input.s_keys.Clear();
+			System.Array.Clear(Input.s_mouseButtons, 0, Input.s_mouseButtons.Length);
+			Input.latch();
+			Input.latch();
+			Application.s_quit = false;
+		}
+
 		internal static Coroutine start(IEnumerator p_routine)
 		{
 			Coroutine coroutine = new Coroutine();

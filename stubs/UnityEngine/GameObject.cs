@@ -84,7 +84,7 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		private static List<GameObject> s_objects = new List<GameObject>();
+		internal static List<GameObject> s_objects = new List<GameObject>();
 
 		private List<Component> m_components = new List<Component>();
 		private Transform m_transform;
