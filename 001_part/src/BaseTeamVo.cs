@@ -23,6 +23,8 @@ public class BaseTeamVo
 	public BaseTeamVo()
 	{
 		m_teamName = string.Empty;
+		// A team not yet created starts at the first level.
+		m_level = 1;
 	}
 
 	public virtual void assignVo(Hashtable p_vo)

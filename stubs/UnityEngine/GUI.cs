@@ -73,7 +73,9 @@ namespace UnityEngine
 		public static Color color = Color.white;
 		public static bool enabled = true;
 
+		/// <summary>Each open group's origin and its visible part (the group's rect cut by the enclosing groups), before the matrix.</summary>
 		private static List<Vector2> s_groups = new List<Vector2>();
+		private static List<Rect> s_clips = new List<Rect>();
 
 		internal static void reset()
 		{
@@ -81,6 +83,7 @@ namespace UnityEngine
 			color = Color.white;
 			enabled = true;
 			s_groups.Clear();
+			s_clips.Clear();
 		}
 
 		internal static Vector2 groupOffset
@@ -90,12 +93,23 @@ namespace UnityEngine
 
 		public static void BeginGroup(Rect p_position)
 		{
-			s_groups.Add(groupOffset + new Vector2(p_position.x, p_position.y));
+			Rect rect = new Rect(groupOffset.x + p_position.x, groupOffset.y + p_position.y, p_position.width, p_position.height);
+			s_groups.Add(new Vector2(rect.x, rect.y));
+			s_clips.Add(s_clips.Count > 0 ? clip(rect, s_clips[s_clips.Count - 1]) : rect);
 		}
 
 		public static void EndGroup()
 		{
 			s_groups.RemoveAt(s_groups.Count - 1);
+			s_clips.RemoveAt(s_clips.Count - 1);
+		}
+
+		/// <summary>The part of p_rect inside p_clip (width or height 0 or less when none is).</summary>
+		private static Rect clip(Rect p_rect, Rect p_clip)
+		{
+			float x = Math.Max(p_rect.x, p_clip.x);
+			float y = Math.Max(p_rect.y, p_clip.y);
+			return new Rect(x, y, Math.Min(p_rect.xMax, p_clip.xMax) - x, Math.Min(p_rect.yMax, p_clip.yMax) - y);
 		}
 
 		internal static Vector2 toGuiSpace(Vector2 p_screen)
@@ -108,15 +122,20 @@ namespace UnityEngine
 			return local - groupOffset;
 		}
 
+		/// <summary>The rect on screen: placed in its groups, cut to them, then through the matrix.</summary>
 		private static Rect toScreen(Rect p_rect)
 		{
-			Vector2 offset = groupOffset;
+			Rect rect = new Rect(groupOffset.x + p_rect.x, groupOffset.y + p_rect.y, p_rect.width, p_rect.height);
+			if (s_clips.Count > 0)
+			{
+				rect = clip(rect, s_clips[s_clips.Count - 1]);
+			}
 			float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
 			for (int i = 0; i < 4; i++)
 			{
 				Vector3 corner = matrix.MultiplyPoint3x4(new Vector3(
-					offset.x + p_rect.x + (i % 2 == 0 ? 0f : p_rect.width),
-					offset.y + p_rect.y + (i < 2 ? 0f : p_rect.height), 0f));
+					rect.x + (i % 2 == 0 ? 0f : rect.width),
+					rect.y + (i < 2 ? 0f : rect.height), 0f));
 				minX = Math.Min(minX, corner.x);
 				minY = Math.Min(minY, corner.y);
 				maxX = Math.Max(maxX, corner.x);
@@ -125,11 +144,20 @@ namespace UnityEngine
 			return new Rect(minX, minY, maxX - minX, maxY - minY);
 		}
 
+		/// <summary>Draws wholly outside the open groups are not shown, so not recorded.</summary>
 		private static void record(string p_kind, string p_text, Rect p_rect)
 		{
 			if (null == Event.current || Event.current.type != EventType.Repaint)
 			{
 				return;
+			}
+			if (s_clips.Count > 0)
+			{
+				Rect visible = clip(new Rect(groupOffset.x + p_rect.x, groupOffset.y + p_rect.y, p_rect.width, p_rect.height), s_clips[s_clips.Count - 1]);
+				if (visible.width <= 0f || visible.height <= 0f)
+				{
+					return;
+				}
 			}
 			GUIDrawn drawn = new GUIDrawn();
 			drawn.kind = p_kind;
