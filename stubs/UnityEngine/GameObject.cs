@@ -148,11 +148,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponent<T>() where T : Component
-		{
-			return GetComponent(typeof(T)) as T;
-		}
-
 		/// <summary>This object's components of the type, then its children's, depth first.</summary>
 		public Component[] GetComponentsInChildren(Type p_type)
 		{
