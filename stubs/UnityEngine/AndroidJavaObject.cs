@@ -7,8 +7,8 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Settings (environment variables): GAME_CHANNEL (default "Android"), GAME_VERSION ("1.0.0"),
-	/// GAME_SERVER_NAME ("local"), GAME_ACCOUNT (the portal account that signs in; unset: the user
-	/// closes the sign-in page). Payment pages and the Huawei pay dialog are always closed by the
+	/// GAME_SERVER_NAME ("local"), GAME_ACCOUNT (the portal account that signs in; unset: a guest account
+	/// of the device). Payment pages and the Huawei pay dialog are always closed by the
 	/// user: nothing is ever paid.
 	/// </summary>
 	public class AndroidJavaObject
@@ -82,17 +82,18 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>A payment page is closed by the user; a sign-in page signs in GAME_ACCOUNT, or is closed by the user when it is not set.</summary>
+		/// <summary>A payment page is closed by the user; a sign-in page signs in GAME_ACCOUNT, or a guest account of this device when it is not set.</summary>
 		private void openPage(string p_url)
 		{
-			string account = setting("GAME_ACCOUNT", null);
-			if (p_url.Contains("payment") || null == account)
+			if (p_url.Contains("payment"))
 			{
 				answer("CallbackFunc", "__CLOSEDBYUSER__");
 				return;
 			}
+			string account = setting("GAME_ACCOUNT", null);
+			string userId = null == account ? "guest-" + SystemInfo.deviceUniqueIdentifier : account;
 			answer("CallbackFunc", JsonSerializer.Serialize(new Dictionary<string, string> {
-				{ "userId", account }, { "userName", account }, { "token", account } }));
+				{ "userId", userId }, { "userName", account ?? "Guest" }, { "token", userId } }));
 		}
 
 		private static string requestId(string p_json)
