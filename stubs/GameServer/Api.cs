@@ -31,6 +31,9 @@ public partial class Api
 	public const int SCOUT_NO_COIN = 10002;
 	public const int GIFT_CODE_NOT_EXIST = 8100;
 	public const int GIFT_CODE_USED = 8101;
+	public const int TEAM_NO_DIAMOND = 10001;
+	public const int TEAM_EDIT_VIP = 3;
+	public const int TEAM_EDIT_DIAMONDS = 500;
 
 	private State m_state;
 	private string m_baseUrl;
@@ -450,22 +453,38 @@ public partial class Api
 	// ---- team ----
 
 	/// <summary>
-	/// A name is free unless another team of the league already has it.
+	/// A name is free unless another team already has it: on this one-player server the other teams
+	/// are the league's own (NPC_TEAMS), matched without regard to letter case.
 	/// </summary>
-	private object checkTeamName(Request p_request)
+	private static bool nameFree(string p_name)
 	{
-		string name = (p_request.text("teamName") ?? string.Empty).Trim();
-		bool free = name.Length > 0 && name.Length <= 16 && !Array.Exists(NPC_TEAMS, t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
-		return ok(free);
+		return p_name.Length > 0 && p_name.Length <= 16 && !Array.Exists(NPC_TEAMS, t => string.Equals(t, p_name, StringComparison.OrdinalIgnoreCase));
 	}
 
+	private object checkTeamName(Request p_request)
+	{
+		return ok(nameFree((p_request.text("teamName") ?? string.Empty).Trim()));
+	}
+
+	/// <summary>
+	/// Creating the team is free; changing it later needs VIP level TEAM_EDIT_VIP and costs
+	/// TEAM_EDIT_DIAMONDS (status TEAM_NO_DIAMOND when short, as CreateTeamScreen.onFinish reads).
+	/// </summary>
 	private object updateTeam(Request p_request)
 	{
 		if (!m_state.hasUser)
 			return noUser();
 		string name = (p_request.text("teamName") ?? string.Empty).Trim();
-		if (name.Length == 0)
+		if (!nameFree(name))
 			return ok(false);
+		if (null != m_state.teamName)
+		{
+			if (m_state.vipLevel < TEAM_EDIT_VIP)
+				return fail(VIP_LEVEL_NOT_ENOUGH);
+			if (m_state.diamonds < TEAM_EDIT_DIAMONDS)
+				return fail(TEAM_NO_DIAMOND);
+			m_state.diamonds -= TEAM_EDIT_DIAMONDS;
+		}
 		m_state.teamName = name;
 		m_state.logoId = p_request.number("logoId", m_state.logoId);
 		m_state.primaryColor = p_request.number("primaryColor", m_state.primaryColor);

@@ -119,6 +119,12 @@ namespace UnityEngine
 			float x = p_screen.x - matrix.m03;
 			float y = p_screen.y - matrix.m13;
 			Vector2 local = new Vector2((matrix.m11 * x - matrix.m01 * y) / det, (matrix.m00 * y - matrix.m10 * x) / det);
+			// As in Unity, outside the visible part of the open groups the mouse is far away, so what
+			// a group clips takes no input.
+			if (s_clips.Count > 0 && !s_clips[s_clips.Count - 1].Contains(local))
+			{
+				return new Vector2(-10000f, -10000f);
+			}
 			return local - groupOffset;
 		}
 
