@@ -986,9 +986,10 @@ using UnityScript.Lang;
 
 			public object Call(object[] p_args)
 			{
-				// DynamicInvoke needs p_args to match the wrapped delegate's parameters in count
-				// and type, or the call throws.
-				return m_method.DynamicInvoke(p_args);
+				// The method gets as many of the call's arguments as it takes, as Boo's callables do.
+				object[] args = new object[m_method.Method.GetParameters().Length];
+				System.Array.Copy(p_args, args, Math.Min(args.Length, p_args.Length));
+				return m_method.DynamicInvoke(args);
 			}
 		}
 

@@ -280,7 +280,7 @@ public partial class Api
 		server["serverURL"] = m_baseUrl;
 		server["serverSubURL"] = string.Empty;
 		server["noticeURL"] = string.Empty;
-		server["payment"] = 0;
+		server["payment"] = 1;	//money purchases go to the channel's pay page, which never pays
 		List<object> urls = new List<object>();
 		urls.Add(new Vo { { "urlName", "GP_API" }, { "urlPath", m_baseUrl + "/gameportal" } });
 		urls.Add(new Vo { { "urlName", "GP_APPKEY" }, { "urlPath", "local" } });

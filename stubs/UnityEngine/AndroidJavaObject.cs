@@ -73,8 +73,9 @@ namespace UnityEngine
 					answer("CallbackFunc", "__CLOSENOTICE__");
 					break;
 				case "com.garririx.huaweipay.MyHuaweiPayHelper.initHuawei":
+					// Closed by the user: a result with an empty sign, which the game takes as not paid.
 					answer("CallbackFunc", JsonSerializer.Serialize(new Dictionary<string, string> {
-						{ "requestId", requestId(Convert.ToString(p_args[0])) }, { "returnCode", "30000" }, { "errMsg", "closed by user" } }));
+						{ "params", string.Empty }, { "requestId", requestId(Convert.ToString(p_args[0])) }, { "sign", string.Empty }, { "returnCode", "30000" }, { "errMsg", "closed by user" } }));
 					break;
 				case "com.tuisongbao.android.unity.PushYunProxy.registerChannel":
 					Engine.answer(m_set["ListenerName"], "onRegisteredForPushNotifications", "push-" + SystemInfo.deviceUniqueIdentifier);
