@@ -1,0 +1,97 @@
+using System.Linq;
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+public class PlatformTests
+{
+	[Fact]
+	public void TheQuitPopupClosesItselfAfterFiveSecondsAndTheNextEscapeShowsItAgain()
+	{
+		using (GameSession session = new GameSession())
+		{
+			session.login();
+			string quit = Localization.getString("TXT_LABEL_QUITSURE");
+			session.host.key(KeyCode.Escape);
+			session.host.wait(140);
+			Assert.True(session.shows(quit));
+			session.host.wait(15);
+			Assert.False(session.shows(quit));
+
+			session.host.key(KeyCode.Escape);
+			Assert.True(session.shows(quit));
+			Assert.False(session.host.quit);
+		}
+	}
+
+	[Fact]
+	public void OnResumeTheEnergyIsRefreshedAndThe3DProfileReloaded()
+	{
+		using (GameSession session = new GameSession())
+		{
+			session.login();
+			TutorialTests.createTeam(session);
+			session.game.user.setCurrEnergy(0);
+			// The scene a match builds, with the team's 3D profile.
+			session.game.getRoot3D().load3D(session.game.getMatch().humanTeam);
+			while (!Chunk3D.completed())
+			{
+				Chunk3D.loading();
+			}
+			// As Unity sends them when the app goes to the background and comes back.
+			session.game.OnApplicationFocus(false);
+			session.game.OnApplicationPause(true);
+			session.game.OnApplicationPause(false);
+			session.game.OnApplicationFocus(true);
+			session.waitFor("30 / 30");
+			Assert.True(session.game.getRoot3D().isReloaded);
+		}
+	}
+
+	[Fact]
+	public void AShareReportsSuccessAndSendsTheShareTask()
+	{
+		using (GameSession session = new GameSession())
+		{
+			session.login();
+			TutorialTests.createTeam(session);
+			// What the assistant's achievement share button calls.
+			session.game.onShare("Coach of Hoopers just earned an achievement");
+			session.waitFor(Localization.getString("TXT_SHARE_SUCCESS"));
+
+			string answer = null;
+			ServiceLayer.getService().getActivitys(new Hashtable(), new ServiceCallback((string p_answer) => { answer = p_answer; }));
+			for (int i = 0; i < 300 && null == answer; i++)
+			{
+				session.host.wait(1);
+			}
+			ArrayList activities = (((MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable)["response"] as Hashtable)["activityVos"] as ArrayList;
+			Hashtable share = activities.ToArray().First(a => 12 == System.Convert.ToInt32((a as Hashtable)["taskId"])) as Hashtable;
+			Assert.Equal(1, System.Convert.ToInt32(share["times"]));
+		}
+	}
+
+	[Fact]
+	public void TheDeviceRegistersForPushAtStart()
+	{
+		// The push proxy is set up once a process, as in Unity: this test is the process's first game.
+		typeof(Game).GetField("pushYun", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		using (GameSession session = new GameSession())
+		{
+			session.host.wait(30);
+			Assert.Equal("push-" + SystemInfo.deviceUniqueIdentifier, session.game.deviceToken);
+		}
+	}
+
+	[Fact]
+	public void TheAnalyticsSessionStartsWithTheUserAtLogin()
+	{
+		using (GameSession session = new GameSession())
+		{
+			AeAgent.s_calls.Clear();
+			session.login();
+			Assert.Equal("_setUserId", AeAgent.s_calls[0][0]);
+			Assert.Equal("_startSession", AeAgent.s_calls[1][0]);
+		}
+	}
+}
