@@ -43,7 +43,12 @@ public class PlatformTests
 			session.game.OnApplicationPause(true);
 			session.game.OnApplicationPause(false);
 			session.game.OnApplicationFocus(true);
-			session.waitFor("30 / 30");
+			for (int i = 0; i < 300 && 0 == session.game.user.currEnergy; i++)
+			{
+				session.host.wait(1);
+			}
+			session.host.wait(10);
+			Assert.Equal(30, session.game.user.currEnergy);
 			Assert.True(session.game.getRoot3D().isReloaded);
 		}
 	}
