@@ -61,9 +61,9 @@ public class NewUser : NoOverScreens {
 					// marker.
 					btn.addClickCallback(toSeason, true);
 					centerOnButton(btn);
+					screen.addElementFront(m_indicator);
 				}
 			}
-			screen.addElementFront(m_indicator);
 			m_step = WAIT_LANDING;
 		}
 		else if(ENTER_SEASON == m_step) {
