@@ -280,6 +280,7 @@ public class Match : ScriptableObject
 			if (m_inactivityMS >= INACTIVITY_MS)
 			{
 				m_inactivityRunning = false;
+				hideHumanButtons();
 				m_timeBar.fill();
 			}
 		}
@@ -652,7 +653,8 @@ public class Match : ScriptableObject
 	}
 
 	/// <summary>
-	/// Takes the tags down once a decision is resolved.
+	/// Takes the tags down once a decision is resolved; a tag the user pressed stays up (pressed)
+	/// until the inactivity clock runs out.
 	/// </summary>
 	public virtual void closeDecision()
 	{
@@ -661,6 +663,23 @@ public class Match : ScriptableObject
 		{
 			m_decisionOffense.fastBreak = false;
 		}
+		List<Player> players = m_humanTeam.courtPlayers;
+		for (int i = 0; i < players.Count; i++)
+		{
+			Button[] buttons = players[i].buttons;
+			for (int j = 0; j < buttons.Length; j++)
+			{
+				if (buttons[j].pressed)
+				{
+					return;
+				}
+			}
+		}
+		hideHumanButtons();
+	}
+
+	private void hideHumanButtons()
+	{
 		List<Player> players = m_humanTeam.courtPlayers;
 		for (int i = 0; i < players.Count; i++)
 		{
@@ -678,6 +697,7 @@ public class Match : ScriptableObject
 			closeDecision();
 		}
 		m_inactivityRunning = false;
+		hideHumanButtons();
 		m_timeBar.fill();
 	}
 

@@ -287,5 +287,8 @@ namespace UnityEngine
 		public static int Range(int p_min, int p_max) { return p_max > p_min ? s_random.Next(p_min, p_max) : p_min; }
 
 		public static float Range(float p_min, float p_max) { return p_min + (float)s_random.NextDouble() * (p_max - p_min); }
+
+		/// <summary>Restarts the sequence from a seed, as Unity's Random.InitState does.</summary>
+		public static void InitState(int p_seed) { s_random = new System.Random(p_seed); }
 	}
 }

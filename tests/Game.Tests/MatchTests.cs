@@ -1,0 +1,156 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class MatchTests
+{
+	/// <summary>A new guest's team, then League, Quick Start: the season screen with its Play button.</summary>
+	private static void toSeason(GameSession p_session)
+	{
+		p_session.login();
+		p_session.waitFor(Localization.getString("TXT_TITLE_CREATETEAM"));
+		p_session.host.tap(230, 185);
+		p_session.host.wait(5);
+		p_session.host.text("Hoopers");
+		p_session.host.wait(10);
+		p_session.tap(Localization.getString("TXT_BUTTON_SAVE"));
+		p_session.waitFor(Localization.getString("TXT_BUTTON_CONFIRM"));
+		p_session.tap(Localization.getString("TXT_BUTTON_CONFIRM"));
+		p_session.waitFor("League");
+		p_session.tap("League");
+		p_session.waitFor(Localization.getString("TXT_BUTTON_QUICKSTART"));
+		p_session.tap(Localization.getString("TXT_BUTTON_QUICKSTART"));
+		p_session.waitFor(Localization.getString("TXT_BUTTON_PLAY"));
+	}
+
+	/// <summary>
+	/// Plays until the results window: taps a tag at each decision, closes the tutorial's tips and
+	/// the half-time window. True when the half-time window was seen.
+	/// </summary>
+	private static bool playToEnd(GameSession p_session)
+	{
+		bool halftime = false;
+		for (int i = 0; i < 200 && !p_session.shows(Localization.getString("TXT_LABEL_ENDGAME")); i++)
+		{
+			p_session.host.wait(30);
+			foreach (string tag in new string[] { "SHOOT", "PASS", "DEFEND" })
+			{
+				if (p_session.shows(tag))
+				{
+					p_session.tap(tag);
+					break;
+				}
+			}
+			p_session.host.wait(5);
+			if (p_session.shows("UIData/Tutorial/Tip_Background"))
+			{
+				p_session.host.tap(710, 440);
+			}
+			if (p_session.shows(Localization.getString("TXT_BUTTON_CONTINUE")))
+			{
+				halftime |= p_session.shows(Localization.getString("TXT_LABEL_HALFTIME"));
+				p_session.tap(Localization.getString("TXT_BUTTON_CONTINUE"));
+			}
+		}
+		return halftime;
+	}
+
+	[Fact]
+	public void ALeagueMatchRunsBothHalvesPaysItsRewardsAndLeadsBackToTheStadium()
+	{
+		using (GameSession s = new GameSession())
+		{
+			toSeason(s);
+			UnityEngine.Random.InitState(7);
+			int coins = s.game.user.wallet.igc;
+			s.tap(Localization.getString("TXT_BUTTON_PLAY"));
+			s.waitFor("Pause");
+			Assert.Equal(25, s.game.user.currEnergy);
+
+			Assert.True(playToEnd(s));
+			Match match = s.game.getMatch();
+			Assert.True(match.period >= 2);
+			Assert.True(s.shows("00:00"));
+			foreach (Team team in new Team[] { match.humanTeam, match.aiTeam })
+			{
+				int points = 0;
+				foreach (Player player in team.courtPlayers)
+				{
+					points += player.statistics.points;
+				}
+				Assert.Equal(team.score, points);
+				Assert.Equal(team.score, team.statistics.points);
+			}
+
+			s.tap(Localization.getString("TXT_BUTTON_BACK"));
+			s.waitFor(Localization.getString("TXT_LABEL_TAPTOCONTINUE"));
+			Hashtable reward = match.endMatchVo["matchReward"] as Hashtable;
+			Assert.Equal(coins + int.Parse(reward["coins"].ToString()), s.game.user.wallet.igc);
+			Assert.Equal(1, s.game.user.teamVo.win + s.game.user.teamVo.loss);
+			s.tap(Localization.getString("TXT_LABEL_TAPTOCONTINUE"));
+			s.waitFor(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			s.tap(Localization.getString("TXT_BUTTON_BACK"));
+			s.waitFor("25 / 30");
+			Assert.True(s.shows("League"));
+		}
+	}
+
+	[Fact]
+	public void PlayWithoutEnoughEnergyShowsTheOutOfEnergyPopup()
+	{
+		using (GameSession s = new GameSession())
+		{
+			toSeason(s);
+			s.game.user.currEnergy = s.game.user.energySpend - 1;
+			s.tap(Localization.getString("TXT_BUTTON_PLAY"));
+			s.waitFor(Localization.getString("TXT_LABEL_NOMOREENERGY"));
+			s.host.wait(30);
+			Assert.False(s.shows("Pause"));
+		}
+	}
+
+	[Fact]
+	public void AHalfIsOneRealMinuteOfTwelveGameMinutes()
+	{
+		Clock clock = new Clock();
+		clock.setTime(1, 0, 12, 0);
+		clock.start();
+		clock.update(30000);
+		Assert.Equal(6, clock.minutesSim);
+		Assert.False(clock.isExpired());
+		Assert.Equal(500, clock.update(30500));
+		Assert.True(clock.isExpired());
+		Assert.Equal(0, clock.minutesSim);
+	}
+
+	[Fact]
+	public void AShotCountsItsTryAndOnlyAMadeOneScores()
+	{
+		PlayerStatistics stats = new PlayerStatistics();
+		stats.recordShot(3, true, false);
+		stats.recordShot(2, false, true);
+		Assert.Equal(3, stats.points);
+		Assert.Equal(2, stats.attemptedFieldGoals);
+		Assert.Equal(1, stats.successfulFieldGoals);
+		Assert.Equal(1, stats.attemptedThreePointers);
+		Assert.Equal(1, stats.successfulThreePointers);
+		Assert.Equal(1, stats.attemptedDunks);
+		Assert.Equal(0, stats.successfulDunks);
+	}
+
+	[Fact]
+	public void TheSuccessRollComparesARandomValueWithTheRate()
+	{
+		ProbabilityCalculator calc = ProbabilityCalculator.instance();
+		for (int i = 0; i < 50; i++)
+		{
+			Assert.False(calc.successRoll("never", 0, 9));
+			Assert.True(calc.successRoll("always", 1.01, 9));
+		}
+		UnityEngine.Random.InitState(3);
+		float roll = UnityEngine.Random.value;
+		UnityEngine.Random.InitState(3);
+		Assert.Equal(roll < 0.5, calc.successRoll("even", 0.5, 9));
+	}
+}
