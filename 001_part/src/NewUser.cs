@@ -63,7 +63,8 @@ public class NewUser : NoOverScreens {
 					centerOnButton(btn);
 				}
 			}
-			screen.addElementFront(m_indicator);
+			// The stadium has no game button: then there is no indicator, only the tip.
+			if(null != m_indicator) screen.addElementFront(m_indicator);
 			m_step = WAIT_LANDING;
 		}
 		else if(ENTER_SEASON == m_step) {

@@ -13,6 +13,10 @@ public class VisualButton : UIWindow
 	[System.NonSerialized]
 	public static VisualButton s_currButton = null; 
 	
+	public VisualButton() : this(true)
+	{
+	}
+
 	public VisualButton( bool p_init ) : base()
 	{
 		m_callbacks = new Array();
