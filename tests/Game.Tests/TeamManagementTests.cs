@@ -1,0 +1,51 @@
+using System.Collections;
+using Xunit;
+
+public class TeamManagementTests
+{
+	private static string text(string p_key)
+	{
+		return Localization.getString(p_key);
+	}
+
+	/// <summary>A new player with the starter roster, from the navigation bar's Lineup to the card control panel.</summary>
+	private static GameSession toPanel()
+	{
+		GameSession s = new GameSession();
+		s.login();
+		TutorialTests.createTeam(s);
+		s.tap(text("TXT_NAV_LINEUP"));
+		s.waitFor(text("TXT_BUTTON_EDITTEAM"));
+		return s;
+	}
+
+	private static bool inLineup(GameSession p_session, int p_cardId)
+	{
+		foreach (Card card in p_session.game.user.deck.lineup)
+		{
+			if (card.id == p_cardId)
+				return true;
+		}
+		return false;
+	}
+
+	[Fact]
+	public void AStarterIsSwappedWithTheBenchPlayerOfHisPositionAndTheLineupShowsHim()
+	{
+		using (GameSession s = toPanel())
+		{
+			s.tap(text("TXT_NAV_LINEUP"));
+			s.waitFor("Marcus Hill");
+			Assert.False(s.shows("Kevin Reyes"));
+			s.tap("Marcus Hill");
+			s.waitFor("Kevin Reyes");
+			s.tap("Kevin Reyes");
+			s.host.wait(5);
+			s.tap(text("TXT_BUTTON_CONFIRM"));
+			s.waitFor("UIData/Lineup/Court_Background");
+			Assert.False(s.shows("Marcus Hill"));
+			Assert.True(inLineup(s, 6));
+			Assert.False(inLineup(s, 1));
+		}
+	}
+}
