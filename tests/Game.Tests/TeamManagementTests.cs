@@ -48,4 +48,25 @@ public class TeamManagementTests
 			Assert.False(inLineup(s, 1));
 		}
 	}
+
+	[Fact]
+	public void PlayerInfoListsTheStartersFirstThenTheBenchStrongestFirstAndShowsTheChosenPlayersStats()
+	{
+		using (GameSession s = toPanel())
+		{
+			s.tap(text("TXT_BUTTON_PLAYERINFO"));
+			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.waitFor("Sam Okafor");
+			UISwipeList list = s.game.getUI().findOverScreenByName("ChooseCardPopup").getView("swipelist") as UISwipeList;
+			string order = "";
+			foreach (Card card in list.data)
+				order += card.id + " ";
+			Assert.Equal("1 2 3 4 5 8 7 6 ", order);
+			s.tap("Sam Okafor");
+			s.waitFor("0/0");
+			Assert.True(s.shows("Sam Okafor"));
+			Assert.False(s.shows(text("TXT_BUTTON_CHOOSEPLAYER")));
+		}
+	}
 }
