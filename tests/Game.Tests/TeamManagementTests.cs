@@ -65,8 +65,39 @@ public class TeamManagementTests
 			Assert.Equal("1 2 3 4 5 8 7 6 ", order);
 			s.tap("Sam Okafor");
 			s.waitFor("0/0");
+			// the stats request answers before the session ends (the service outlives a session)
+			s.host.wait(30);
 			Assert.True(s.shows("Sam Okafor"));
 			Assert.False(s.shows(text("TXT_BUTTON_CHOOSEPLAYER")));
+		}
+	}
+
+	[Fact]
+	public void EquipAllPutsTheStarterGearOnThePlayerWithItsBonusesAndTakeOffAllReturnsItToTheDeck()
+	{
+		using (GameSession s = toPanel())
+		{
+			s.tap(text("TXT_BUTTON_EQUIP"));
+			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.waitFor("Marcus Hill");
+			s.tap("Marcus Hill");
+			s.waitFor("58");
+			s.tap(text("TXT_BUTTON_EQUIPALL"));
+			s.waitFor("+2");
+			s.host.wait(30);
+			PlayerCard marcus = s.game.user.deck.lineup[0] as PlayerCard;
+			Assert.Equal("Marcus Hill", marcus.name);
+			Assert.Equal(new int[] { 9, 10, 11 }, new int[] { marcus.headCard.id, marcus.armsCard.id, marcus.shoesCard.id });
+			Assert.Equal(3, s.game.user.deck.deck.length);
+
+			s.tap(text("TXT_BUTTON_TAKEOFFALL"));
+			s.host.wait(30);
+			Assert.False(s.shows("+2"));
+			Assert.Null(marcus.headCard);
+			Assert.Equal(6, s.game.user.deck.deck.length);
+			s.tap(text("TXT_BUTTON_TAKEOFFALL"));
+			s.waitFor(text("TXT_NO_EQUIPMENTS_TO_TAKEOFF"));
 		}
 	}
 }
