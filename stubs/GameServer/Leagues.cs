@@ -102,6 +102,10 @@ public partial class Api
 		Vo vo = new Vo { { "baseId", reward.baseId }, { "cardType", 4 }, { "name", reward.name }, { "icon", reward.icon }, { "subtype", reward.subtype } };
 		vo["tier"] = Math.Min(6, 1 + p_id / 2);
 		vo["generation"] = 1;
+		Card card = new Card { cardType = 4, tier = (int)vo["tier"], generation = 1 };
+		for (int i = 0; i < 7; i++)
+			card.attrs[i] = reward.values[i] + (card.grade - 1) * 3;
+		vo["rating"] = card.rating;
 		return vo;
 	}
 

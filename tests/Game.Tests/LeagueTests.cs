@@ -1,0 +1,49 @@
+using System.Collections;
+using Xunit;
+
+/// <summary>
+/// The league jobs as a player does them from the stadium: the world map, a league's info, the
+/// standings, the season screen, joining a league, the gold cup; and the rules they rest on.
+/// </summary>
+public class LeagueTests
+{
+	/// <summary>
+	/// A new guest who has created the team "Hoopers" and stands in the stadium. The tutorial's
+	/// steps are dropped (a player who has done it), so they do not cover the screens.
+	/// </summary>
+	public static GameSession toStadium()
+	{
+		GameSession session = new GameSession();
+		session.login();
+		session.waitFor(Localization.getString("TXT_TITLE_CREATETEAM"));
+		session.host.tap(230, 185);
+		session.host.wait(5);
+		session.host.text("Hoopers");
+		session.host.wait(10);
+		session.host.tap(840, 598);
+		session.host.wait(100);
+		session.host.tap(480, 420);
+		session.game.tutorial.initialize(null);
+		session.game.tutorial.guideComplete();
+		session.waitFor(Localization.getString("TXT_NAV_LEAGUE"));
+		session.host.wait(60);
+		return session;
+	}
+
+	[Fact]
+	public void TheLeagueButtonOpensTheWorldMapWhoseLeagueShowsItsInfoAndStandings()
+	{
+		using (GameSession s = toStadium())
+		{
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor("Street League");
+			Assert.True(s.shows("City League"));
+			s.tap("Street League");
+			s.waitFor(Localization.getString("TXT_BUTTON_PROGRESS"));
+			Assert.True(s.shows("200"));
+			s.tap(Localization.getString("TXT_BUTTON_PROGRESS"));
+			s.waitFor("Desert Foxes");
+			Assert.True(s.shows("Hoopers"));
+		}
+	}
+}
