@@ -52,6 +52,10 @@ public class GetLeagueNpcInfoState : GameAPIState
 		if (statusCode == ServiceLayer.SERVER_SUCCESS)
 		{
 			m_game.getMatch().leagueInfoVo = response;
+			// The reply's league is the one being played, which a join may just have changed.
+			BaseLeagueInfoVo league = new BaseLeagueInfoVo();
+			league.assignVo(response);
+			m_game.user.currentLeague = league;
 			BaseTeamVo2 opponent = new BaseTeamVo2();
 			opponent.assignVo(response["leagueTeam"] as Hashtable);
 			m_game.user.nextOpponent = opponent;

@@ -1,4 +1,5 @@
-using System.Collections;
+using System.Collections.Generic;
+using System.Net.Http;
 using Xunit;
 
 /// <summary>
@@ -44,6 +45,57 @@ public class LeagueTests
 			s.tap(Localization.getString("TXT_BUTTON_PROGRESS"));
 			s.waitFor("Desert Foxes");
 			Assert.True(s.shows("Hoopers"));
+		}
+	}
+
+	/// <summary>
+	/// Plays out the player's league on the server as if each match had been won: the season, the
+	/// semi-final and the final (the match itself is not part of these jobs).
+	/// </summary>
+	public static void winLeague()
+	{
+		using (HttpClient client = new HttpClient())
+		{
+			string url = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") + GameServerPath.END_LEAGUE_MATCH_V2;
+			for (int i = 0; i < 12; i++)
+			{
+				FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "matchState", "{\"userTeamScore\":80,\"npcTeamScore\":60}" } });
+				client.PostAsync(url, form).Result.EnsureSuccessStatusCode();
+			}
+		}
+	}
+
+	[Fact]
+	public void StartOpensTheSeasonScreenAgainstTheNextOpponentAndComparesBothLineups()
+	{
+		using (GameSession s = toStadium())
+		{
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor("Street League");
+			s.tap("Street League");
+			s.waitFor(Localization.getString("TXT_BUTTON_START"));
+			s.tap(Localization.getString("TXT_BUTTON_START"));
+			s.waitFor("DESERT FOXES");
+			s.tap(Localization.getString("TXT_BUTTON_COMPARE"));
+			s.waitFor("Desert Foxes");
+			Assert.True(s.shows("Marcus Hill"));
+		}
+	}
+
+	[Fact]
+	public void APassedLeagueOpensTheNextOneWhichJoiningMakesTheSeasonsLeague()
+	{
+		using (GameSession s = toStadium())
+		{
+			winLeague();
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor("City League");
+			s.tap("City League");
+			s.waitFor(Localization.getString("TXT_BUTTON_JOIN"));
+			s.tap(Localization.getString("TXT_BUTTON_JOIN"));
+			s.waitFor("RIVER RAMS");
+			Assert.True(s.shows("City League"));
+			Assert.Equal(45, s.game.user.wallet.diamond);
 		}
 	}
 }
