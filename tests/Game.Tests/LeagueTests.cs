@@ -49,19 +49,36 @@ public class LeagueTests
 	}
 
 	/// <summary>
-	/// Plays out the player's league on the server as if each match had been won: the season, the
-	/// semi-final and the final (the match itself is not part of these jobs).
+	/// Tells the server that the player won the next p_matches league matches (the match itself is
+	/// not part of these jobs): 10 end the season, 12 win the playoff's final too.
 	/// </summary>
-	public static void winLeague()
+	public static void winMatches(int p_matches)
 	{
 		using (HttpClient client = new HttpClient())
 		{
 			string url = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") + GameServerPath.END_LEAGUE_MATCH_V2;
-			for (int i = 0; i < 12; i++)
+			for (int i = 0; i < p_matches; i++)
 			{
 				FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "matchState", "{\"userTeamScore\":80,\"npcTeamScore\":60}" } });
 				client.PostAsync(url, form).Result.EnsureSuccessStatusCode();
 			}
+		}
+	}
+
+	[Fact]
+	public void AfterTheSeasonTheStandingsButtonShowsThePlayoffBracket()
+	{
+		using (GameSession s = toStadium())
+		{
+			winMatches(10);
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor("Street League");
+			s.tap("Street League");
+			s.waitFor(Localization.getString("TXT_BUTTON_PROGRESS"));
+			s.tap(Localization.getString("TXT_BUTTON_PROGRESS"));
+			s.waitFor("Hoopers");
+			Assert.True(s.shows("?"));
+			Assert.False(s.shows(Localization.getString("TXT_LABEL_WINLOSE")));
 		}
 	}
 
@@ -87,7 +104,7 @@ public class LeagueTests
 	{
 		using (GameSession s = toStadium())
 		{
-			winLeague();
+			winMatches(12);
 			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
 			s.waitFor("City League");
 			s.tap("City League");
