@@ -84,24 +84,26 @@ public class PersonalInfoScreen : UIWindowWithBar
 		for(int i = 0;i<p_achievements.length;i++)
 		{
 			achievementMap = p_achievements[i] as Hashtable;
-			// Each pass parses the template into the same container, and the lookups below take
-			// the views by the same names.
-			paneRoot.parseFile("UIData/AchievementButton");
-			var button = paneRoot.getView("msgItem") as UIButton;
+			// Each row is parsed into a container of its own, so the lookups below find this row's
+			// views and not the first row's of the same names.
+			var row = new UIContainer(true);
+			row.parseFile("UIData/AchievementButton");
+			paneRoot.addElement(row);
+			var button = row.getView("msgItem") as UIButton;
 			button.x = 50;
 			// Rows begin at y 380 and sit 110 apart: 380, 490, 600 and so on.
 			button.y = i*110 +380;
 			if(achievementMap.ContainsKey("achievementName"))
 			{
-				var nameLabel = paneRoot.getView("achievementNameLabel") as UILabel;
+				var nameLabel = row.getView("achievementNameLabel") as UILabel;
 				nameLabel.text = achievementMap["achievementName"] as string	;
 			}
 			
 			if(achievementMap.ContainsKey("times") && achievementMap.ContainsKey("requiredTimes"))
 			{
-				(paneRoot.getView("rateLabel") as UILabel).text = achievementMap["times"]+"/"+achievementMap["requiredTimes"];
+				(row.getView("rateLabel") as UILabel).text = achievementMap["times"]+"/"+achievementMap["requiredTimes"];
 				
-				var rateFill = paneRoot.getView("rateFill")as UIImage;
+				var rateFill = row.getView("rateFill")as UIImage;
 				// Progress is capped at 1, so 7/5 draws a full bar and 2/5 draws 40%.
 				var progressRate = UnityScript.Lang.UnityBuiltins.parseInt(achievementMap["times"].ToString())*1.00f/(UnityScript.Lang.UnityBuiltins.parseInt(achievementMap["requiredTimes"].ToString())*1.00f);
 				progressRate = (progressRate <= 1)?progressRate : 1;
@@ -111,14 +113,14 @@ public class PersonalInfoScreen : UIWindowWithBar
 			}
 			if(achievementMap.ContainsKey("description"))
 			{
-				var descLabel = paneRoot.getView("descLabel") as UILabel;
+				var descLabel = row.getView("descLabel") as UILabel;
 				descLabel.text = achievementMap["description"] as string;
 			}
 			if(achievementMap.ContainsKey("showProcess"))
 			{
 				var showProcess = UnityScript.Lang.UnityBuiltins.parseInt(achievementMap["showProcess"].ToString());
 				if(0 == showProcess){
-					(paneRoot.getView("rateBar") as UIImage).visible = false;
+					(row.getView("rateBar") as UIImage).visible = false;
 				}
 			}
 		}
