@@ -717,7 +717,7 @@ public partial class Api
 
 	/// <summary>
 	/// The player's cards ranked by one counted stat ("attrType", as PlayerAttrConst: 1 points, 2
-	/// rebounds, 3 assists, 4 steals, 5 blocks, 6 threes made).
+	/// rebounds, 3 assists, 4 steals, 5 blocks, 6 threes made, 0 rating).
 	/// </summary>
 	private object topPlayers(Request p_request)
 	{
@@ -732,7 +732,6 @@ public partial class Api
 			Stats league = statsOf(s.leagueStats, card.id);
 			Stats pvp = statsOf(s.pvpStats, card.id);
 			Func<string, int> sum = n => league.get(n) + pvp.get(n);
-			int games = Math.Max(1, sum("games"));
 			Vo row = new Vo();
 			row["playerName"] = card.name;
 			row["teamName"] = s.teamName;
@@ -744,8 +743,9 @@ public partial class Api
 			row["assists"] = sum("assists");
 			row["steals"] = sum("steals");
 			row["blocks"] = sum("blocks");
-			row["value"] = names.Sum(sum);
-			row["rate"] = Math.Round(names.Sum(sum) / (double)games, 1);
+			row["value"] = type == 0 ? card.rating : names.Sum(sum);
+			int shots = sum("shoot2pAttempted") + sum("shoot3pAttempted");
+			row["rate"] = shots == 0 ? 0 : Math.Round(100.0 * (sum("shoot2pSucceeded") + sum("shoot3pSucceeded")) / shots, 1);	//field goals made, in percent
 			row["success3p"] = sum("shoot3pSucceeded");
 			row["rate3p"] = sum("shoot3pAttempted") == 0 ? 0 : Math.Round(100.0 * sum("shoot3pSucceeded") / sum("shoot3pAttempted"), 1);
 			players.Add(row);
