@@ -51,7 +51,11 @@ public class GetMessageState : GameAPIState
 		ArrayList rows = jsonResponse["response"] as ArrayList;
 		Array messages = new Array();
 		if (statusCode == ServiceLayer.SERVER_SUCCESS && null != rows)
+		{
 			messages = new Array(rows);
+			// The messages are seen now, as when the message tab is clicked: no new-message mark.
+			PromotionUtil.setNewMessage(false);
+		}
 		MessageScreen messageScreen = m_game.getUI().findScreenByName("messageScreen") as MessageScreen;
 		if (null != messageScreen)
 			messageScreen.renderMessagePanel(messages);

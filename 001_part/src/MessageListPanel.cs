@@ -79,10 +79,10 @@ public class MessageListPanel : UIContainer
 		var overLayer = m_game.getUI().currentLayer;
 		var popup = null as MessageDetailPopup;
 
-		// Hides the content panel behind the detail popup; the swipe list is hidden as well.
+		// Hides the content panel, and the swipe list with it, behind the detail popup; closing
+		// the popup shows the panel again.
 		var messageScreen = overLayer.getChildBy("messageScreen") as MessageScreen;
 		if (messageScreen != null) messageScreen.showContentPanel(false);
-		m_swipeList.visible = false;
 		popup = m_game.getUI().showScreenOver(25) as MessageDetailPopup;
 		popup.updateMessage(p_entry);
 	}

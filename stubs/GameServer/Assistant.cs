@@ -275,7 +275,7 @@ public partial class Api
 		foreach (Message message in m_state.messages)
 		{
 			Vo vo = new Vo();
-			vo["messageId"] = message.messageId;
+			vo["messageId"] = message.messageId.ToString();	//the detail popup sends it back as it came, and a form takes text, not a number
 			vo["title"] = message.title;
 			vo["summary"] = message.summary ?? message.content;
 			vo["sendDate"] = message.sendDate;
