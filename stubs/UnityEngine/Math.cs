@@ -253,7 +253,6 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = (float)(Math.PI / 180.0);
 		public const float Rad2Deg = (float)(180.0 / Math.PI);
 
@@ -287,5 +286,8 @@ namespace UnityEngine
 		public static int Range(int p_min, int p_max) { return p_max > p_min ? s_random.Next(p_min, p_max) : p_min; }
 
 		public static float Range(float p_min, float p_max) { return p_min + (float)s_random.NextDouble() * (p_max - p_min); }
+
+		/// <summary>Restarts the sequence from a seed, as Unity's Random.InitState does.</summary>
+		public static void InitState(int p_seed) { s_random = new System.Random(p_seed); }
 	}
 }

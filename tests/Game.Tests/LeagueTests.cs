@@ -6,8 +6,17 @@ using Xunit;
 /// The league jobs as a player does them from the stadium: the world map, a league's info, the
 /// standings, the season screen, joining a league, the gold cup; and the rules they rest on.
 /// </summary>
-public class LeagueTests
+public class LeagueTests : System.IDisposable
 {
+	/// <summary>
+	/// A league started from its popup leaves its id for the world map to reopen, a static the
+	/// next game in this process would find.
+	/// </summary>
+	public void Dispose()
+	{
+		WorldMapScreen.s_selectLeagueId = 0;
+	}
+
 	/// <summary>
 	/// A new guest who has created the team "Hoopers" and stands in the stadium. The tutorial's
 	/// steps are dropped (a player who has done it), so they do not cover the screens.
