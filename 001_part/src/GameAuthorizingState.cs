@@ -120,6 +120,8 @@ public class GameAuthorizingState : GameState
     
     public virtual void loginAppServerAsGuest()
     {
+        // As loginLocalServer does, so the account screen knows the player is a guest.
+        m_user.isGuest = m_platform.platformUser.isGuest;
         Hashtable postData = new Hashtable();
         postData["facebookId"] = m_platform.platformUser.uid;
         postData["facebookName"] = m_platform.platformUser.nickname; //string name

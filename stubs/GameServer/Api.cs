@@ -323,10 +323,16 @@ public partial class Api
 	{
 		if (!m_state.hasUser)
 			return noUser();
-		m_state.isGuest = false;
-		if (null != p_request.text("normalAccountName"))
-			m_state.userName = p_request.text("normalAccountName");
-		return ok(new Vo { { "userId", m_state.userId }, { "isGuest", 0 }, { "userName", m_state.userName } });
+		// the portal account the guest becomes; the answer says whether the upgrade was made, as
+		// the account screen reads it
+		bool upgraded = null != p_request.text("normalAccountId");
+		if (upgraded)
+		{
+			m_state.isGuest = false;
+			if (null != p_request.text("normalAccountName"))
+				m_state.userName = p_request.text("normalAccountName");
+		}
+		return ok(upgraded);
 	}
 
 	/// <summary>

@@ -1,8 +1,8 @@
 using Xunit;
 
 /// <summary>
-/// The jobs of the stadium's profile bar: the personal info (level badge) and the gold cup
-/// (honor button).
+/// The jobs of the stadium: the notice over it, and its profile bar's personal info (level badge)
+/// and gold cup (honor button).
 /// </summary>
 public class ProfileTests
 {
@@ -28,6 +28,25 @@ public class ProfileTests
 			s.host.tap(360, 65);
 			s.waitFor(Localization.getString("TXT_TITLE_GOLDCUP"));
 			Assert.True(s.shows(Localization.getString("TXT_LABEL_GOLDCUP_DESC")));
+		}
+	}
+
+	[Fact]
+	public void TheFirstStadiumOpensTheNoticeInTheWebViewWhoseCloseClosesItAndNoLaterOneDoes()
+	{
+		NoticeScreen.s_isFirstShow = true;
+		WebViewCore.jo = null;
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			Assert.NotNull(WebViewCore.jo);
+			Assert.False(s.shows(Localization.getString("TXT_TITLE_NOTICE")));
+			WebViewCore.jo = null;
+			s.tap(Localization.getString("TXT_NAV_RANKING"));
+			s.waitFor(Localization.getString("TXT_TAB_MYGROUP"));
+			s.tap(Localization.getString("TXT_BUTTON_BACK"));
+			s.waitFor(Localization.getString("TXT_NAV_RANKING"));
+			s.host.wait(30);
+			Assert.Null(WebViewCore.jo);
 		}
 	}
 }
