@@ -124,4 +124,22 @@ public class LeagueTests : System.IDisposable
 			Assert.Equal(45, s.game.user.wallet.diamond);
 		}
 	}
+
+	[Fact]
+	public void JoiningAnotherLeagueWhileASeasonIsUnderWayIsRefusedWithItsMessage()
+	{
+		using (GameSession s = toStadium())
+		{
+			winMatches(12);
+			winMatches(1);
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor("City League");
+			s.tap("City League");
+			s.waitFor(Localization.getString("TXT_BUTTON_JOIN"));
+			s.tap(Localization.getString("TXT_BUTTON_JOIN"));
+			s.waitFor(Localization.getString("TXT_LABEL_LEAGUEFAILD1"));
+			Assert.Equal(50, s.game.user.wallet.diamond);
+			Assert.Equal(1, s.game.user.currentLeague.leagueId);
+		}
+	}
 }

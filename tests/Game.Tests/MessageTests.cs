@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Net.Http;
 using Xunit;
@@ -67,6 +68,30 @@ public class MessageTests
 			Assert.True(s.shows("150"));
 			s.tap(Localization.getString("TXT_TAB_DEFENSE"));
 			s.waitFor(Localization.getString("TXT_NO_MATCH_RECORD"));
+		}
+	}
+
+	/// <summary>
+	/// A row cuts a long title at 14 and a long summary at 44 characters, and its gift id picks the
+	/// button: above 0 a gift to collect, -1 one collected, 0 none.
+	/// </summary>
+	[Fact]
+	public void AMessageRowShortensLongTextsAndShowsItsGiftsState()
+	{
+		UnityScript.Lang.Array messages = new UnityScript.Lang.Array(new object[] {
+			new Hashtable { { "title", "A title longer than fourteen" }, { "summary", new string('s', 50) }, { "giftRecordId", 7.0 } },
+			new Hashtable { { "title", "Short" }, { "summary", "Brief" }, { "giftRecordId", -1.0 } },
+			new Hashtable { { "title", "Plain" }, { "summary", "No gift" }, { "giftRecordId", 0.0 } },
+		});
+		MessageListPanel panel = new MessageListPanel(null, messages);
+		Assert.Equal("A title longer...", (panel.getView("messageTitle.0,0") as UILabel).text);
+		Assert.Equal(new string('s', 44) + "...", (panel.getView("messageSummary.0,0") as UILabel).text);
+		Assert.Equal("Short", (panel.getView("messageTitle.1,0") as UILabel).text);
+		bool[,] buttons = { { true, false }, { false, true }, { false, false } };
+		for (int row = 0; row < 3; row++)
+		{
+			Assert.Equal(buttons[row, 0], panel.getView("obtainBtn." + row + ",0").visible);
+			Assert.Equal(buttons[row, 1], panel.getView("obtainedBtn." + row + ",0").visible);
 		}
 	}
 }

@@ -33,4 +33,24 @@ public class PvpTests
 			Assert.True(s.shows("Marcus Hill"));
 		}
 	}
+
+	[Fact]
+	public void ASearchTheCoinsDoNotCoverOpensTheNoCoinsPopupAndSearchesNothing()
+	{
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor(Localization.getString("TXT_BUTTON_PVP"));
+			s.tap(Localization.getString("TXT_BUTTON_PVP"));
+			s.waitFor(Localization.getString("TXT_BUTTON_SEARCH"));
+			s.game.user.wallet.addIGC(-4950);
+			s.game.user.wallet.sumIGC();
+			s.tap(Localization.getString("TXT_BUTTON_SEARCH"));
+			s.waitFor(Localization.getString("TXT_TITLE_ERRORNOCOINS"));
+			Assert.True(s.shows(Localization.getString("TXT_ERROR_NOCOINS")));
+			s.host.wait(60);
+			Assert.Equal(50, s.game.user.wallet.igc);
+			Assert.False(s.shows(Localization.getString("TXT_KEEP_SEARCH")));
+		}
+	}
 }

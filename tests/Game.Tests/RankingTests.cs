@@ -1,3 +1,4 @@
+using System.Collections;
 using Xunit;
 
 /// <summary>
@@ -49,5 +50,26 @@ public class RankingTests
 			s.waitFor(Localization.getString("TXT_RANKING_RATING") + "50");
 			Assert.True(s.shows("Tyler Brooks"));
 		}
+	}
+
+	/// <summary>
+	/// Groups come three to a tier: the sub level counts down III, II, I within the tier and the
+	/// icon is the tier's, for the player's group, the next one and those passed alike.
+	/// </summary>
+	[Theory]
+	[InlineData(1, "III", "UIData/PVP/group1")]
+	[InlineData(3, "I", "UIData/PVP/group1")]
+	[InlineData(4, "III", "UIData/PVP/group2")]
+	[InlineData(11, "II", "UIData/PVP/group4")]
+	public void AGroupShowsItsTiersIconAndItsSubLevel(int p_group, string p_level, string p_icon)
+	{
+		Hashtable group = new Hashtable { { "pvpGroup", (double)p_group }, { "name", "Group " + p_group }, { "from", 0.0 }, { "to", 9.0 }, { "coins", 150.0 }, { "fans", 20.0 } };
+		MyGroupWidget mine = new MyGroupWidget(group, 2, 5);
+		Assert.Equal(p_level, (mine.getView("myGroupLvLbl") as UILabel).text);
+		Assert.Equal(p_icon, (mine.getView("myGroupIcon") as UIImage).texture.name);
+		AroundGroupWidget around = new AroundGroupWidget(group, new UnityScript.Lang.Array(new object[] { group }));
+		Assert.Equal(p_level, (around.getView("nextGroupLvLbl") as UILabel).text);
+		Assert.Equal(p_level, (around.getView("groupLvLbl") as UILabel).text);
+		Assert.Equal(p_icon, (around.getView("groupIcon") as UIImage).texture.name);
 	}
 }
