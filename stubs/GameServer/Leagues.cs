@@ -102,6 +102,10 @@ public partial class Api
 		Vo vo = new Vo { { "baseId", reward.baseId }, { "cardType", 4 }, { "name", reward.name }, { "icon", reward.icon }, { "subtype", reward.subtype } };
 		vo["tier"] = Math.Min(6, 1 + p_id / 2);
 		vo["generation"] = 1;
+		Card card = new Card { cardType = 4, tier = (int)vo["tier"], generation = 1 };
+		for (int i = 0; i < 7; i++)
+			card.attrs[i] = reward.values[i] + (card.grade - 1) * 3;
+		vo["rating"] = card.rating;
 		return vo;
 	}
 
@@ -713,7 +717,7 @@ public partial class Api
 
 	/// <summary>
 	/// The player's cards ranked by one counted stat ("attrType", as PlayerAttrConst: 1 points, 2
-	/// rebounds, 3 assists, 4 steals, 5 blocks, 6 threes made).
+	/// rebounds, 3 assists, 4 steals, 5 blocks, 6 threes made, 0 rating).
 	/// </summary>
 	private object topPlayers(Request p_request)
 	{
@@ -728,7 +732,6 @@ public partial class Api
 			Stats league = statsOf(s.leagueStats, card.id);
 			Stats pvp = statsOf(s.pvpStats, card.id);
 			Func<string, int> sum = n => league.get(n) + pvp.get(n);
-			int games = Math.Max(1, sum("games"));
 			Vo row = new Vo();
 			row["playerName"] = card.name;
 			row["teamName"] = s.teamName;
@@ -740,8 +743,9 @@ public partial class Api
 			row["assists"] = sum("assists");
 			row["steals"] = sum("steals");
 			row["blocks"] = sum("blocks");
-			row["value"] = names.Sum(sum);
-			row["rate"] = Math.Round(names.Sum(sum) / (double)games, 1);
+			row["value"] = type == 0 ? card.rating : names.Sum(sum);
+			int shots = sum("shoot2pAttempted") + sum("shoot3pAttempted");
+			row["rate"] = shots == 0 ? 0 : Math.Round(100.0 * (sum("shoot2pSucceeded") + sum("shoot3pSucceeded")) / shots, 1);	//field goals made, in percent
 			row["success3p"] = sum("shoot3pSucceeded");
 			row["rate3p"] = sum("shoot3pAttempted") == 0 ? 0 : Math.Round(100.0 * sum("shoot3pSucceeded") / sum("shoot3pAttempted"), 1);
 			players.Add(row);
