@@ -463,20 +463,11 @@ public class UIContainer : UIElement
 	}
 
 	/// <summary>
-	/// A "0xRRGGBB" (or "#RRGGBB", "RRGGBBAA") colour, or a Color as it is.
+	/// A "0xRRGGBB" colour (ColorUtility.HexToRGB), or a Color as it is.
 	/// </summary>
 	public static Color toColor(object p_value)
 	{
-		if (p_value is Color)
-		{
-			return (Color)p_value;
-		}
-		string hex = p_value.ToString().Replace("0x", string.Empty).Replace("#", string.Empty);
-		float r = int.Parse(hex.Substring(0, 2), NumberStyles.HexNumber) / 255f;
-		float g = int.Parse(hex.Substring(2, 2), NumberStyles.HexNumber) / 255f;
-		float b = int.Parse(hex.Substring(4, 2), NumberStyles.HexNumber) / 255f;
-		float a = (8 <= hex.Length) ? int.Parse(hex.Substring(6, 2), NumberStyles.HexNumber) / 255f : 1f;
-		return new Color(r, g, b, a);
+		return (p_value is Color) ? (Color)p_value : ColorUtility.HexToRGB(p_value.ToString());
 	}
 
 	// ---------------------------------------------------------------- passes
