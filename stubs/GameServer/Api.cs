@@ -249,6 +249,7 @@ public partial class Api
 		vo["exp"] = s.teamExp;
 		vo["coin"] = s.coins;
 		vo["diamond"] = s.diamonds;
+		vo["maxCoins"] = State.MAX_COINS;
 		foreach (KeyValuePair<string, object> energy in energyVo())
 			vo[energy.Key] = energy.Value;
 		vo["energySpend"] = MATCH_ENERGY;

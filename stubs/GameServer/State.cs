@@ -184,6 +184,7 @@ public class State
 	public const int CLOCK_ENERGY = 10;	//energy a clock reset gives
 	public const int START_CLOCKS = 2;
 	public const int MAX_FANS = 1000;
+	public const int MAX_COINS = 1000000;	//the wallet's cap: a sale that would pass it is refused by the client
 	public const int MAX_STORAGE = 100;
 	public static int[] TUTORIAL = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 19, 20, 21, 22 };
 
