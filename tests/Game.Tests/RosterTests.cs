@@ -37,4 +37,27 @@ public class RosterTests
 			Assert.False(s.shows("Kevin Reyes"));
 		}
 	}
+
+	[Fact]
+	public void AWishedAppraisalOpensTheMysteryCardIntoACardAndWithNoneLeftTheCodesPopupSaysSo()
+	{
+		using (GameSession s = toPanel())
+		{
+			s.tap(text("TXT_BUTTON_APPRAISE"));
+			s.waitFor(text("TXT_BUTTON_USEWISH"));
+			Assert.Equal(6, s.game.user.deck.deck.length);
+			s.tap(text("TXT_BUTTON_APPRAISE"));
+			// 2,000 coins an appraisal; a wish makes the reward a card of the second tier or better
+			s.waitFor("3,000");
+			s.waitFor("x1");
+			Assert.Equal(7, s.game.user.deck.deck.length);
+			Assert.True((s.game.user.deck.deck[6] as Card).tier >= 2);
+			Assert.False(s.shows(text("TXT_BUTTON_APPRAISE")));
+
+			s.host.tap(480, 500);
+			s.waitFor(text("TXT_BUTTON_APPRAISE"));
+			s.tap(text("TXT_BUTTON_APPRAISE"));
+			s.waitFor(text("TXT_NO_MYSTERIOUS_CARD"));
+		}
+	}
 }
