@@ -60,4 +60,22 @@ public class RosterTests
 			s.waitFor(text("TXT_NO_MYSTERIOUS_CARD"));
 		}
 	}
+
+	[Fact]
+	public void TheProfileBarsFansButtonShowsTheServersFansSummaryBesideThePlayersOwn()
+	{
+		using (GameSession s = new GameSession())
+		{
+			s.login();
+			TutorialTests.createTeam(s);
+			s.tap("UIData/HUD/V2/Fans");
+			s.waitFor("UIData/Common/Btn_Return");
+			UIContainer screen = s.game.getUI().findScreenByName("FansInfoScreen");
+			// no PVP match yet: no fans won; the new player's one wish
+			Assert.Equal("0", (screen.getView("winFansLabel") as UILabel).text);
+			Assert.Equal("1", (screen.getView("selfBlessingLabel") as UILabel).text);
+			Assert.Equal("1", (screen.getView("yourBlessLabel") as UILabel).text);
+			Assert.True(s.shows("1"));
+		}
+	}
 }
