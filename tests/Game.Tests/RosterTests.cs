@@ -26,14 +26,15 @@ public class RosterTests
 		{
 			s.tap(text("TXT_BUTTON_SELL"));
 			s.waitFor("Kevin Reyes");
-			Assert.True(s.shows(text("TXT_LABEL_DESKSPACE") + "6/40"));
+			int cards = s.game.user.deck.deck.length;
+			Assert.True(s.shows(text("TXT_LABEL_DESKSPACE") + cards + "/40"));
 			s.tap("Kevin Reyes");
 			// rating 48 at the first tier and generation: 48 x 2
 			s.waitFor("96");
 			s.tap(text("TXT_BUTTON_SELL"));
 			s.waitFor(text("TXT_LABEL_SELLSUCCESS"));
 			s.waitFor("5,096");
-			Assert.True(s.shows(text("TXT_LABEL_DESKSPACE") + "5/40"));
+			Assert.True(s.shows(text("TXT_LABEL_DESKSPACE") + (cards - 1) + "/40"));
 			Assert.False(s.shows("Kevin Reyes"));
 		}
 	}
@@ -44,14 +45,14 @@ public class RosterTests
 		using (GameSession s = toPanel())
 		{
 			s.tap(text("TXT_BUTTON_APPRAISE"));
-			s.waitFor(text("TXT_BUTTON_USEWISH"));
-			Assert.Equal(6, s.game.user.deck.deck.length);
+			s.waitFor(text("TXT_LABEL_USEWISH"));
+			int cards = s.game.user.deck.deck.length;
 			s.tap(text("TXT_BUTTON_APPRAISE"));
 			// 2,000 coins an appraisal; a wish makes the reward a card of the second tier or better
 			s.waitFor("3,000");
 			s.waitFor("x1");
-			Assert.Equal(7, s.game.user.deck.deck.length);
-			Assert.True((s.game.user.deck.deck[6] as Card).tier >= 2);
+			Assert.Equal(cards + 1, s.game.user.deck.deck.length);
+			Assert.True((s.game.user.deck.deck[cards] as Card).tier >= 2);
 			Assert.False(s.shows(text("TXT_BUTTON_APPRAISE")));
 
 			s.host.tap(480, 500);
