@@ -107,7 +107,8 @@ public class UICard : CardFlip
 		}
 		else
 		{
-			(getView("uiratingText") as UILabel).visible = false;
+			// The field, not getView: in a swipe list's cell the view is renamed "uiratingText.i,j".
+			m_ratingText.visible = false;
 			CardConstants.instance().drawOtherCard(m_card, this, m_name, m_stripe, m_powerup, p_powerup, m_pips, m_ratingText, m_rating, m_icon, m_position, m_signature, false, m_medal, m_medalCount);
 		}
 	}

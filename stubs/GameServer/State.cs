@@ -282,8 +282,9 @@ public class State
 	public bool hasUser { get { return 0 != userId; } }
 
 	/// <summary>
-	/// A new guest: a starting lineup of five, three more players and three gear cards on the
-	/// bench, and the starting coins, diamonds, boosts and energy.
+	/// A new guest: a starting lineup of five, three more players and four gear cards on the
+	/// bench (two of them Headbands, a pair to evolve), and the starting coins, diamonds, boosts
+	/// and energy.
 	/// </summary>
 	public void newGuest(string p_facebookId, string p_name)
 	{
@@ -308,6 +309,7 @@ public class State
 			addCard(PLAYERS[i], 1, 1, 2);
 		for (int i = 0; i < 3; i++)
 			addCard(GEARS[i], 1, 1, 2);
+		addCard(GEARS[0], 1, 1, 2);
 		messages.Add(new Message { messageId = 1, title = "Welcome", summary = "A gift to start with", content = "Welcome to the league, coach. Here is a gift to start with.", sender = "Commissioner", sendDate = DateTime.UtcNow.ToString("yyyy-MM-dd"), giftRecordId = 1, coins = 1000, diamonds = 10 });
 	}
 

@@ -88,16 +88,72 @@ public class TeamManagementTests
 			s.host.wait(30);
 			PlayerCard marcus = s.game.user.deck.lineup[0] as PlayerCard;
 			Assert.Equal("Marcus Hill", marcus.name);
-			Assert.Equal(new int[] { 9, 10, 11 }, new int[] { marcus.headCard.id, marcus.armsCard.id, marcus.shoesCard.id });
-			Assert.Equal(3, s.game.user.deck.deck.length);
+			Assert.Equal(new int[] { 12, 10, 11 }, new int[] { marcus.headCard.id, marcus.armsCard.id, marcus.shoesCard.id });
+			Assert.Equal(4, s.game.user.deck.deck.length);
 
 			s.tap(text("TXT_BUTTON_TAKEOFFALL"));
 			s.host.wait(30);
 			Assert.False(s.shows("+2"));
 			Assert.Null(marcus.headCard);
-			Assert.Equal(6, s.game.user.deck.deck.length);
+			Assert.Equal(7, s.game.user.deck.deck.length);
 			s.tap(text("TXT_BUTTON_TAKEOFFALL"));
 			s.waitFor(text("TXT_NO_EQUIPMENTS_TO_TAKEOFF"));
+		}
+	}
+
+	private static bool showsPart(GameSession p_session, string p_text)
+	{
+		foreach (UnityEngine.GUIDrawn drawn in p_session.host.drawn)
+		{
+			if (null != drawn.text && drawn.text.Contains(p_text))
+				return true;
+		}
+		return false;
+	}
+
+	private static int count(UnityScript.Lang.Array p_cards, string p_name)
+	{
+		int n = 0;
+		foreach (Card card in p_cards)
+		{
+			if (card.name == p_name)
+				n++;
+		}
+		return n;
+	}
+
+	[Fact]
+	public void EvolvingAHeadbandWithTheSecondOnePreviewsTheNextGenerationAndCostsWhatTheScreenShows()
+	{
+		using (GameSession s = toPanel())
+		{
+			s.tap(text("TXT_BUTTON_EVOLVE"));
+			s.waitFor(text("TXT_LABEL_EVOLVEDCARD"));
+			s.tap(text("TXT_BUTTON_EVOLVE"));
+			s.waitFor(text("TXT_CARD_CHOOSEMAINCARD"));
+			s.tap(text("TXT_BUTTON_CONFIRM"));
+			s.host.wait(10);
+			s.host.tap(185, 275);
+			s.waitFor("HEADBAND");
+			s.tap("HEADBAND");
+			s.waitFor("UIData/Card Pieces/Gear/Card_Green_E2_LG");
+			Assert.True(s.shows("500"));
+			Assert.Equal(2, count(s.game.user.deck.deck, "Headband"));
+			// the preview (third card) shows the boosts one up: +3 where the Headbands give +2
+			Assert.True(showsPart(s, ">+3<"));
+
+			s.tap(text("TXT_BUTTON_EVOLVE"));
+			s.waitFor("4,500");
+			Assert.Equal(1, count(s.game.user.deck.deck, "Headband"));
+			foreach (Card card in s.game.user.deck.deck)
+			{
+				if (card.name == "Headband")
+				{
+					Assert.Equal(2, card.generation);
+					Assert.Equal(new int[] { 3, 3 }, new int[] { (card as GearCard).shoot, (card as GearCard).vision });
+				}
+			}
+			Assert.Equal(0, s.game.user.wish);
 		}
 	}
 }
