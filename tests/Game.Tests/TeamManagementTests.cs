@@ -194,4 +194,35 @@ public class TeamManagementTests
 			Assert.Equal(0, count(s.game.user.deck.deck, "Kevin Reyes") + count(s.game.user.deck.deck, "Jalen Ford"));
 		}
 	}
+
+	[Fact]
+	public void EnhancingMarcusWithAChosenHeadbandSavesItOnHimAndTheEquipmentScreenShowsItsBonus()
+	{
+		using (GameSession s = toPanel())
+		{
+			s.tap(text("TXT_BUTTON_EQUIP"));
+			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.waitFor("Marcus Hill");
+			s.tap("Marcus Hill");
+			s.waitFor("58");
+			// the head slot opens the enhance screen on the head gear of the deck
+			s.host.tap(285, 165);
+			s.waitFor("HEADBAND");
+			// Save stays disabled until a card is chosen
+			s.tap(text("TXT_BUTTON_SAVE"));
+			s.host.wait(30);
+			Assert.Null((s.game.user.deck.lineup[0] as PlayerCard).headCard);
+			s.tap("HEADBAND");
+			s.tap(text("TXT_BUTTON_SAVE"));
+			s.waitFor(text("TXT_EQUIP_SAVE_COMPLETED"));
+			Assert.Equal(101, (s.game.user.deck.lineup[0] as PlayerCard).headCard.baseId);
+			Assert.Equal(1, count(s.game.user.deck.deck, "Headband"));
+			s.tap(text("TXT_BUTTON_CONFIRM"));
+			s.host.wait(10);
+			s.tap(text("TXT_BUTTON_BACK"));
+			s.waitFor("+2");
+			Assert.True(s.shows(text("TXT_BUTTON_EQUIPALL")));
+		}
+	}
 }
