@@ -11,6 +11,8 @@ public class TeamManagementTests
 	/// <summary>A new player with the starter roster, from the navigation bar's Lineup to the card control panel.</summary>
 	private static GameSession toPanel()
 	{
+		// the equipment screen keeps its player in statics, which outlive a session
+		EquipmentScreenV2.setPlayerCardData(null, null);
 		GameSession s = new GameSession();
 		s.login();
 		TutorialTests.createTeam(s);
