@@ -227,4 +227,45 @@ public class TeamManagementTests
 			Assert.True(s.shows(text("TXT_BUTTON_EQUIPALL")));
 		}
 	}
+
+	private static Card waitForApiData(GameSession p_session, string p_key)
+	{
+		for (int i = 0; i < 300 && null == BaseService.apiData[p_key]; i++)
+			p_session.host.wait(1);
+		return BaseService.apiData[p_key] as Card;
+	}
+
+	[Fact]
+	public void ATrainingPreviewChangesNothingAndTheTrainingWithoutAWishGivesWhatItShowed()
+	{
+		using (GameSession s = toPanel())
+		{
+			Deck deck = s.game.user.deck;
+			Card marcus = deck.lineup[0] as Card;
+			Card kevin = null;
+			foreach (Card card in deck.deck)
+			{
+				if (card.name == "Kevin Reyes")
+					kevin = card;
+			}
+			Hashtable feed = new Hashtable();
+			feed[kevin] = true;
+			BaseService.apiData.Clear();
+			BaseService.apiData["cardOne"] = marcus;
+			BaseService.apiData["feedCardMap"] = feed;
+			BaseService.apiData["withWish"] = false;
+			s.game.handleMessage(0, GameState.PREVIEW_TRIAN);
+			PlayerCard preview = waitForApiData(s, "previewTrainedCard") as PlayerCard;
+			Assert.Equal(new int[] { 1, 20 }, new int[] { preview.level, preview.exp });
+			Assert.Equal(5000, s.game.user.wallet.igc);
+			Assert.Equal(1, count(deck.deck, "Kevin Reyes"));
+
+			s.game.handleMessage(0, GameState.TRAIN_CARD);
+			PlayerCard trained = waitForApiData(s, "trainedCard") as PlayerCard;
+			Assert.Equal(new int[] { preview.level, preview.exp, preview.shoot }, new int[] { trained.level, trained.exp, trained.shoot });
+			Assert.Equal(5000 - marcus.trainingCost, s.game.user.wallet.igc);
+			Assert.Equal(1, s.game.user.wish);
+			Assert.Equal(0, count(deck.deck, "Kevin Reyes"));
+		}
+	}
 }
