@@ -62,4 +62,20 @@ public class GameAPIState : GameState
 		// Cleared even when nothing was disposed, so the next enter starts without a screen.
 		m_loadScreen = null;
 	}
+
+	/// <summary>
+	/// Once the call has finished: the loading screen goes and the state linked to p_stateName, if
+	/// any, follows.
+	/// </summary>
+	protected virtual void finishCall(GameController p_gameController, string p_stateName)
+	{
+		if (null != m_loadScreen)
+		{
+			m_loadScreen.dispose();
+			m_loadScreen = null;
+		}
+		string next = p_gameController.takeState(p_stateName);
+		if (null != next)
+			p_gameController.changeState(next);
+	}
 }

@@ -30,14 +30,7 @@ public class GetAssistantState : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
-		string next = p_gameController.takeState(GameState.GET_ASSISTANT);
-		if (null != next)
-			p_gameController.changeState(next);
+		finishCall(p_gameController, GameState.GET_ASSISTANT);
 	}
 
 	private void onCallFinish(string p_string)

@@ -33,14 +33,7 @@ public class GetBattleReportState : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
-		string next = p_gameController.takeState(GameState.GET_BATTLE_REPORT);
-		if (null != next)
-			p_gameController.changeState(next);
+		finishCall(p_gameController, GameState.GET_BATTLE_REPORT);
 	}
 
 	/// <summary>

@@ -46,14 +46,7 @@ public class GetDeckState : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
-		string next = p_gameController.takeState(m_stateName);
-		if (null != next)
-			p_gameController.changeState(next);
+		finishCall(p_gameController, m_stateName);
 	}
 
 	private void onCallFinish(string p_string)

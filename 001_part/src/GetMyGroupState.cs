@@ -30,14 +30,7 @@ public class GetMyGroupState : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
-		string next = p_gameController.takeState(GameState.GET_MY_GROUP);
-		if (null != next)
-			p_gameController.changeState(next);
+		finishCall(p_gameController, GameState.GET_MY_GROUP);
 	}
 
 	/// <summary>

@@ -29,14 +29,7 @@ public class GetTopTeamState : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
-		string next = p_gameController.takeState(GameState.GET_TOP_TEAM);
-		if (null != next)
-			p_gameController.changeState(next);
+		finishCall(p_gameController, GameState.GET_TOP_TEAM);
 	}
 
 	/// <summary>

@@ -31,14 +31,7 @@ public class GetWorldMapState : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
-		string next = p_gameController.takeState(GameState.GET_WORLDMAP);
-		if (null != next)
-			p_gameController.changeState(next);
+		finishCall(p_gameController, GameState.GET_WORLDMAP);
 	}
 
 	private void onCallFinish(string p_string)

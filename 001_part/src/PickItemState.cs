@@ -31,14 +31,7 @@ public class PickItemState : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
-		string next = p_gameController.takeState(GameState.PICK_ITEM);
-		if (null != next)
-			p_gameController.changeState(next);
+		finishCall(p_gameController, GameState.PICK_ITEM);
 	}
 
 	private void onCallFinish(string p_string)

@@ -35,14 +35,7 @@ public class PreviewTrainState : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
-		string next = p_gameController.takeState(GameState.PREVIEW_TRIAN);
-		if (null != next)
-			p_gameController.changeState(next);
+		finishCall(p_gameController, GameState.PREVIEW_TRIAN);
 	}
 
 	private void onCallFinish(string p_string)

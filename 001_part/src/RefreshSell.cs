@@ -32,14 +32,7 @@ public class RefreshSell : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
-		string next = p_gameController.takeState(GameState.REFRESH_SELL);
-		if (null != next)
-			p_gameController.changeState(next);
+		finishCall(p_gameController, GameState.REFRESH_SELL);
 	}
 
 	private void onCallFinish(string p_string)
