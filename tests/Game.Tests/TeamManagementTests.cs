@@ -228,6 +228,48 @@ public class TeamManagementTests
 		}
 	}
 
+	[Fact]
+	public void UntickingTheWornHeadbandTakesOffThatPieceOnlyAndTheEquipmentScreenShowsTheSlotEmpty()
+	{
+		using (GameSession s = toPanel())
+		{
+			s.tap(text("TXT_BUTTON_EQUIP"));
+			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.waitFor("Marcus Hill");
+			s.tap("Marcus Hill");
+			s.waitFor("58");
+			s.tap(text("TXT_BUTTON_EQUIPALL"));
+			s.waitFor("+2");
+			s.host.wait(30);
+			s.host.tap(285, 165);
+			s.waitFor("HEADBAND");
+			// the worn headband comes first, ticked
+			s.tap("UIData/Common/Icon_Selected");
+			s.host.wait(5);
+			Assert.False(s.shows("UIData/Common/Icon_Selected"));
+			s.tap(text("TXT_BUTTON_SAVE"));
+			s.waitFor(text("TXT_EQUIP_SAVE_COMPLETED"));
+			PlayerCard marcus = s.game.user.deck.lineup[0] as PlayerCard;
+			Assert.Null(marcus.headCard);
+			Assert.Equal(new int[] { 10, 11 }, new int[] { marcus.armsCard.id, marcus.shoesCard.id });
+			Assert.Equal(2, count(s.game.user.deck.deck, "Headband"));
+			s.tap(text("TXT_BUTTON_CONFIRM"));
+			s.host.wait(10);
+			s.tap(text("TXT_BUTTON_BACK"));
+			s.waitFor(text("TXT_BUTTON_EQUIPALL"));
+			Assert.True(s.shows("UIData/Card/Equipment/Head"));
+			// shoot and vision lose the headband's +2; the four bonuses of the other pieces stay
+			int bonuses = 0;
+			foreach (UnityEngine.GUIDrawn drawn in s.host.drawn)
+			{
+				if ("+2" == drawn.text)
+					bonuses++;
+			}
+			Assert.Equal(4, bonuses);
+		}
+	}
+
 	private static Card waitForApiData(GameSession p_session, string p_key)
 	{
 		for (int i = 0; i < 300 && null == BaseService.apiData[p_key]; i++)
