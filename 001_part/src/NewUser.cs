@@ -55,7 +55,8 @@ public class NewUser : NoOverScreens {
 			var game = p_controller.game;
 			var landing = game.getUI().findScreenByName("StadiumScreen");
 			if(null != landing) {
-				var btn = landing.getView("gameButton") as UIButton;
+				// The stadium's way to the season is the navigation bar's League button.
+				var btn = game.getUI().getNavBar2().getView("Button3") as UIButton;
 				if(null != btn) {
 					// Clicking moves to ENTER_SEASON; the next execute then draws the second
 					// marker.
@@ -63,14 +64,15 @@ public class NewUser : NoOverScreens {
 					centerOnButton(btn);
 				}
 			}
-			// The stadium has no game button: then there is no indicator, only the tip.
-			if(null != m_indicator) screen.addElementFront(m_indicator);
+			screen.addElementFront(m_indicator);
 			m_step = WAIT_LANDING;
 		}
 		else if(ENTER_SEASON == m_step) {
 			var game = p_controller.game;
 			var season = game.getUI().findScreenByName("SeasonScreen");
 			if(null != season) {
+				// The world map on the way wipes the over layer, the tutorial screen with it.
+				if(null == screen.parent) base.enter(p_controller);
 				container.visible = false;
 				deleteIndicator();
 				var btn = season.getView("gameButton") as UIButton;

@@ -33,17 +33,49 @@ public class TutorialTests
 		return ((MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable)["response"] as string;
 	}
 
+	/// <summary>Taps the first action tag on screen.</summary>
+	private static void tapTag(GameSession p_session)
+	{
+		foreach (string tag in new string[] { "PASS", "SHOOT", "SHOOT THREE", "HOLD", "DEFEND", "STEAL", "BLOCK" })
+		{
+			if (p_session.shows(tag))
+			{
+				p_session.tap(tag);
+				return;
+			}
+		}
+		Assert.Fail("no action tag on screen:\n" + p_session.screen);
+	}
+
 	[Fact]
-	public void ANewPlayersFirstStartShowsTheFirstStepItsCloseEndsItAndARestartResumesAfterIt()
+	public void ANewPlayersFirstStartGoesThroughTheStepsByTheirTapsAndARestartResumesAfterThem()
 	{
 		using (GameSession session = new GameSession())
 		{
+			string mark = "UIData/Tutorial/Mark_Glow";
 			session.login();
 			createTeam(session);
+			// The first step points at the League button, and again at Play on the season screen.
 			session.waitFor(Localization.getString("TXT_GUIDE_1"));
-			session.tap("UIData/Common/Btn_Close");
+			session.waitFor(mark);
+			session.tap("League");
+			session.waitFor(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			session.tap(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			session.waitFor(mark);
+			Assert.True(session.shows(Localization.getString("TXT_BUTTON_PLAY")));
+			UnityEngine.Random.InitState(7);
+			session.tap(Localization.getString("TXT_BUTTON_PLAY"));
+			// In the match: the action tags (a tag ends it), waiting for the time bar and the team
+			// on court (a tap anywhere ends them).
+			session.waitFor(Localization.getString("TXT_GUIDE_23"));
+			tapTag(session);
+			session.waitFor(Localization.getString("TXT_GUIDE_13"), 1500);
+			session.host.tap(100, 400);
+			session.waitFor(Localization.getString("TXT_GUIDE_6"), 3000);
+			session.host.tap(100, 400);
 			session.host.wait(10);
-			Assert.False(session.shows(Localization.getString("TXT_GUIDE_1")));
+			Assert.False(session.shows(Localization.getString("TXT_GUIDE_6")));
+			Assert.Equal("2,3,4,5,6,7,8,9,10,14,15,16,19,20,21,22", pendingOnServer(session));
 
 			// A later start on the same device (the account cache in the data dir) and server.
 			string dataPath = Application.persistentDataPath;
@@ -53,7 +85,7 @@ public class TutorialTests
 			session.login();
 			session.waitFor(Localization.getString("TXT_TIPS_WELCOME"));
 			session.host.wait(30);
-			Assert.StartsWith("2,3,", session.game.user.fte);
+			Assert.Equal("2,3,4,5,6,7,8,9,10,14,15,16,19,20,21,22", session.game.user.fte);
 			Assert.False(session.shows(Localization.getString("TXT_GUIDE_1")));
 		}
 	}
