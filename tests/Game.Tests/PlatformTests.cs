@@ -60,9 +60,15 @@ public class PlatformTests
 		{
 			session.login();
 			TutorialTests.createTeam(session);
-			// What the assistant's achievement share button calls.
-			session.game.onShare("Coach of Hoopers just earned an achievement");
+			session.tap(Localization.getString("TXT_NAV_ASSISTANT"));
+			session.waitFor(Localization.getString("TXT_TAB_ACHIEVEMENTS"));
+			session.host.wait(30);
+			session.tap(Localization.getString("TXT_TAB_ACHIEVEMENTS"));
+			session.waitFor(Localization.getString("TXT_BUTTON_SHARE"));
+			session.tap(Localization.getString("TXT_BUTTON_SHARE"));
 			session.waitFor(Localization.getString("TXT_SHARE_SUCCESS"));
+			// The last row's button shares that row's achievement.
+			Assert.Equal("Coach of Hoopers just earned the achievement \"Collector\". Come and play!", SeAgent.s_calls[SeAgent.s_calls.Count - 1][0]);
 
 			string answer = null;
 			ServiceLayer.getService().getActivitys(new Hashtable(), new ServiceCallback((string p_answer) => { answer = p_answer; }));
