@@ -70,15 +70,21 @@ public class PlatformTests
 			// The last row's button shares that row's achievement.
 			Assert.Equal("Coach of Hoopers just earned the achievement \"Collector\". Come and play!", SeAgent.s_calls[SeAgent.s_calls.Count - 1][0]);
 
-			string answer = null;
-			ServiceLayer.getService().getActivitys(new Hashtable(), new ServiceCallback((string p_answer) => { answer = p_answer; }));
-			for (int i = 0; i < 300 && null == answer; i++)
+			// The share task goes out beside the popup: asked again until its answer is in.
+			int times = 0;
+			for (int tries = 0; tries < 10 && 0 == times; tries++)
 			{
-				session.host.wait(1);
+				string answer = null;
+				ServiceLayer.getService().getActivitys(new Hashtable(), new ServiceCallback((string p_answer) => { answer = p_answer; }));
+				for (int i = 0; i < 300 && null == answer; i++)
+				{
+					session.host.wait(1);
+				}
+				ArrayList activities = (((MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable)["response"] as Hashtable)["activityVos"] as ArrayList;
+				Hashtable share = activities.ToArray().First(a => 12 == System.Convert.ToInt32((a as Hashtable)["taskId"])) as Hashtable;
+				times = System.Convert.ToInt32(share["times"]);
 			}
-			ArrayList activities = (((MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable)["response"] as Hashtable)["activityVos"] as ArrayList;
-			Hashtable share = activities.ToArray().First(a => 12 == System.Convert.ToInt32((a as Hashtable)["taskId"])) as Hashtable;
-			Assert.Equal(1, System.Convert.ToInt32(share["times"]));
+			Assert.Equal(1, times);
 		}
 	}
 
