@@ -11,7 +11,7 @@ using Vo = Dictionary<string, object>;
 public partial class Api
 {
 	public const int MATCH_ENERGY = 5;	//energy a league match takes
-	public const int PVP_ENERGY = 3;
+	public const int PVP_ENERGY = 2;	//energy a PVP match takes, as PVPScreenStart shows and checks
 	public const int LEAGUE_TEAMS = 6;	//the player and five teams of the league's own
 	public const int SEASON_ROUNDS = 2 * (LEAGUE_TEAMS - 1);	//each other team twice
 	public const int PLAYOFF_ROUNDS = 2;	//semi-final and final

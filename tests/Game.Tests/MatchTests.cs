@@ -26,13 +26,19 @@ public class MatchTests
 
 	/// <summary>
 	/// Plays until the results window: taps a tag at each decision, closes the tutorial's tips and
-	/// the half-time window. True when the half-time window was seen.
+	/// the half-time window. Each half's clock is moved on to its last 10 real seconds, so a match
+	/// plays in few frames. True when the half-time window was seen.
 	/// </summary>
 	private static bool playToEnd(GameSession p_session)
 	{
 		bool halftime = false;
+		Clock clock = p_session.game.getMatch().gameClock;
 		for (int i = 0; i < 200 && !p_session.shows(Localization.getString("TXT_LABEL_ENDGAME")); i++)
 		{
+			if (p_session.game.getMatch().isInPlay() && clock.minutesSim >= 10)
+			{
+				clock.update(50000);
+			}
 			p_session.host.wait(30);
 			foreach (string tag in new string[] { "SHOOT", "PASS", "DEFEND" })
 			{
@@ -93,6 +99,36 @@ public class MatchTests
 			s.tap(Localization.getString("TXT_BUTTON_BACK"));
 			s.waitFor("25 / 30");
 			Assert.True(s.shows("League"));
+		}
+	}
+
+	[Fact]
+	public void APvpMatchFromTheStartScreenIsRecordedByTheServerAndPaysItsRewards()
+	{
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor(Localization.getString("TXT_BUTTON_PVP"));
+			s.tap(Localization.getString("TXT_BUTTON_PVP"));
+			s.waitFor(Localization.getString("TXT_BUTTON_SEARCH"));
+			s.tap(Localization.getString("TXT_BUTTON_SEARCH"));
+			s.waitFor(Localization.getString("TXT_KEEP_SEARCH"));
+			UnityEngine.Random.InitState(7);
+			int coins = s.game.user.wallet.igc;
+			s.tap(Localization.getString("TXT_BUTTON_PLAY"));
+			s.waitFor("Pause");
+			Assert.True(s.game.getMatch().isPvp);
+			Assert.Equal(28, s.game.user.currEnergy);
+
+			Assert.True(playToEnd(s));
+			Match match = s.game.getMatch();
+			s.tap(Localization.getString("TXT_BUTTON_BACK"));
+			s.waitFor(Localization.getString("TXT_LABEL_TAPTOCONTINUE"));
+			Hashtable reward = match.endMatchVo;
+			Assert.Equal(match.humanTeam.score > match.aiTeam.score ? 1 : 0, int.Parse(reward["star"].ToString()));
+			Assert.Equal(coins + int.Parse(reward["coins"].ToString()), s.game.user.wallet.igc);
+			s.tap(Localization.getString("TXT_LABEL_TAPTOCONTINUE"));
+			s.waitFor(Localization.getString("TXT_BUTTON_SEARCH"));
 		}
 	}
 
