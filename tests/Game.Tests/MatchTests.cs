@@ -132,6 +132,71 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>The tags of the human team that are up.</summary>
+	private static List<Button> shownTags(Match p_match)
+	{
+		List<Button> tags = new List<Button>();
+		foreach (Player player in p_match.humanTeam.courtPlayers)
+		{
+			foreach (Button button in player.buttons)
+			{
+				if (button.visible)
+				{
+					tags.Add(button);
+				}
+			}
+		}
+		return tags;
+	}
+
+	[Fact]
+	public void AtTeamLevelThreeTheBoostButtonSpendsABoostAndRaisesTheOpenTagsByTenPoints()
+	{
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			// the level 300 exp of matches bring; the boost button unlocks at 3
+			s.game.user.teamVo.level = 3;
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			s.tap(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			s.waitFor(Localization.getString("TXT_BUTTON_PLAY"));
+			s.tap(Localization.getString("TXT_BUTTON_PLAY"));
+			s.waitFor("UIData/InGame/InGame_HUD_Btn_Boost");
+			Match match = s.game.getMatch();
+			for (int i = 0; i < 600 && !(match.decisionOpen && match.timeBar.fillPercent() < 0.2f); i++)
+			{
+				s.host.wait(1);
+			}
+			Button tag = shownTags(match).Find(b => b.baseRate < 0.85);
+			int shown = Mathf.RoundToInt((float)(tag.successRate * 100));
+			Assert.True(s.shows(shown + "%"));
+			Assert.Equal(3, s.game.user.boosts);
+
+			s.tap("UIData/InGame/InGame_HUD_Btn_Boost");
+			s.host.wait(1);
+			Assert.Equal(0.1, tag.successRate - tag.baseRate, 3);
+			Assert.True(s.shows(Mathf.RoundToInt((float)(tag.successRate * 100)) + "%"));
+			Assert.Equal(2, s.game.user.boosts);
+		}
+	}
+
+	[Fact]
+	public void ClockResetOpensTheBoostScreenSellingAClockResetWhichClosesOnTheBackground()
+	{
+		using (GameSession s = new GameSession())
+		{
+			toSeason(s);
+			s.tap(Localization.getString("TXT_BUTTON_CLOCKRESET"));
+			s.waitFor(Localization.getString("TXT_STORE_NAME_8"));
+			Assert.True(s.shows(Localization.getString("TXT_BUTTON_BUY")));
+			Assert.False(s.shows(Localization.getString("TXT_LABEL_PAUSED")));
+			s.host.tap(20, 20);
+			s.host.wait(5);
+			Assert.False(s.shows(Localization.getString("TXT_STORE_NAME_8")));
+			Assert.True(s.shows(Localization.getString("TXT_BUTTON_PLAY")));
+		}
+	}
+
 	[Fact]
 	public void PlayWithoutEnoughEnergyShowsTheOutOfEnergyPopup()
 	{
