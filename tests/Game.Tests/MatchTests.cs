@@ -177,6 +177,13 @@ public class MatchTests
 			Assert.Equal(0.1, tag.successRate - tag.baseRate, 3);
 			Assert.True(s.shows(Mathf.RoundToInt((float)(tag.successRate * 100)) + "%"));
 			Assert.Equal(2, s.game.user.boosts);
+			// the server's count comes back with its answer
+			s.game.user.boosts = 0;
+			for (int i = 0; i < 200 && s.game.user.boosts == 0; i++)
+			{
+				s.host.wait(1);
+			}
+			Assert.Equal(2, s.game.user.boosts);
 		}
 	}
 
