@@ -204,6 +204,62 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>Where the game draws the player on the screen.</summary>
+	private static Vector2D screenOf(Game p_game, Player p_player)
+	{
+		Root3D root = p_game.getRoot3D();
+		for (int i = 0; i < root.playerCount; i++)
+		{
+			if (root.player3Ds[i].getPlayer() == p_player)
+			{
+				Vector2D at = root.player3Ds[i].getScreenLocation();
+				return new Vector2D(at.x, at.y);
+			}
+		}
+		return null;
+	}
+
+	[Fact]
+	public void ASwipeFromTheBallHandlerToATeammatePassesHimTheBall()
+	{
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			// give and go, the swipe pass to a teammate, unlocks at team level 4
+			s.game.user.teamVo.level = 4;
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			s.tap(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			s.waitFor(Localization.getString("TXT_BUTTON_PLAY"));
+			UnityEngine.Random.InitState(7);
+			s.tap(Localization.getString("TXT_BUTTON_PLAY"));
+			s.waitFor("Pause");
+			Match match = s.game.getMatch();
+			Player receiver = null;
+			for (int i = 0; i < 3000 && null == receiver; i++)
+			{
+				s.host.wait(1);
+				if (match.decisionOpen && match.decisionOffense == match.humanTeam)
+				{
+					receiver = match.humanTeam.courtPlayers.Find(p => System.Array.Exists(p.getGestures(), g => g.visible && g.getButton().text == Button.GIVE_AND_GO));
+				}
+			}
+			Player handler = match.ball.owner;
+			Vector2D from = screenOf(s.game, handler);
+			s.host.drag(from.x, from.y, from.x + 10, from.y);
+			Assert.True(match.decisionOpen);
+			Assert.False(handler.isPassing());
+
+			from = screenOf(s.game, handler);
+			Vector2D to = screenOf(s.game, receiver);
+			s.host.drag(from.x, from.y, to.x, to.y);
+
+			Assert.Equal(Button.GIVE_AND_GO, match.humanTeam.activeChoice.name);
+			Assert.Same(receiver, match.humanTeam.activeChoice.player);
+			Assert.True(handler.isPassing());
+			Assert.False(match.canUseSkill(Button.GIVE_AND_GO));
+		}
+	}
+
 	[Fact]
 	public void PlayWithoutEnoughEnergyShowsTheOutOfEnergyPopup()
 	{
