@@ -114,7 +114,10 @@ public class MatchTests
 			s.tap(Localization.getString("TXT_BUTTON_SEARCH"));
 			s.waitFor(Localization.getString("TXT_KEEP_SEARCH"));
 			UnityEngine.Random.InitState(7);
-			int coins = s.game.user.wallet.igc;
+			UserV2 user = s.game.user;
+			int coins = user.wallet.igc;
+			int honor = user.honor;
+			int fans = user.fans.currFans;
 			s.tap(Localization.getString("TXT_BUTTON_PLAY"));
 			s.waitFor("Pause");
 			Assert.True(s.game.getMatch().isPvp);
@@ -126,7 +129,12 @@ public class MatchTests
 			s.waitFor(Localization.getString("TXT_LABEL_TAPTOCONTINUE"));
 			Hashtable reward = match.endMatchVo;
 			Assert.Equal(match.humanTeam.score > match.aiTeam.score ? 1 : 0, int.Parse(reward["star"].ToString()));
-			Assert.Equal(coins + int.Parse(reward["coins"].ToString()), s.game.user.wallet.igc);
+			// the screen shows the server's answer and adds it to the wallet, honor and fans
+			Assert.True(s.shows(reward["coins"].ToString()));
+			Assert.True(s.shows(reward["exp"].ToString()));
+			Assert.Equal(coins + int.Parse(reward["coins"].ToString()) + int.Parse(reward["bonusCoins"].ToString()), user.wallet.igc);
+			Assert.Equal(honor + int.Parse(reward["cups"].ToString()), user.honor);
+			Assert.Equal(fans + int.Parse(reward["fans"].ToString()) + int.Parse(reward["bonusFans"].ToString()), user.fans.currFans);
 			s.tap(Localization.getString("TXT_LABEL_TAPTOCONTINUE"));
 			s.waitFor(Localization.getString("TXT_BUTTON_SEARCH"));
 		}
@@ -304,17 +312,34 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void TheSuccessRollComparesARandomValueWithTheRate()
+	public void ABoostAddsTenPointsToTheTagsUpToThreeADecisionUpToACertaintyAndCanTurnAMissIntoAMake()
 	{
-		ProbabilityCalculator calc = ProbabilityCalculator.instance();
-		for (int i = 0; i < 50; i++)
+		Match match = new Match();
+		match.construct(null);
+		for (int i = 0; i < 3; i++)
 		{
-			Assert.False(calc.successRoll("never", 0, 9));
-			Assert.True(calc.successRoll("always", 1.01, 9));
+			Assert.False(match.isBoostMaxed());
+			match.useBoost();
 		}
-		UnityEngine.Random.InitState(3);
+		Assert.True(match.isBoostMaxed());
+		Button tag = new Button();
+		tag.show(Button.SHOOT, 0.45, 0);
+		tag.boostPercent += match.boostNum * 10;
+		Assert.Equal(0.75, tag.successRate, 3);
+		tag.boostPercent += 40;
+		Assert.Equal(1.0, tag.successRate);
+		for (int i = 0; i < 20; i++)
+		{
+			Assert.True(ProbabilityCalculator.instance().successRoll("certain", tag.successRate, 9));
+		}
+
+		UnityEngine.Random.InitState(5);
 		float roll = UnityEngine.Random.value;
-		UnityEngine.Random.InitState(3);
-		Assert.Equal(roll < 0.5, calc.successRoll("even", 0.5, 9));
+		tag.show(Button.SHOOT, roll - 0.05, 0);
+		UnityEngine.Random.InitState(5);
+		Assert.False(ProbabilityCalculator.instance().successRoll("plain", tag.successRate, 9));
+		tag.boostPercent += 10;
+		UnityEngine.Random.InitState(5);
+		Assert.True(ProbabilityCalculator.instance().successRoll("boosted", tag.successRate, 9));
 	}
 }
