@@ -26,13 +26,19 @@ public class MatchTests
 
 	/// <summary>
 	/// Plays until the results window: taps a tag at each decision, closes the tutorial's tips and
-	/// the half-time window. True when the half-time window was seen.
+	/// the half-time window. Each half's clock is moved on to its last 10 real seconds, so a match
+	/// plays in few frames. True when the half-time window was seen.
 	/// </summary>
 	private static bool playToEnd(GameSession p_session)
 	{
 		bool halftime = false;
+		Clock clock = p_session.game.getMatch().gameClock;
 		for (int i = 0; i < 200 && !p_session.shows(Localization.getString("TXT_LABEL_ENDGAME")); i++)
 		{
+			if (p_session.game.getMatch().isInPlay() && clock.minutesSim >= 10)
+			{
+				clock.update(50000);
+			}
 			p_session.host.wait(30);
 			foreach (string tag in new string[] { "SHOOT", "PASS", "DEFEND" })
 			{
@@ -97,6 +103,172 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void APvpMatchFromTheStartScreenIsRecordedByTheServerAndPaysItsRewards()
+	{
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor(Localization.getString("TXT_BUTTON_PVP"));
+			s.tap(Localization.getString("TXT_BUTTON_PVP"));
+			s.waitFor(Localization.getString("TXT_BUTTON_SEARCH"));
+			s.tap(Localization.getString("TXT_BUTTON_SEARCH"));
+			s.waitFor(Localization.getString("TXT_KEEP_SEARCH"));
+			UnityEngine.Random.InitState(7);
+			UserV2 user = s.game.user;
+			int coins = user.wallet.igc;
+			int honor = user.honor;
+			int fans = user.fans.currFans;
+			s.tap(Localization.getString("TXT_BUTTON_PLAY"));
+			s.waitFor("Pause");
+			Assert.True(s.game.getMatch().isPvp);
+			Assert.Equal(28, s.game.user.currEnergy);
+
+			Assert.True(playToEnd(s));
+			Match match = s.game.getMatch();
+			s.tap(Localization.getString("TXT_BUTTON_BACK"));
+			s.waitFor(Localization.getString("TXT_LABEL_TAPTOCONTINUE"));
+			Hashtable reward = match.endMatchVo;
+			Assert.Equal(match.humanTeam.score > match.aiTeam.score ? 1 : 0, int.Parse(reward["star"].ToString()));
+			// the screen shows the server's answer and adds it to the wallet, honor and fans
+			Assert.True(s.shows(reward["coins"].ToString()));
+			Assert.True(s.shows(reward["exp"].ToString()));
+			Assert.Equal(coins + int.Parse(reward["coins"].ToString()) + int.Parse(reward["bonusCoins"].ToString()), user.wallet.igc);
+			Assert.Equal(honor + int.Parse(reward["cups"].ToString()), user.honor);
+			Assert.Equal(fans + int.Parse(reward["fans"].ToString()) + int.Parse(reward["bonusFans"].ToString()), user.fans.currFans);
+			s.tap(Localization.getString("TXT_LABEL_TAPTOCONTINUE"));
+			s.waitFor(Localization.getString("TXT_BUTTON_SEARCH"));
+		}
+	}
+
+	/// <summary>The tags of the human team that are up.</summary>
+	private static List<Button> shownTags(Match p_match)
+	{
+		List<Button> tags = new List<Button>();
+		foreach (Player player in p_match.humanTeam.courtPlayers)
+		{
+			foreach (Button button in player.buttons)
+			{
+				if (button.visible)
+				{
+					tags.Add(button);
+				}
+			}
+		}
+		return tags;
+	}
+
+	[Fact]
+	public void AtTeamLevelThreeTheBoostButtonSpendsABoostAndRaisesTheOpenTagsByTenPoints()
+	{
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			// the level 300 exp of matches bring; the boost button unlocks at 3
+			s.game.user.teamVo.level = 3;
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			s.tap(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			s.waitFor(Localization.getString("TXT_BUTTON_PLAY"));
+			s.tap(Localization.getString("TXT_BUTTON_PLAY"));
+			s.waitFor("UIData/InGame/InGame_HUD_Btn_Boost");
+			Match match = s.game.getMatch();
+			for (int i = 0; i < 600 && !(match.decisionOpen && match.timeBar.fillPercent() < 0.2f); i++)
+			{
+				s.host.wait(1);
+			}
+			Button tag = shownTags(match).Find(b => b.baseRate < 0.85);
+			int shown = Mathf.RoundToInt((float)(tag.successRate * 100));
+			Assert.True(s.shows(shown + "%"));
+			Assert.Equal(3, s.game.user.boosts);
+
+			s.tap("UIData/InGame/InGame_HUD_Btn_Boost");
+			s.host.wait(1);
+			Assert.Equal(0.1, tag.successRate - tag.baseRate, 3);
+			Assert.True(s.shows(Mathf.RoundToInt((float)(tag.successRate * 100)) + "%"));
+			Assert.Equal(2, s.game.user.boosts);
+			// the server's count comes back with its answer
+			s.game.user.boosts = 0;
+			for (int i = 0; i < 200 && s.game.user.boosts == 0; i++)
+			{
+				s.host.wait(1);
+			}
+			Assert.Equal(2, s.game.user.boosts);
+		}
+	}
+
+	[Fact]
+	public void ClockResetOpensTheBoostScreenSellingAClockResetWhichClosesOnTheBackground()
+	{
+		using (GameSession s = new GameSession())
+		{
+			toSeason(s);
+			s.tap(Localization.getString("TXT_BUTTON_CLOCKRESET"));
+			s.waitFor(Localization.getString("TXT_STORE_NAME_8"));
+			Assert.True(s.shows(Localization.getString("TXT_BUTTON_BUY")));
+			Assert.False(s.shows(Localization.getString("TXT_LABEL_PAUSED")));
+			s.host.tap(20, 20);
+			s.host.wait(5);
+			Assert.False(s.shows(Localization.getString("TXT_STORE_NAME_8")));
+			Assert.True(s.shows(Localization.getString("TXT_BUTTON_PLAY")));
+		}
+	}
+
+	/// <summary>Where the game draws the player on the screen.</summary>
+	private static Vector2D screenOf(Game p_game, Player p_player)
+	{
+		Root3D root = p_game.getRoot3D();
+		for (int i = 0; i < root.playerCount; i++)
+		{
+			if (root.player3Ds[i].getPlayer() == p_player)
+			{
+				Vector2D at = root.player3Ds[i].getScreenLocation();
+				return new Vector2D(at.x, at.y);
+			}
+		}
+		return null;
+	}
+
+	[Fact]
+	public void ASwipeFromTheBallHandlerToATeammatePassesHimTheBall()
+	{
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			// give and go, the swipe pass to a teammate, unlocks at team level 4
+			s.game.user.teamVo.level = 4;
+			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
+			s.waitFor(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			s.tap(Localization.getString("TXT_BUTTON_QUICKSTART"));
+			s.waitFor(Localization.getString("TXT_BUTTON_PLAY"));
+			UnityEngine.Random.InitState(7);
+			s.tap(Localization.getString("TXT_BUTTON_PLAY"));
+			s.waitFor("Pause");
+			Match match = s.game.getMatch();
+			Player receiver = null;
+			for (int i = 0; i < 3000 && null == receiver; i++)
+			{
+				s.host.wait(1);
+				if (match.decisionOpen && match.decisionOffense == match.humanTeam)
+				{
+					receiver = match.humanTeam.courtPlayers.Find(p => System.Array.Exists(p.getGestures(), g => g.visible && g.getButton().text == Button.GIVE_AND_GO));
+				}
+			}
+			Player handler = match.ball.owner;
+			Vector2D from = screenOf(s.game, handler);
+			s.host.drag(from.x, from.y, from.x + 10, from.y);
+			Assert.True(match.decisionOpen);
+			Assert.False(handler.isPassing());
+
+			from = screenOf(s.game, handler);
+			Vector2D to = screenOf(s.game, receiver);
+			s.host.drag(from.x, from.y, to.x, to.y);
+
+			Assert.Equal(Button.GIVE_AND_GO, match.humanTeam.activeChoice.name);
+			Assert.Same(receiver, match.humanTeam.activeChoice.player);
+			Assert.True(handler.isPassing());
+			Assert.False(match.canUseSkill(Button.GIVE_AND_GO));
+		}
+	}
+
+	[Fact]
 	public void PlayWithoutEnoughEnergyShowsTheOutOfEnergyPopup()
 	{
 		using (GameSession s = new GameSession())
@@ -140,17 +312,34 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void TheSuccessRollComparesARandomValueWithTheRate()
+	public void ABoostAddsTenPointsToTheTagsUpToThreeADecisionUpToACertaintyAndCanTurnAMissIntoAMake()
 	{
-		ProbabilityCalculator calc = ProbabilityCalculator.instance();
-		for (int i = 0; i < 50; i++)
+		Match match = new Match();
+		match.construct(null);
+		for (int i = 0; i < 3; i++)
 		{
-			Assert.False(calc.successRoll("never", 0, 9));
-			Assert.True(calc.successRoll("always", 1.01, 9));
+			Assert.False(match.isBoostMaxed());
+			match.useBoost();
 		}
-		UnityEngine.Random.InitState(3);
+		Assert.True(match.isBoostMaxed());
+		Button tag = new Button();
+		tag.show(Button.SHOOT, 0.45, 0);
+		tag.boostPercent += match.boostNum * 10;
+		Assert.Equal(0.75, tag.successRate, 3);
+		tag.boostPercent += 40;
+		Assert.Equal(1.0, tag.successRate);
+		for (int i = 0; i < 20; i++)
+		{
+			Assert.True(ProbabilityCalculator.instance().successRoll("certain", tag.successRate, 9));
+		}
+
+		UnityEngine.Random.InitState(5);
 		float roll = UnityEngine.Random.value;
-		UnityEngine.Random.InitState(3);
-		Assert.Equal(roll < 0.5, calc.successRoll("even", 0.5, 9));
+		tag.show(Button.SHOOT, roll - 0.05, 0);
+		UnityEngine.Random.InitState(5);
+		Assert.False(ProbabilityCalculator.instance().successRoll("plain", tag.successRate, 9));
+		tag.boostPercent += 10;
+		UnityEngine.Random.InitState(5);
+		Assert.True(ProbabilityCalculator.instance().successRoll("boosted", tag.successRate, 9));
 	}
 }
