@@ -26,6 +26,15 @@ public class CircleTagLayer : UIContainer
 		m_completeTexture = (Texture2D)((obj2 is Texture2D) ? obj2 : null);
 	}
 
+	/// <summary>
+	/// The input pass: a tap on a tag is seen here, as the repaint pass carries no mouse event.
+	/// </summary>
+	public override void update()
+	{
+		drawButtons();
+		base.update();
+	}
+
 	public override void render()
 	{
 		drawButtons();

@@ -342,4 +342,62 @@ public class MatchTests
 		UnityEngine.Random.InitState(5);
 		Assert.True(ProbabilityCalculator.instance().successRoll("boosted", tag.successRate, 9));
 	}
+
+	[Fact]
+	public void TheShootingDrillShootsFromEachTappedCircleUntilTheBallsAreGoneAndItsBackButtonLeadsToTheStadium()
+	{
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			Game game = s.game;
+			Match match = game.getMatch();
+			int balls = Match.DRILL_BALLS;
+			Match.DRILL_BALLS = 3;
+			UnityEngine.Random.InitState(7);
+			try
+			{
+				match.init();
+				match.beginTraining(Match.TRAINING_2PSHOOT);
+			}
+			finally
+			{
+				Match.DRILL_BALLS = balls;
+			}
+			game.gameController.connectState(GameState.ENTER_DRILL_STATE, GameState.IN_MATCH_STATE);
+			game.gameController.changeState(GameState.ENTER_DRILL_STATE);
+			s.waitFor("BALLS 3");
+			Assert.True(s.shows("0/5"));
+
+			// a circle's tag is up only while the shooter stands ready with the ball
+			Root3D root = game.getRoot3D();
+			for (int i = 0; i < 300 && !s.shows(Localization.getString("TXT_BUTTON_BACK")); i++)
+			{
+				s.host.wait(5);
+				if (s.shows("UIData/dummy"))
+				{
+					int left = match.drillBalls;
+					Circle3D circle = System.Array.Find(root.circle3Ds, c => DrillCircle.CIRCLE_IDLE == c.model.state);
+					Vector2D at = circle.getScreenLocation();
+					s.host.tap(at.x, at.y);
+					Assert.Equal(DrillCircle.CIRCLE_ACTIVE, circle.model.state);
+					Assert.Equal(0, match.drillTarget.distanceTo(circle.model.position), 3);
+					Assert.False(s.shows("UIData/dummy"));
+					for (int j = 0; j < 100 && left == match.drillBalls; j++)
+					{
+						s.host.wait(1);
+					}
+					Assert.Equal(left - 1, match.drillBalls);
+				}
+			}
+			int made = match.circles.FindAll(c => DrillCircle.CIRCLE_COMPLETE == c.state).Count;
+			Assert.True(s.shows("BALLS 0"));
+			Assert.True(s.shows(made + "/5"));
+			Assert.Equal(3, match.humanTeam.statistics.attemptedFieldGoals);
+			Assert.Equal(2 * made, match.humanTeam.score);
+
+			s.tap(Localization.getString("TXT_BUTTON_BACK"));
+			s.waitFor(Localization.getString("TXT_NAV_LEAGUE"));
+			Assert.True(s.shows("30 / 30"));
+			Assert.Equal(0, root.circleCount);
+		}
+	}
 }
