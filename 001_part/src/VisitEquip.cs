@@ -8,10 +8,11 @@ using System;
 public class VisitEquip : Guide
 {
     /// <summary>
-    /// Static and shared by every instance; both names are checked in this order.
+    /// Static and shared by every instance; both names are checked in this order. The enhance
+    /// screen names itself "enhancePlayerScreenV2" and holds its card lists and Save button itself.
     /// </summary>
     [NonSerialized]
-    private static string[] SCREENS = new string[] { "enhancePlayerScreen", "deckEnhanceCardScreen" };
+    private static string[] SCREENS = new string[] { "enhancePlayerScreenV2", "deckEnhanceCardScreen" };
 
     /// <summary>
     /// 0 tracks a card, 1 swaps to the circle indicator and hooks the button, 2 tracks the button.
@@ -55,16 +56,15 @@ public class VisitEquip : Guide
 
         UILayer ui = p_controller.game.getUI();
         UIContainer enhanceScreen = null;
-        enhanceScreen = ui.findScreenByName("enhancePlayerScreen");
+        enhanceScreen = ui.findScreenByName("enhancePlayerScreenV2");
         if (null == enhanceScreen)
             enhanceScreen = ui.findScreenByName("deckEnhanceCardScreen");
 
         if (enhanceScreen != null)
         {
-            // The click hooks go on the swap base's cards, while execute reads the cards from the
-            // swipe list itself.
-            UIContainer swapBase = (enhanceScreen.getView("swapPlayerBase") as UIContainer);
-            UISwipeList swipeList = (swapBase.getView("swipelist") as UISwipeList);
+            // The shown list is the one of the chosen gear type; its cards get the click hooks.
+            UIContainer swapBase = enhanceScreen;
+            UISwipeList swipeList = (swapBase.getView("equipmentList" + EnhancePlayerScreenV2.m_selectedEquipType) as UISwipeList);
             if (null != swipeList)
             {
                 for (int i = 0; i < swipeList.numHitTargets; ++i)
@@ -73,7 +73,7 @@ public class VisitEquip : Guide
                     {
                         // Card views are keyed "hitTarget,item", e.g. "1,3".
                         string key = string.Empty + i + "," + j;
-                        CardFlip card = (swapBase.getView("cardBackground." + key) as CardFlip);
+                        CardFlip card = (swipeList.getView("cardBackground." + key) as CardFlip);
                         card.addClickCallback(onSelectCard, true);
                     }
                 }
@@ -88,22 +88,22 @@ public class VisitEquip : Guide
 
         ui = p_controller.game.getUI();
         UIContainer swapBase = null;
-        enhanceScreen = ui.findScreenByName("enhancePlayerScreen");
+        enhanceScreen = ui.findScreenByName("enhancePlayerScreenV2");
         if (null == enhanceScreen)
             enhanceScreen = ui.findScreenByName("deckEnhanceCardScreen");
         if (null != enhanceScreen)
-            swapBase = (enhanceScreen.getView("swapPlayerBase") as UIContainer);
+            swapBase = enhanceScreen;
 
         // m_step only moves through onSelectCard; stage 0 runs every frame until a card is
         // clicked.
         if (m_step == 0)
         {
-            enhanceScreen = ui.findScreenByName("enhancePlayerScreen");
+            enhanceScreen = ui.findScreenByName("enhancePlayerScreenV2");
             if (null == enhanceScreen)
                 enhanceScreen = ui.findScreenByName("deckEnhanceCardScreen");
             if (enhanceScreen != null)
             {
-                UISwipeList swipeList = (swapBase.getView("swipelist") as UISwipeList);
+                UISwipeList swipeList = (swapBase.getView("equipmentList" + EnhancePlayerScreenV2.m_selectedEquipType) as UISwipeList);
                 bool found = false;
                 if (null != swipeList)
                 {
@@ -144,10 +144,10 @@ public class VisitEquip : Guide
             // The text panel hides once the step moves on to the button.
             container.visible = false;
             ui = p_controller.game.getUI();
-            enhanceScreen = ui.findScreenByName("enhancePlayerScreen");
+            enhanceScreen = ui.findScreenByName("enhancePlayerScreenV2");
             if (null == enhanceScreen)
                 enhanceScreen = ui.findScreenByName("deckEnhanceCardScreen");
-            UIButton panelButton = (swapBase.getView("panelButton") as UIButton);
+            UIButton panelButton = (swapBase.getView("equipBtn") as UIButton);
             panelButton.addClickCallback(onSubsitutionConfirm, true);
             // Moves to stage 2 so the callback is added only once.
             m_step++;
@@ -155,12 +155,12 @@ public class VisitEquip : Guide
         else if (m_step == 2)
         {
             ui = p_controller.game.getUI();
-            enhanceScreen = ui.findScreenByName("enhancePlayerScreen");
+            enhanceScreen = ui.findScreenByName("enhancePlayerScreenV2");
             if (null == enhanceScreen)
                 enhanceScreen = ui.findScreenByName("deckEnhanceCardScreen");
             if (null == enhanceScreen)
                 return;
-            UIButton panelButton = (swapBase.getView("panelButton") as UIButton);
+            UIButton panelButton = (swapBase.getView("equipBtn") as UIButton);
             m_indicator.preservePos = true;
             m_indicator.x = panelButton.rect.x / UIElement.getXFactor() - 45;
             // Y is divided by the X factor here, as the code stands.

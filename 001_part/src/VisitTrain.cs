@@ -7,10 +7,11 @@ using System;
 public class VisitTrain : Guide
 {
     /// <summary>
-    /// Static and shared by every instance; the first visible screen found triggers it.
+    /// Static and shared by every instance; the first visible screen found triggers it. The
+    /// training screen names itself "TrainPlayerScreenV2".
     /// </summary>
     [NonSerialized]
-    private static string[] SCREENS = new string[] { "trainPlayerScreen", "deckTrainPlayerScreen" };
+    private static string[] SCREENS = new string[] { "TrainPlayerScreenV2", "deckTrainPlayerScreen" };
 
     public VisitTrain(int p_id) : base(p_id)
     {

@@ -111,4 +111,45 @@ public class TutorialTests
 			Assert.Equal("2,3,4,6,7,8,9,10,11,12,13,14,15,16,19,20,21,22", pendingOnServer(session));
 		}
 	}
+
+	[Fact]
+	public void TheTrainingAndGearScreensShowTheirStepsWhichEndByTheTapsTheyAskFor()
+	{
+		// the equipment screen keeps its player in statics, which outlive a session
+		EquipmentScreenV2.setPlayerCardData(null, null);
+		using (GameSession session = new GameSession())
+		{
+			session.login();
+			createTeam(session);
+			session.waitFor(Localization.getString("TXT_GUIDE_1"));
+			session.tap("UIData/Common/Btn_Close");
+			session.tap(Localization.getString("TXT_NAV_LINEUP"));
+			// On the training screen a tap anywhere ends the step.
+			session.waitFor(Localization.getString("TXT_BUTTON_TRAIN"));
+			session.tap(Localization.getString("TXT_BUTTON_TRAIN"));
+			session.waitFor(Localization.getString("TXT_GUIDE_4"));
+			session.host.tap(480, 600);
+			session.host.wait(10);
+			Assert.False(session.shows(Localization.getString("TXT_GUIDE_4")));
+			// On the gear (enhance) screen: a card, then Save.
+			session.tap(Localization.getString("TXT_BUTTON_BACK"));
+			session.waitFor(Localization.getString("TXT_BUTTON_EQUIP"));
+			session.tap(Localization.getString("TXT_BUTTON_EQUIP"));
+			session.waitFor(Localization.getString("TXT_BUTTON_CHOOSEPLAYER"));
+			session.tap(Localization.getString("TXT_BUTTON_CHOOSEPLAYER"));
+			session.waitFor("Marcus Hill");
+			session.tap("Marcus Hill");
+			session.waitFor("58");
+			session.host.tap(285, 165);
+			session.waitFor(Localization.getString("TXT_GUIDE_3"));
+			session.waitFor("UIData/Tutorial/Card_Glow");
+			session.tap("HEADBAND");
+			session.waitFor("UIData/Tutorial/Mark_Glow");
+			Assert.False(session.shows(Localization.getString("TXT_GUIDE_3")));
+			session.tap(Localization.getString("TXT_BUTTON_SAVE"));
+			session.waitFor(Localization.getString("TXT_EQUIP_SAVE_COMPLETED"));
+			Assert.False(session.shows("UIData/Tutorial/Mark_Glow"));
+			Assert.Equal("2,3,4,5,6,7,10,11,12,13,14,15,16,19,20,21,22", pendingOnServer(session));
+		}
+	}
 }
