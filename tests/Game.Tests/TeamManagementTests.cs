@@ -21,6 +21,17 @@ public class TeamManagementTests
 		return s;
 	}
 
+	/// <summary>From the card control panel: the equipment screen on Marcus Hill.</summary>
+	private static void toMarcusGear(GameSession p_session)
+	{
+		p_session.tap(text("TXT_BUTTON_EQUIP"));
+		p_session.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
+		p_session.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
+		p_session.waitFor("Marcus Hill");
+		p_session.tap("Marcus Hill");
+		p_session.waitFor("58");
+	}
+
 	private static bool inLineup(GameSession p_session, int p_cardId)
 	{
 		foreach (Card card in p_session.game.user.deck.lineup)
@@ -79,12 +90,7 @@ public class TeamManagementTests
 	{
 		using (GameSession s = toPanel())
 		{
-			s.tap(text("TXT_BUTTON_EQUIP"));
-			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
-			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
-			s.waitFor("Marcus Hill");
-			s.tap("Marcus Hill");
-			s.waitFor("58");
+			toMarcusGear(s);
 			s.tap(text("TXT_BUTTON_EQUIPALL"));
 			s.waitFor("+2");
 			s.host.wait(30);
@@ -202,12 +208,7 @@ public class TeamManagementTests
 	{
 		using (GameSession s = toPanel())
 		{
-			s.tap(text("TXT_BUTTON_EQUIP"));
-			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
-			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
-			s.waitFor("Marcus Hill");
-			s.tap("Marcus Hill");
-			s.waitFor("58");
+			toMarcusGear(s);
 			// the head slot opens the enhance screen on the head gear of the deck
 			s.host.tap(285, 165);
 			s.waitFor("HEADBAND");
@@ -233,12 +234,7 @@ public class TeamManagementTests
 	{
 		using (GameSession s = toPanel())
 		{
-			s.tap(text("TXT_BUTTON_EQUIP"));
-			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
-			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
-			s.waitFor("Marcus Hill");
-			s.tap("Marcus Hill");
-			s.waitFor("58");
+			toMarcusGear(s);
 			s.tap(text("TXT_BUTTON_EQUIPALL"));
 			s.waitFor("+2");
 			s.host.wait(30);
