@@ -7,25 +7,6 @@ using Array = UnityScript.Lang.Array;
 public class StoreTests
 {
 	/// <summary>A new guest with a team on the stadium (5,000 coins, 50 diamonds, 30/30 energy), tutorial done.</summary>
-	private static GameSession stadium()
-	{
-		GameSession s = new GameSession();
-		s.login();
-		s.waitFor(Localization.getString("TXT_TITLE_CREATETEAM"));
-		// The tutorial's steps are another job's; this player has done them.
-		s.game.tutorial.initialize(null);
-		s.game.tutorial.changeGuide(null);
-		s.host.tap(230, 185);
-		s.host.wait(5);
-		s.host.text("Hoopers");
-		s.host.wait(10);
-		s.host.tap(840, 598);
-		s.host.wait(100);
-		s.host.tap(480, 420);
-		s.waitFor(Localization.getString("TXT_NAV_STORE"), 600);
-		return s;
-	}
-
 	/// <summary>Opens the store from the navigation bar on the category named by p_tab.</summary>
 	private static void openStore(GameSession s, string p_tab)
 	{
@@ -47,7 +28,7 @@ public class StoreTests
 	[Fact]
 	public void CoinsBoughtWithDiamondsTakeThePriceAndGiveTheAmount()
 	{
-		using (GameSession s = stadium())
+		using (GameSession s = LeagueTests.toStadium())
 		{
 			openStore(s, "TXT_STORE_RESOURCES");
 			s.waitFor(Localization.getString("TXT_STORE_DESC_116"));
@@ -64,7 +45,7 @@ public class StoreTests
 	[Fact]
 	public void ABoughtCardIsRevealedAndJoinsTheDeck()
 	{
-		using (GameSession s = stadium())
+		using (GameSession s = LeagueTests.toStadium())
 		{
 			int before = s.game.user.deck.deck.length;
 			openStore(s, "TXT_STORE_CARDS");
@@ -87,7 +68,7 @@ public class StoreTests
 	[Fact]
 	public void ABuyThePlayerCannotAffordShowsTheNotEnoughPopupAndTakesNothing()
 	{
-		using (GameSession s = stadium())
+		using (GameSession s = LeagueTests.toStadium())
 		{
 			openStore(s, "TXT_STORE_VIP");
 			s.waitFor(Localization.getString("TXT_STORE_DESC_128"));
@@ -101,7 +82,7 @@ public class StoreTests
 	[Fact]
 	public void AMoneyPurchaseEndsUnpaidAndGivesNothing()
 	{
-		using (GameSession s = stadium())
+		using (GameSession s = LeagueTests.toStadium())
 		{
 			openStore(s, "TXT_STORE_DIAMONDS");
 			s.waitFor(Localization.getString("TXT_STORE_DESC_13"));
@@ -117,7 +98,7 @@ public class StoreTests
 	[Fact]
 	public void EnergyBoughtWithDiamondsRefillsItAndCountsTheBuy()
 	{
-		using (GameSession s = stadium())
+		using (GameSession s = LeagueTests.toStadium())
 		{
 			s.host.tap(527, 25);
 			s.waitFor(Localization.getString("TXT_BUTTON_BUYENERGY"));
@@ -131,7 +112,7 @@ public class StoreTests
 	[Fact]
 	public void AClockResetRefillsSpentEnergy()
 	{
-		using (GameSession s = stadium())
+		using (GameSession s = LeagueTests.toStadium())
 		{
 			// Two league matches started spend 10 energy; nothing in the game opens the refill popup.
 			for (int i = 0; i < 2; i++)
