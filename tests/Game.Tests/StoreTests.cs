@@ -6,7 +6,6 @@ using Array = UnityScript.Lang.Array;
 
 public class StoreTests
 {
-	/// <summary>A new guest with a team on the stadium (5,000 coins, 50 diamonds, 30/30 energy), tutorial done.</summary>
 	/// <summary>Opens the store from the navigation bar on the category named by p_tab.</summary>
 	private static void openStore(GameSession s, string p_tab)
 	{
