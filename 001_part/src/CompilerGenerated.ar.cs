@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang;
 
 namespace CompilerGenerated
 {
@@ -7,19 +6,10 @@ namespace CompilerGenerated
 	/// Callable over a method with no arguments (tween ends, return and close callbacks); arguments are ignored.
 	/// </summary>
 	[Serializable]
-	public sealed class ar : ICallable
+	public sealed class ar : ActionCallable
 	{
-		private Action m_target;
-
-		public ar(Action p_target)
+		public ar(Action p_target) : base(p_target)
 		{
-			m_target = p_target;
-		}
-
-		public object Call(object[] p_args)
-		{
-			m_target();
-			return null;
 		}
 	}
 }

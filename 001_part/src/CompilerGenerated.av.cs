@@ -7,7 +7,7 @@ namespace CompilerGenerated
 	/// Callable over a method taking the server's reply text (service callbacks).
 	/// </summary>
 	[Serializable]
-	public sealed class av : ICallable
+	public class av : ICallable
 	{
 		private Action<string> m_target;
 

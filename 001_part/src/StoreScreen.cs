@@ -987,9 +987,7 @@ using UnityScript.Lang;
 			public object Call(object[] p_args)
 			{
 				// The method gets as many of the call's arguments as it takes, as Boo's callables do.
-				object[] args = new object[m_method.Method.GetParameters().Length];
-				System.Array.Copy(p_args, args, Math.Min(args.Length, p_args.Length));
-				return m_method.DynamicInvoke(args);
+				return new UICallable(m_method).Call(p_args);
 			}
 		}
 

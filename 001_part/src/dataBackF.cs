@@ -6,7 +6,7 @@ using Boo.Lang;
 /// Callable over a swipe-list row filler: the row's data, its set and its index.
 /// </summary>
 [Serializable]
-public sealed class dataBackF : ICallable
+public class dataBackF : ICallable
 {
 	private Action<Hashtable, int, int> m_target;
 
