@@ -452,6 +452,19 @@ public class UIContainer : UIElement
 		}
 	}
 
+	/// <summary>
+	/// Adds p_suffix to the name of p_ui and of everything in it, as list cells made from one
+	/// prototype are told apart ("name.2").
+	/// </summary>
+	protected static void rename(UIContainer p_ui, string p_suffix)
+	{
+		p_ui.name = p_ui.name + p_suffix;
+		for (int i = 0; i < p_ui.numChildren; i++)
+		{
+			rename(p_ui.getChildAt(i), p_suffix);
+		}
+	}
+
 	protected static float toFloat(object p_value)
 	{
 		return Convert.ToSingle(p_value, CultureInfo.InvariantCulture);

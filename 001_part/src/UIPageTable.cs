@@ -50,15 +50,6 @@ public class UIPageTable : UIContainer
 		base.fromJSON(p_obj, p_isChild);
 	}
 
-	private static void rename(UIContainer p_ui, string p_suffix)
-	{
-		p_ui.name = p_ui.name + p_suffix;
-		for (int i = 0; i < p_ui.numChildren; i++)
-		{
-			rename(p_ui.getChildAt(i), p_suffix);
-		}
-	}
-
 	public virtual UnityScript.Lang.Array data
 	{
 		get { return m_data; }

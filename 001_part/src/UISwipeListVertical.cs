@@ -73,15 +73,6 @@ public class UISwipeListVertical : UIContainer
 		base.addElement(m_pane);
 	}
 
-	private static void rename(UIContainer p_ui, string p_suffix)
-	{
-		p_ui.name = p_ui.name + p_suffix;
-		for (int i = 0; i < p_ui.numChildren; i++)
-		{
-			rename(p_ui.getChildAt(i), p_suffix);
-		}
-	}
-
 	public virtual UnityScript.Lang.Array data
 	{
 		get { return m_data; }
