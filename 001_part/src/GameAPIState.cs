@@ -69,13 +69,21 @@ public class GameAPIState : GameState
 	/// </summary>
 	protected virtual void finishCall(GameController p_gameController, string p_stateName)
 	{
+		hideLoadScreen();
+		string next = p_gameController.takeState(p_stateName);
+		if (null != next)
+			p_gameController.changeState(next);
+	}
+
+	/// <summary>
+	/// The call has answered: the loading screen, if one came up, goes.
+	/// </summary>
+	protected void hideLoadScreen()
+	{
 		if (null != m_loadScreen)
 		{
 			m_loadScreen.dispose();
 			m_loadScreen = null;
 		}
-		string next = p_gameController.takeState(p_stateName);
-		if (null != next)
-			p_gameController.changeState(next);
 	}
 }

@@ -35,11 +35,7 @@ public class GetPVPInfoState : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
+		hideLoadScreen();
 		if (m_status != ServiceLayer.SERVER_SUCCESS)
 		{
 			// The rest of the chain to the start screen is dropped.

@@ -52,11 +52,7 @@ public class GetStoreState : GameAPIState
 			return;
 		}
 		m_done = true;
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
+		hideLoadScreen();
 
 		string next = p_gameController.takeState(GameState.GET_STOREDATA);
 		if (null != next)

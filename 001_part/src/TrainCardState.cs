@@ -46,11 +46,7 @@ public class TrainCardState : GameAPIState
 			base.update(p_gameController, p_time);
 			return;
 		}
-		if (null != m_loadScreen)
-		{
-			m_loadScreen.dispose();
-			m_loadScreen = null;
-		}
+		hideLoadScreen();
 		if (m_status == ServiceLayer.SERVER_CARD_USED)
 		{
 			m_finished = false;
