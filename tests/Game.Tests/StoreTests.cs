@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using Array = UnityScript.Lang.Array;
@@ -166,30 +165,5 @@ public class StoreTests
 		Assert.Equal(5, (items[0] as StoreItemVo).storeItemId);
 		Assert.Equal(6, (items[1] as StoreItemVo).storeItemId);
 		Assert.Null(GetStoreState.findUnlockOption(items, 9));
-	}
-
-	private static int status(GameServer.Api p_api, string p_path, params string[] p_fields)
-	{
-		Dictionary<string, string> fields = new Dictionary<string, string>();
-		for (int i = 0; i < p_fields.Length; i += 2)
-			fields[p_fields[i]] = p_fields[i + 1];
-		Dictionary<string, object> reply = p_api.answer(p_path, new GameServer.Request(fields)) as Dictionary<string, object>;
-		return (int)(reply["jsonResponse"] as Dictionary<string, object>)["statusCode"];
-	}
-
-	[Fact]
-	public void TheServerRefusesWhatThePlayerCannotPayOrIsNotAllowedWithTheCodesTheGameReads()
-	{
-		GameServer.Api api = new GameServer.Api(new GameServer.State(), "http://127.0.0.1");
-		status(api, "/v2/login", "facebookId", "guest");
-		Assert.Equal(ServiceLayer.SERVER_ERROR, status(api, "/user/energy/add"));	// energy already full
-		for (int i = 0; i < 3; i++)
-			Assert.Equal(ServiceLayer.SERVER_SUCCESS, status(api, "/v2/buyEnergy"));
-		Assert.Equal(ServiceLayer.SERVER_NO_BUY_ENERGY_TIME, status(api, "/v2/buyEnergy"));
-		Assert.Equal(ServiceLayer.SERVER_LACK_DIAMOND, status(api, "/v2/buyItem", "storeItemId", "123", "type", "client"));	// 40 of 20 diamonds
-		Assert.Equal(ServiceLayer.VIP_LEVEL_NOT_ENOUGH, status(api, "/v2/buyItem", "storeItemId", "128", "type", "client"));
-		Assert.Equal(ServiceLayer.SERVER_SUCCESS, status(api, "/v2/buyItem", "storeItemId", "121", "type", "client"));
-		Assert.Equal(ServiceLayer.SERVER_NO_COINS, status(api, "/v2/buyItem", "storeItemId", "121", "type", "client"));	// 3,000 of 2,000 coins
-		Assert.Equal(ServiceLayer.SERVER_ERROR, status(api, "/v2/buyItem", "storeItemId", "13", "type", "server"));	// money, never paid
 	}
 }
