@@ -124,7 +124,7 @@ public class PersonalInfoScreen : UIWindowWithBar
 				}
 			}
 		}
-		
+		(getView("swipepane") as UISwipePane).calculateMaxHeight();
 	}
 	
 	private void _drawLineuplement (UnityScript.Lang.Array p_lineups)

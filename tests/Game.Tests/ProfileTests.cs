@@ -21,6 +21,20 @@ public class ProfileTests
 	}
 
 	[Fact]
+	public void ThePersonalInfoPaneDragsUpToItsThirdAchievement()
+	{
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			s.host.tap(40, 38);
+			s.waitFor(Localization.getString("TXT_LABEL_ACHIEVEMENTS"));
+			Assert.False(s.shows("Collector"));
+			s.host.drag(480, 500, 480, 200);
+			s.host.wait(2);
+			Assert.True(s.shows("Collector"));
+		}
+	}
+
+	[Fact]
 	public void TheHonorButtonOpensTheGoldCupScreen()
 	{
 		using (GameSession s = LeagueTests.toStadium())
