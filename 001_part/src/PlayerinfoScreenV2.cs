@@ -128,8 +128,11 @@ public class PlayerInfoScreenV2 : UIWindowWithBar
 				m_selectCard = card as Card;
 			}
 			m_card.assignCard(m_selectCard);
-			// Flip states belong to the card shown before, so they are dropped.
+			// Flip states belong to the card shown before, so they are dropped, and its open
+			// attribute panel is closed.
 			m_flipped.Clear();
+			var ap = m_card.getChildAt(m_card.numChildren - 1) as AttributePanel;
+			if(null != ap) ap.visible = false;
 			m_cardChooseBtn.visible = false;
 			showCard(m_selectCard);
 		}else

@@ -86,6 +86,32 @@ public class TeamManagementTests
 	}
 
 	[Fact]
+	public void PlayerInfoChoosingAnotherPlayerClosesTheShownAttributesAndASwipeShowsHis()
+	{
+		using (GameSession s = toPanel())
+		{
+			s.tap(text("TXT_BUTTON_PLAYERINFO"));
+			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.waitFor("Sam Okafor");
+			s.tap("Sam Okafor");
+			s.host.wait(30);
+			s.host.drag(115, 280, 115, 130);
+			s.waitFor(text("TXT_CARD_DUNK"));
+			Assert.True(s.shows("54"));
+			s.host.tap(115, 210);
+			s.waitFor("Marcus Hill");
+			s.tap("Marcus Hill");
+			s.host.wait(30);
+			Assert.False(s.shows(text("TXT_CARD_DUNK")));
+			s.host.drag(115, 280, 115, 130);
+			s.waitFor(text("TXT_CARD_DUNK"));
+			Assert.True(s.shows("40"));
+			Assert.False(s.shows("54"));
+		}
+	}
+
+	[Fact]
 	public void EquipAllPutsTheStarterGearOnThePlayerWithItsBonusesAndTakeOffAllReturnsItToTheDeck()
 	{
 		using (GameSession s = toPanel())
