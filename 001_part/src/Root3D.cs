@@ -3,16 +3,11 @@ using UnityEngine;
 
 /// <summary>
 /// The 3D scene of a match: the court of the home team, the ball, a view of every court player
-/// and of every drill circle, all under one root object. No model files exist, so each object
-/// is a blank stand-in holding the parts the views look up (renderer, animation, text, skeleton
-/// bones); nothing is drawn.
+/// and of every drill circle, all under one root object, each made from its prefab in Resources.
 /// </summary>
 [System.Serializable]
 public class Root3D
 {
-	[System.NonSerialized]
-	private static string[] BONES = { Player3D.SKELETON_CENTER_POSITION_JOINT_NAME, Player3D.BALL_POSITION_BONE_NAME, Player3D.BALL_POSITION_FINGER_BONE_NAME, Player3D.BALL_POSITION_FINGER_BONE2_NAME };
-
 	private Match m_match;
 	private GameObject m_root;
 	private Court3D m_court3D;
@@ -163,27 +158,11 @@ public class Root3D
 	}
 
 	/// <summary>
-	/// A new object under the root named after the resource: the blank stand-in for the model.
+	/// A new instance of the prefab at p_path in Resources, under the root.
 	/// </summary>
 	public virtual GameObject createFromResource(string p_path)
 	{
-		GameObject obj = new GameObject(p_path);
-		obj.AddComponent<Renderer>();
-		obj.AddComponent<Animation>();
-		GameObject label = new GameObject("Text");
-		label.AddComponent<TextMesh>();
-		label.transform.parent = obj.transform;
-		GameObject skeleton = new GameObject(Player3D.SKELETON_POSITION_JOINT_NAME);
-		skeleton.tag = "Bone";
-		skeleton.transform.parent = obj.transform;
-		for (int i = 0; i < BONES.Length; i++)
-		{
-			GameObject bone = new GameObject(BONES[i]);
-			bone.tag = "Bone";
-			bone.transform.parent = skeleton.transform;
-			// About a player's hip height, in scene units (10 a foot).
-			bone.transform.localPosition = new Vector3(0f, 35f, 0 == i ? 0f : 5f);
-		}
+		GameObject obj = Object.Instantiate(Resources.Load(p_path, typeof(GameObject))) as GameObject;
 		obj.transform.parent = m_root.transform;
 		return obj;
 	}

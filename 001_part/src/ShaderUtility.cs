@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Switches the look of a scene object's renderers. The scene stand-in holds no materials, so the
-/// normal look only means the renderers are drawn.
+/// Switches the look of a scene object's renderers: the normal look has every renderer drawn.
 /// </summary>
 [System.Serializable]
 public class ShaderUtility

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Object, GameObject and components; AddComponent calls Awake, SendMessage calls a named method by reflection.
+// Stand-in for the Unity engine: Object, GameObject and components; AddComponent calls Awake, Instantiate copies a GameObject with its components and children, SendMessage calls a named method by reflection.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -20,6 +20,13 @@ namespace UnityEngine
 		public static implicit operator bool(Object p_object)
 		{
 			return !ReferenceEquals(p_object, null);
+		}
+
+		/// <summary>A GameObject's copy in the scene, named with "(Clone)": its tag, transform values, a copy of each component (Awake called) and of each child.</summary>
+		public static Object Instantiate(Object p_original)
+		{
+			GameObject original = p_original as GameObject;
+			return original.clone(original.name + "(Clone)");
 		}
 
 		/// <summary>Calls the method the type declares (public or not, with no parameters), if any.</summary>
@@ -75,6 +82,12 @@ namespace UnityEngine
 		{
 			return m_gameObject.GetComponentInChildren(p_type);
 		}
+
+		/// <summary>A copy holding the same field values, not yet on an object.</summary>
+		internal Component copy()
+		{
+			return (Component)MemberwiseClone();
+		}
 	}
 
 	public class Behaviour : Component
@@ -128,6 +141,30 @@ namespace UnityEngine
 			attach(component);
 			callMessage(component, "Awake");
 			return component;
+		}
+
+		internal GameObject clone(string p_name)
+		{
+			GameObject copy = new GameObject(p_name);
+			copy.tag = tag;
+			copy.m_active = m_active;
+			copy.m_transform.localPosition = m_transform.localPosition;
+			copy.m_transform.localRotation = m_transform.localRotation;
+			copy.m_transform.localScale = m_transform.localScale;
+			foreach (Component component in m_components)
+			{
+				if (component != m_transform)
+				{
+					Component copied = component.copy();
+					copy.attach(copied);
+					callMessage(copied, "Awake");
+				}
+			}
+			foreach (Transform child in m_transform.m_children)
+			{
+				child.gameObject.clone(child.gameObject.name).transform.parent = copy.m_transform;
+			}
+			return copy;
 		}
 
 		private void attach(Component p_component)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources.Load reads the project's Resources folder (text files as TextAsset, fonts as Font, images and missing art as blank Texture2D placeholders).
+// Stand-in for the Unity engine: Resources.Load reads the project's Resources folder (text files as TextAsset, fonts as Font, images and missing art as blank Texture2D placeholders, a missing prefab as a blank model GameObject).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,6 +86,7 @@ namespace UnityEngine
 	{
 		private static string[] TEXT_EXTENSIONS = { ".txt", ".json", ".bytes", ".xml", ".csv", "" };
 		private static string[] FONT_EXTENSIONS = { ".ttf", ".otf" };
+		private static string[] BONES = { "Bip01_Pelvis-node", "Bip01_Prop1-node", "Bip01_R_Finger0-node", "Bip01_L_Finger0-node" };
 
 		private static string s_root;
 		private static Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
@@ -121,13 +122,18 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>The same path gives the same object until it is unloaded.</summary>
 		public static Object Load(string p_path)
+		{
+			return Load(p_path, null);
+		}
+
+		/// <summary>The same path gives the same object until it is unloaded. A path with no file gives a blank placeholder of the type asked: a blank model GameObject, else a blank Texture2D.</summary>
+		public static Object Load(string p_path, Type p_type)
 		{
 			Object asset;
 			if (!s_loaded.TryGetValue(p_path, out asset))
 			{
-				asset = read(p_path);
+				asset = read(p_path) ?? placeholder(p_type);
 				asset.name = p_path;
 				s_loaded[p_path] = asset;
 			}
@@ -159,7 +165,38 @@ namespace UnityEngine
 					return pngPlaceholder(file + ".png");
 				}
 			}
+			return null;
+		}
+
+		private static Object placeholder(Type p_type)
+		{
+			if (typeof(GameObject) == p_type)
+			{
+				return modelPlaceholder();
+			}
 			return new Texture2D(1, 1);
+		}
+
+		/// <summary>A blank model with what the game's models carry: a renderer, an animation, a "Text" child with a TextMesh, and a skeleton tagged "Bone" whose bones stand at about a player's hip height (35 units, 10 a foot).</summary>
+		private static GameObject modelPlaceholder()
+		{
+			GameObject model = new GameObject();
+			model.AddComponent<Renderer>();
+			model.AddComponent<Animation>();
+			GameObject label = new GameObject("Text");
+			label.AddComponent<TextMesh>();
+			label.transform.parent = model.transform;
+			GameObject skeleton = new GameObject("Bip01-node");
+			skeleton.tag = "Bone";
+			skeleton.transform.parent = model.transform;
+			for (int i = 0; i < BONES.Length; i++)
+			{
+				GameObject bone = new GameObject(BONES[i]);
+				bone.tag = "Bone";
+				bone.transform.parent = skeleton.transform;
+				bone.transform.localPosition = new Vector3(0f, 35f, 0 == i ? 0f : 5f);
+			}
+			return model;
 		}
 
 		/// <summary>A blank texture of the image's size, read from the PNG header.</summary>
