@@ -6,8 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the game's sounds and its one music track, and keeps the sound and music switches of the
-/// settings in the config file (Config.txt). The engine here has no audio, so a sound is played by
-/// recording it: played lists the sounds asked for, music names the track now playing.
+/// settings in the config file (Config.txt). A sound is the AudioClip of its name under Sounds/ in
+/// Resources, played by the manager's two AudioSources: one for the music, one for the sounds.
 /// </summary>
 [Serializable]
 public class SoundManager
@@ -17,12 +17,15 @@ public class SoundManager
 
 	private bool m_soundsMuted;
 	private bool m_musicMuted;
-	private string m_music;
-	private ArrayList m_played;
+	private AudioSource m_musicSource;
+	private AudioSource m_soundSource;
 
 	private SoundManager()
 	{
-		m_played = new ArrayList();
+		GameObject holder = new GameObject("SoundManager");
+		m_musicSource = holder.AddComponent<AudioSource>();
+		m_musicSource.loop = true;
+		m_soundSource = holder.AddComponent<AudioSource>();
 		Hashtable config = readConfig();
 		if (null != config["soundsMuted"])
 			m_soundsMuted = Convert.ToBoolean(config["soundsMuted"]);
@@ -48,10 +51,9 @@ public class SoundManager
 	}
 
 	/// <summary>
-	/// Plays p_name after p_delay seconds, p_loops more times (LoopType.INFINITE until stopped).
-	/// Music, and any sound looped without end, is the music track and replaces the one playing.
-	/// p_source is the object the sound comes from. With no audio a sound is over at once, so
-	/// p_onFinish is called then, unless the sound loops.
+	/// Music, and any sound looped without end (LoopType.INFINITE), is the music track: it replaces
+	/// the one playing and loops until stopped. Any other sound plays once, over those playing.
+	/// p_delay, p_onFinish and p_source are not used.
 	/// </summary>
 	public virtual void play(string p_name, float p_delay, int p_loops, ICallable p_onFinish, GameObject p_source, bool p_isMusic)
 	{
@@ -59,19 +61,23 @@ public class SoundManager
 		{
 			if (m_musicMuted)
 				return;
-			m_music = p_name;
+			m_musicSource.clip = clip(p_name);
+			m_musicSource.Play();
 			return;
 		}
 		if (m_soundsMuted)
 			return;
-		m_played.Add(p_name);
-		if (null != p_onFinish && 0 == p_loops)
-			p_onFinish.Call(new object[] { p_name });
+		m_soundSource.PlayOneShot(clip(p_name));
+	}
+
+	private AudioClip clip(string p_name)
+	{
+		return Resources.Load("Sounds/" + p_name, typeof(AudioClip)) as AudioClip;
 	}
 
 	public virtual void stopMusic()
 	{
-		m_music = null;
+		m_musicSource.Stop();
 	}
 
 	/// <summary>
@@ -113,17 +119,7 @@ public class SoundManager
 		{
 			m_musicMuted = value;
 			if (m_musicMuted)
-				m_music = null;
+				m_musicSource.Stop();
 		}
-	}
-
-	public virtual string music
-	{
-		get { return m_music; }
-	}
-
-	public virtual ArrayList played
-	{
-		get { return m_played; }
 	}
 }

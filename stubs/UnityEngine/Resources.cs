@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources.Load reads the project's Resources folder (text files as TextAsset, fonts as Font, images and missing art as blank Texture2D placeholders, a missing prefab as a blank model GameObject).
+// Stand-in for the Unity engine: Resources.Load reads the project's Resources folder (text files as TextAsset, fonts as Font, images and missing art as blank Texture2D placeholders, a missing sound as a silent AudioClip, a missing prefab as a blank model GameObject).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -127,7 +127,7 @@ namespace UnityEngine
 			return Load(p_path, null);
 		}
 
-		/// <summary>The same path gives the same object until it is unloaded. A path with no file gives a blank placeholder of the type asked: a blank model GameObject, else a blank Texture2D.</summary>
+		/// <summary>The same path gives the same object until it is unloaded. A path with no file gives a blank placeholder of the type asked: a silent AudioClip, a blank model GameObject, else a blank Texture2D.</summary>
 		public static Object Load(string p_path, Type p_type)
 		{
 			Object asset;
@@ -170,6 +170,10 @@ namespace UnityEngine
 
 		private static Object placeholder(Type p_type)
 		{
+			if (typeof(AudioClip) == p_type)
+			{
+				return new AudioClip();
+			}
 			if (typeof(GameObject) == p_type)
 			{
 				return modelPlaceholder();
