@@ -330,6 +330,7 @@ public partial class Api
 		if (upgraded)
 		{
 			m_state.isGuest = false;
+			m_state.facebookId = p_request.text("normalAccountId");
 			if (null != p_request.text("normalAccountName"))
 				m_state.userName = p_request.text("normalAccountName");
 		}

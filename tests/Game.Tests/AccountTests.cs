@@ -15,7 +15,7 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void AGuestLogsInThroughThePortalAndTheAccountTabShowsTheAccount()
+	public void AGuestLogsInThroughThePortalAndTheAccountKeepsTheTeamOnTheNextStart()
 	{
 		using (GameSession s = toStrategy())
 		{
@@ -25,13 +25,22 @@ public class AccountTests
 			{
 				s.tap(Localization.getString("TXT_BUTTON_ACCOUNTLOGIN"));
 				s.waitFor("coach7");
+				Assert.False(s.game.user.isGuest);
+				Assert.False(s.shows(Localization.getString("TXT_BUTTON_ACCOUNTLOGIN")));
+				// A later start on the same device and server logs in with the account to the same team.
+				string dataPath = UnityEngine.Application.persistentDataPath;
+				UnityEngine.Engine.reset();
+				s.host = new GameHost(dataPath);
+				s.host.m_frameMilliseconds = 5;
+				s.login();
+				s.waitFor(Localization.getString("TXT_NAV_LEAGUE"));
+				Assert.True(s.shows("Hoopers"));
+				Assert.Equal("coach7", s.game.user.socialId);
 			}
 			finally
 			{
 				System.Environment.SetEnvironmentVariable("GAME_ACCOUNT", null);
 			}
-			Assert.False(s.game.user.isGuest);
-			Assert.False(s.shows(Localization.getString("TXT_BUTTON_ACCOUNTLOGIN")));
 		}
 	}
 
