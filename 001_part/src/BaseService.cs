@@ -158,7 +158,8 @@ public class BaseService : IService {
 		}
 		
 		public object Call(object[] p_args) {
-			m_handler(p_args[0] as string, (bool)p_args[1], p_args[2] as string);
+			// The store answers with (out_trade_no or params, trade_no or requestId, sign, isSuccess, itemId).
+			m_handler(p_args[4] as string, (bool)p_args[3], p_args[2] as string);
 			return null;
 		}
 	}

@@ -48,6 +48,7 @@ public class MatchBuyBoostScreen : UIContainer
             return;
 
         showLoadingSpinner();
+        onRealItemPurchased();
     }
     
     private void onRealItemPurchased()
