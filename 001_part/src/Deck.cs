@@ -1013,7 +1013,7 @@ public class Deck
         ArrayList result = new ArrayList();
         // A null first entry is dropped. Later entries are cast to Card directly and are not
         // null-checked.
-        if (null != p_array[0]) {
+        if (p_array.length > 0 && null != p_array[0]) {
             result.Add(p_array[0]);
         }
         for (int index = 1; index < p_array.length; index++) {
@@ -1056,7 +1056,7 @@ public class Deck
     /// </summary>
     private ArrayList sortWeak(Array p_array){
         ArrayList result = new ArrayList();
-        if (null != p_array[0]) {
+        if (p_array.length > 0 && null != p_array[0]) {
             result.Add(p_array[0]);
         }
         for (int index = 1; index < p_array.length; index++) {
