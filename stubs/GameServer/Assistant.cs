@@ -96,7 +96,7 @@ public partial class Api
 		List<object> players = new List<object>();
 		if (null != s.scoutCards)
 			foreach (Card card in s.scoutCards)
-				players.Add(new Vo { { "playerVo", cardVo(card) } });
+				players.Add(new Vo { { "playerVo", cardVo(card) }, { "isSelected", players.Count == 0 ? 1 : 0 } });	//the first is the one offered, shown on the card the player swipes
 		vo["playerVos"] = players;
 		vo["searchCostVo"] = searchCostVo();
 		Vo sign = new Vo();
