@@ -599,7 +599,7 @@ public partial class Api
 		if (won) s.matchesWon++;
 		int coins = won ? 150 * s.pvpGroup : 30 * s.pvpGroup;
 		int bonusCoins = won && intOf(match, "revengeMatchId") != 0 ? coins / 2 : 0;
-		int fans = won ? 20 : 2;
+		int fans = won ? 10 * s.opponentId : 2;	//what pvpSearch promised for a win
 		int cups = won ? 1 : 0;
 		int exp = won ? 15 : 5;
 		s.coins += coins + bonusCoins;
