@@ -191,27 +191,33 @@ public class TeamManagementTests
 		}
 	}
 
+	/// <summary>From the card control panel: the training screen on Marcus Hill, its list of cards to feed open.</summary>
+	private static void toFeedList(GameSession s)
+	{
+		s.tap(text("TXT_BUTTON_TRAIN"));
+		s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
+		s.tap(text("TXT_BUTTON_TRAIN"));
+		s.waitFor(text("TXT_CARD_CHOOSETRIANCARD"));
+		s.tap(text("TXT_BUTTON_CONFIRM"));
+		s.host.wait(10);
+		s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
+		s.waitFor("Marcus Hill");
+		s.tap("Marcus Hill");
+		s.waitFor("Lv 1");
+		s.tap(text("TXT_BUTTON_TRAIN"));
+		s.waitFor(text("TXT_CARD_CHOOSEFEEDCARD"));
+		s.tap(text("TXT_BUTTON_CONFIRM"));
+		s.host.wait(10);
+		s.host.tap(680, 150);
+		s.waitFor("Kevin Reyes");
+	}
+
 	[Fact]
 	public void TrainingMarcusWithTwoBenchPlayersChargesTheShownCostAndLevelsHimUpWithTheAnimationsAttributePanel()
 	{
 		using (GameSession s = toPanel())
 		{
-			s.tap(text("TXT_BUTTON_TRAIN"));
-			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
-			s.tap(text("TXT_BUTTON_TRAIN"));
-			s.waitFor(text("TXT_CARD_CHOOSETRIANCARD"));
-			s.tap(text("TXT_BUTTON_CONFIRM"));
-			s.host.wait(10);
-			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
-			s.waitFor("Marcus Hill");
-			s.tap("Marcus Hill");
-			s.waitFor("Lv 1");
-			s.tap(text("TXT_BUTTON_TRAIN"));
-			s.waitFor(text("TXT_CARD_CHOOSEFEEDCARD"));
-			s.tap(text("TXT_BUTTON_CONFIRM"));
-			s.host.wait(10);
-			s.host.tap(680, 150);
-			s.waitFor("Kevin Reyes");
+			toFeedList(s);
 			s.tap("Kevin Reyes");
 			s.tap("Jalen Ford");
 			s.tap(text("TXT_BUTTON_DONE"));
@@ -226,6 +232,24 @@ public class TeamManagementTests
 			PlayerCard marcus = s.game.user.deck.lineup[0] as PlayerCard;
 			Assert.Equal(new int[] { 2, 80, 53 }, new int[] { marcus.level, marcus.exp, marcus.shoot });
 			Assert.Equal(0, count(s.game.user.deck.deck, "Kevin Reyes") + count(s.game.user.deck.deck, "Jalen Ford"));
+		}
+	}
+
+	[Fact]
+	public void FeedingMarcusTheWholeBenchShowsHisTrainedLevel()
+	{
+		using (GameSession s = toPanel())
+		{
+			toFeedList(s);
+			s.tap("Kevin Reyes");
+			s.tap("Jalen Ford");
+			s.tap("Sam Okafor");
+			s.tap(text("TXT_BUTTON_DONE"));
+			s.waitFor("300");
+			s.tap(text("TXT_BUTTON_TRAIN"));
+			s.waitFor("Lv 2");
+			s.waitFor("4,700");
+			Assert.Equal(2, (s.game.user.deck.lineup[0] as PlayerCard).level);
 		}
 	}
 
