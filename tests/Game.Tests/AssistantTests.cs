@@ -62,4 +62,25 @@ public class AssistantTests
 			s.waitFor(Localization.getString("TXT_GIFTERROR_CODEHASBEENUSED"));
 		}
 	}
+
+	[Fact]
+	public void AScoutedPlayerIsShownOnTheSwipedCardAndCanBeSigned()
+	{
+		using (GameSession s = LeagueTests.toStadium())
+		{
+			int before = s.game.user.deck.deck.length;
+			// the assistant opens on its scouting tab
+			s.tap(Localization.getString("TXT_NAV_ASSISTANT"));
+			s.waitFor(Localization.getString("TXT_BUTTON_SCOUT"));
+			s.host.wait(30);
+			s.tap(Localization.getString("TXT_BUTTON_SCOUT"));
+			s.host.wait(150);
+			s.host.tap(155, 393);
+			s.waitFor(Localization.getString("TXT_BUTTON_SIGN"));
+			s.tap(Localization.getString("TXT_BUTTON_SIGN"));
+			s.waitFor(Localization.getString("TXT_SIGN_SUCCESS"));
+			Assert.Equal(2000, s.game.user.wallet.igc);
+			Assert.Equal(before + 1, s.game.user.deck.deck.length);
+		}
+	}
 }
