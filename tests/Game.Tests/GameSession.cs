@@ -30,6 +30,8 @@ public class GameSession : IDisposable
 		m_server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
 		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
 		Engine.reset();
+		// the game's service (with its request queue and store) is a static, which outlives a session
+		typeof(ServiceLayer).GetField("s_service", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dataPath);
 		host = new GameHost(dataPath);
