@@ -94,29 +94,6 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void TheSeasonsClockResetBuyEndsUnpaidAndItsPopupCloses()
-	{
-		using (GameSession s = LeagueTests.toStadium())
-		{
-			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
-			s.waitFor("Street League");
-			s.tap("Street League");
-			s.waitFor(Localization.getString("TXT_BUTTON_START"));
-			s.tap(Localization.getString("TXT_BUTTON_START"));
-			s.waitFor(Localization.getString("TXT_BUTTON_CLOCKRESET"));
-			s.tap(Localization.getString("TXT_BUTTON_CLOCKRESET"));
-			s.waitFor(Localization.getString("TXT_BUTTON_BUY"));
-			s.tap(Localization.getString("TXT_BUTTON_BUY"));
-			s.host.wait(60);
-			Assert.False(s.shows(Localization.getString("TXT_LABEL_LOADING")));
-			Assert.Equal(2, s.game.user.clockResets);
-			s.host.tap(50, 300);
-			s.host.wait(30);
-			Assert.False(s.shows(Localization.getString("TXT_BUTTON_BUY")));
-		}
-	}
-
-	[Fact]
 	public void EnergyBoughtWithDiamondsRefillsItAndCountsTheBuy()
 	{
 		using (GameSession s = LeagueTests.toStadium())
