@@ -79,6 +79,8 @@ public class AssistantTests
 			s.waitFor(Localization.getString("TXT_BUTTON_SIGN"));
 			s.tap(Localization.getString("TXT_BUTTON_SIGN"));
 			s.waitFor(Localization.getString("TXT_SIGN_SUCCESS"));
+			// the deck is then fetched again from the server
+			s.host.wait(60);
 			Assert.Equal(2000, s.game.user.wallet.igc);
 			Assert.Equal(before + 1, s.game.user.deck.deck.length);
 		}
