@@ -158,8 +158,12 @@ public class BaseService : IService {
 		}
 		
 		public object Call(object[] p_args) {
-			// The store answers with (out_trade_no or params, trade_no or requestId, sign, isSuccess, itemId).
-			m_handler(p_args[4] as string, (bool)p_args[3], p_args[2] as string);
+			// The iOS store answers with (itemId, isSuccess, receipt); the Android and Huawei ones with
+			// (out_trade_no or params, trade_no or requestId, sign, isSuccess, itemId).
+			if (3 == p_args.Length)
+				m_handler(p_args[0] as string, (bool)p_args[1], p_args[2] as string);
+			else
+				m_handler(p_args[4] as string, (bool)p_args[3], p_args[2] as string);
 			return null;
 		}
 	}

@@ -142,27 +142,4 @@ public class LeagueTests : System.IDisposable
 			Assert.Equal(1, s.game.user.currentLeague.leagueId);
 		}
 	}
-
-	[Fact]
-	public void TheSeasonsClockResetBuyEndsUnpaidAndItsPopupCloses()
-	{
-		using (GameSession s = toStadium())
-		{
-			s.tap(Localization.getString("TXT_NAV_LEAGUE"));
-			s.waitFor("Street League");
-			s.tap("Street League");
-			s.waitFor(Localization.getString("TXT_BUTTON_START"));
-			s.tap(Localization.getString("TXT_BUTTON_START"));
-			s.waitFor(Localization.getString("TXT_BUTTON_CLOCKRESET"));
-			s.tap(Localization.getString("TXT_BUTTON_CLOCKRESET"));
-			s.waitFor(Localization.getString("TXT_BUTTON_BUY"));
-			s.tap(Localization.getString("TXT_BUTTON_BUY"));
-			s.host.wait(60);
-			Assert.False(s.shows(Localization.getString("TXT_LABEL_LOADING")));
-			Assert.Equal(2, s.game.user.clockResets);
-			s.host.tap(50, 300);
-			s.host.wait(30);
-			Assert.False(s.shows(Localization.getString("TXT_BUTTON_BUY")));
-		}
-	}
 }

@@ -196,7 +196,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void ClockResetOpensTheBoostScreenSellingAClockResetWhichClosesOnTheBackground()
+	public void ClockResetOpensTheBoostScreenSellingAClockResetWhoseBuyEndsUnpaidAndWhichClosesOnTheBackground()
 	{
 		using (GameSession s = new GameSession())
 		{
@@ -205,6 +205,12 @@ public class MatchTests
 			s.waitFor(Localization.getString("TXT_STORE_NAME_8"));
 			Assert.True(s.shows(Localization.getString("TXT_BUTTON_BUY")));
 			Assert.False(s.shows(Localization.getString("TXT_LABEL_PAUSED")));
+			int clockResets = s.game.user.clockResets;
+			s.tap(Localization.getString("TXT_BUTTON_BUY"));
+			s.host.wait(60);
+			// the store's purchase ends unpaid and its spinner closes
+			Assert.False(s.shows(Localization.getString("TXT_LABEL_LOADING")));
+			Assert.Equal(clockResets, s.game.user.clockResets);
 			s.host.tap(20, 20);
 			s.host.wait(5);
 			Assert.False(s.shows(Localization.getString("TXT_STORE_NAME_8")));

@@ -191,65 +191,42 @@ public class TeamManagementTests
 		}
 	}
 
-	/// <summary>From the card control panel: the training screen on Marcus Hill, its list of cards to feed open.</summary>
-	private static void toFeedList(GameSession s)
-	{
-		s.tap(text("TXT_BUTTON_TRAIN"));
-		s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
-		s.tap(text("TXT_BUTTON_TRAIN"));
-		s.waitFor(text("TXT_CARD_CHOOSETRIANCARD"));
-		s.tap(text("TXT_BUTTON_CONFIRM"));
-		s.host.wait(10);
-		s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
-		s.waitFor("Marcus Hill");
-		s.tap("Marcus Hill");
-		s.waitFor("Lv 1");
-		s.tap(text("TXT_BUTTON_TRAIN"));
-		s.waitFor(text("TXT_CARD_CHOOSEFEEDCARD"));
-		s.tap(text("TXT_BUTTON_CONFIRM"));
-		s.host.wait(10);
-		s.host.tap(680, 150);
-		s.waitFor("Kevin Reyes");
-	}
-
 	[Fact]
-	public void TrainingMarcusWithTwoBenchPlayersChargesTheShownCostAndLevelsHimUpWithTheAnimationsAttributePanel()
+	public void TrainingMarcusWithTheWholeBenchChargesTheShownCostAndLevelsHimUpWithTheAnimationsAttributePanel()
 	{
 		using (GameSession s = toPanel())
 		{
-			toFeedList(s);
-			s.tap("Kevin Reyes");
-			s.tap("Jalen Ford");
-			s.tap(text("TXT_BUTTON_DONE"));
-			// two cards of 20 exp, doubled by the wish; 100 coins a card
-			s.waitFor("80");
-			Assert.True(s.shows("200"));
-
 			s.tap(text("TXT_BUTTON_TRAIN"));
-			s.waitFor("Lv 2");
-			s.waitFor("4,800");
-			s.waitFor(text("TXT_LABEL_PLAYERLEVEL") + ": 2/12", 900);
-			PlayerCard marcus = s.game.user.deck.lineup[0] as PlayerCard;
-			Assert.Equal(new int[] { 2, 80, 53 }, new int[] { marcus.level, marcus.exp, marcus.shoot });
-			Assert.Equal(0, count(s.game.user.deck.deck, "Kevin Reyes") + count(s.game.user.deck.deck, "Jalen Ford"));
-		}
-	}
-
-	[Fact]
-	public void FeedingMarcusTheWholeBenchShowsHisTrainedLevel()
-	{
-		using (GameSession s = toPanel())
-		{
-			toFeedList(s);
+			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.tap(text("TXT_BUTTON_TRAIN"));
+			s.waitFor(text("TXT_CARD_CHOOSETRIANCARD"));
+			s.tap(text("TXT_BUTTON_CONFIRM"));
+			s.host.wait(10);
+			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
+			s.waitFor("Marcus Hill");
+			s.tap("Marcus Hill");
+			s.waitFor("Lv 1");
+			s.tap(text("TXT_BUTTON_TRAIN"));
+			s.waitFor(text("TXT_CARD_CHOOSEFEEDCARD"));
+			s.tap(text("TXT_BUTTON_CONFIRM"));
+			s.host.wait(10);
+			s.host.tap(680, 150);
+			s.waitFor("Kevin Reyes");
 			s.tap("Kevin Reyes");
 			s.tap("Jalen Ford");
 			s.tap("Sam Okafor");
 			s.tap(text("TXT_BUTTON_DONE"));
-			s.waitFor("300");
+			// the whole bench: three cards of 20 exp, doubled by the wish; 100 coins a card
+			s.waitFor("120");
+			Assert.True(s.shows("300"));
+
 			s.tap(text("TXT_BUTTON_TRAIN"));
 			s.waitFor("Lv 2");
 			s.waitFor("4,700");
-			Assert.Equal(2, (s.game.user.deck.lineup[0] as PlayerCard).level);
+			s.waitFor(text("TXT_LABEL_PLAYERLEVEL") + ": 2/12", 900);
+			PlayerCard marcus = s.game.user.deck.lineup[0] as PlayerCard;
+			Assert.Equal(new int[] { 2, 120, 53 }, new int[] { marcus.level, marcus.exp, marcus.shoot });
+			Assert.Equal(0, count(s.game.user.deck.deck, "Kevin Reyes") + count(s.game.user.deck.deck, "Jalen Ford") + count(s.game.user.deck.deck, "Sam Okafor"));
 		}
 	}
 
