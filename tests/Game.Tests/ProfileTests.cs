@@ -7,7 +7,7 @@ using Xunit;
 public class ProfileTests
 {
 	[Fact]
-	public void TheLevelBadgeOpensThePersonalInfoWithTheTeamTheLineupAndItsAchievements()
+	public void TheLevelBadgeOpensThePersonalInfoWithTheTeamTheLineupAndItsAchievementsDraggedIntoView()
 	{
 		using (GameSession s = LeagueTests.toStadium())
 		{
@@ -17,16 +17,7 @@ public class ProfileTests
 			Assert.True(s.shows("Marcus Hill"));
 			Assert.True(s.shows("First Win"));
 			Assert.True(s.shows("0/10"));
-		}
-	}
-
-	[Fact]
-	public void ThePersonalInfoPaneDragsUpToItsThirdAchievement()
-	{
-		using (GameSession s = LeagueTests.toStadium())
-		{
-			s.host.tap(40, 38);
-			s.waitFor(Localization.getString("TXT_LABEL_ACHIEVEMENTS"));
+			// the third achievement is below the screen until the pane is dragged up
 			Assert.False(s.shows("Collector"));
 			s.host.drag(480, 500, 480, 200);
 			s.host.wait(2);

@@ -63,7 +63,7 @@ public class TeamManagementTests
 	}
 
 	[Fact]
-	public void PlayerInfoListsTheStartersFirstThenTheBenchStrongestFirstAndShowsTheChosenPlayersStats()
+	public void PlayerInfoListsTheStartersFirstThenTheBenchStrongestFirstAndShowsTheChosenPlayersStatsAndAttributes()
 	{
 		using (GameSession s = toPanel())
 		{
@@ -82,20 +82,8 @@ public class TeamManagementTests
 			s.host.wait(30);
 			Assert.True(s.shows("Sam Okafor"));
 			Assert.False(s.shows(text("TXT_BUTTON_CHOOSEPLAYER")));
-		}
-	}
 
-	[Fact]
-	public void PlayerInfoChoosingAnotherPlayerClosesTheShownAttributesAndASwipeShowsHis()
-	{
-		using (GameSession s = toPanel())
-		{
-			s.tap(text("TXT_BUTTON_PLAYERINFO"));
-			s.waitFor(text("TXT_BUTTON_CHOOSEPLAYER"));
-			s.tap(text("TXT_BUTTON_CHOOSEPLAYER"));
-			s.waitFor("Sam Okafor");
-			s.tap("Sam Okafor");
-			s.host.wait(30);
+			// his attributes shown, another player chosen: the panel closes and a swipe shows the new one's
 			s.host.drag(115, 280, 115, 130);
 			s.waitFor(text("TXT_CARD_DUNK"));
 			Assert.True(s.shows("54"));
