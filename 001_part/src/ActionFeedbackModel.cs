@@ -81,7 +81,7 @@ public class ActionFeedbackModel {
         /// translation.
         /// </summary>
         public ActionFeedbackModel(String p_text, bool p_positive, Match p_match, Player p_player) {
-                this.m_isExp = true;
+                this.m_isExp = false;
                 this.setAnimationByIndex(0);
                 this.m_sourceString = p_text;
                 this.m_text = (!Localization.isKey(p_text) ? p_text : Localization.getString(p_text));
