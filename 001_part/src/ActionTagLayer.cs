@@ -25,8 +25,8 @@ public class ActionTagLayer : MatchHUD
 	private static double TAG_X = 80;
 
 	/// <summary>
-	/// Size of the marked-location pool; the last slot is also reused as scratch by isOccupied, so
-	/// at most TAG_MAX - 1 tags can be marked per pass.
+	/// Initial size of the marked-location pool; the last slot is also reused as scratch by isOccupied, so
+	/// the pool grows when more than TAG_MAX - 1 tags are marked in a pass.
 	/// </summary>
 	[NonSerialized]
 	private static int TAG_MAX = 8;
@@ -406,8 +406,11 @@ public class ActionTagLayer : MatchHUD
 	private void markLocation(Vector2D p_location, float p_angle, Vector2 p_pivot)
 	{
 		Vector2D vector2D = null;
-		// Takes the next pool slot; more visible tags than the pool holds would index past the
-		// list.
+		// Takes the next pool slot, growing the pool ahead of the scratch slot when it is full.
+		if (m_currentMarkedLocations >= m_buttonLocations.Count - 1)
+		{
+			m_buttonLocations.Insert(m_currentMarkedLocations, new Vector2D());
+		}
 		vector2D = m_buttonLocations[m_currentMarkedLocations++];
 		vector2D.copy(p_location);
 		vector2D.y = (float)((double)vector2D.y + (-135.0 * (double)UIElement.YFactor + ActionTagLayer.TAG_WIDTH * 0.25 * (double)UIElement.YFactor));
