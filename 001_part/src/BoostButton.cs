@@ -179,10 +179,12 @@ public class BoostButton : MatchHUD
             }
         }
 
-        // m_pausedMatch is never reset here, so resume is sent on every update after the first
-        // pause with no status 2 call.
+        // Resume is sent once, on the first update after a pause with no status 2 call.
         if (m_pausedMatch && !pausedMatch)
+        {
             m_game.handleMessage(0, GameState.IN_MATCH_STATE);
+            m_pausedMatch = false;
+        }
 
         for (int i = 0; i < m_calls.Count; i++)
         {
