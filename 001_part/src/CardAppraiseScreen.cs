@@ -202,6 +202,10 @@ public class CardAppraiseScreen : UIEADBarWindow
 			if(m_withWish)
 			{
 				m_game.user.wish = m_game.user.wish - 1;
+				if(m_game.user.wish <= 0)
+				{
+					m_withWish = false;
+				}
 			}
 			
 			//奖励读取
