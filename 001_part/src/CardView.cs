@@ -251,15 +251,16 @@ public class CardView : UIWindow {
 			refreshPosition();
 		}
 		/// <summary>
-		/// 1 and 2 switch between one and two cards; 0 hides both buttons; any other value does
-		/// nothing.
+		/// 1 and 2 show one or two buttons; 0 hides both buttons; any other value does nothing.
 		/// </summary>
 		public virtual void showButtons(int p_num){
-			if(p_num == 1)
-				showTwoCards(false);
-			else if(p_num == 2)
-				showTwoCards(true);
-			else if(p_num == 0){
+			if(p_num == 1){
+				m_button1.visible = true;
+				showTwoButtons(false);
+			}else if(p_num == 2){
+				m_button1.visible = true;
+				showTwoButtons(true);
+			}else if(p_num == 0){
 				m_button1.visible = false;
 				m_button2.visible = false;
 			}
@@ -333,6 +334,8 @@ public class CardView : UIWindow {
 						m_attribute.visible = false;
 					if(null != m_attribute2)
 						m_attribute2.visible = false;
+				}else{
+					base.visible = value;
 				}
 			}
 		}
@@ -356,7 +359,7 @@ public class CardView : UIWindow {
 			m_cardScaler.x = 480 - m_cardback.width * 1.5f;	
 			m_cardback2.x = 480 + m_cardback.width * .5f;
 			
-			m_cardback2.visible = true;
+			m_cardback2.visible = null != m_card2;
 			
 			m_glow.visible = false;
 			m_flash.visible = false;
