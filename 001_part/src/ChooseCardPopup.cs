@@ -157,6 +157,10 @@ public class ChooseCardPopup : UIEADBarWindow
 		int count = m_selected.Count;
 		int cardTabIndex = m_pageTable.getIndex(p_button);
 		Card card = m_pageTable.getDataByIndex(cardTabIndex) as Card;
+		if(RuntimeServices.EqualityOperator(null, card))
+		{
+			return;
+		}
 		string cardId = p_button.name.Substring(p_button.name.Length - 3);
 		UIImage chooseCard = ((object) m_pageTable.getView(RuntimeServices.op_Addition("chose." , cardId)) as UIImage) as UIImage;
 

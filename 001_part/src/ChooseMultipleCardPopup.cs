@@ -159,6 +159,8 @@ public class ChooseMultipleCardPopup : UIEADBarWindow {
 		int i				= m_selected.Count;
 		int index			= m_pageTable.getIndex(p_button);
 		Card card			= m_pageTable.getDataByIndex(index) as Card;
+		if (card == null)
+			return;
 		
 		string posText		= p_button.name.Substring(p_button.name.Length - 3);
 		
