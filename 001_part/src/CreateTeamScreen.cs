@@ -146,8 +146,8 @@ public class CreateTeamScreen : UIEADBarWindow
 	}
 	
 	/// <summary>
-	/// Loads the stored team into the widgets and into EditUser. Stored zero values count as unset
-	/// and fall back to logo position 1, home colour 1, away colour 2 and jersey 1.
+	/// Loads the stored team into the widgets and into EditUser. Stored zero logo and colour values
+	/// count as unset and fall back to logo position 1, home colour 1 and away colour 2.
 	/// </summary>
 	private void _initDefaultValue()
 	{
@@ -167,7 +167,7 @@ public class CreateTeamScreen : UIEADBarWindow
 				logoIndex = (int)m_logoToIndex[teamVo.logoId];
 			primaryColorId = (teamVo.primaryColorId == 0 ? primaryColorId : teamVo.primaryColorId);
 			secondaryColorId = (teamVo.secondaryColorId == 0 ? secondaryColorId : teamVo.secondaryColorId);
-			jerseyId = (teamVo.jerseyId == 0 ? jerseyId : teamVo.jerseyId);
+			jerseyId = teamVo.jerseyId;
 
 			teamVo.logoId = (int)m_indexToLogo[logoIndex];
 			m_selectedLogo = (int)m_indexToLogo[logoIndex];
