@@ -52,9 +52,8 @@ public class CreateTeamState : GameAPIState
 		UILayer ui = m_game.getUI();
 		CreateTeamScreen screen = ui.findScreenByName("createTeamScreen") as CreateTeamScreen;
 		
-		// Assumes the create-team screen is still open; if it was closed, screen is null and this
-		// throws.
-		screen.onFinish(p_string);
 		m_callFinished = true;
+		// Passes the result on only if the create-team screen is still open.
+		if (null != screen) screen.onFinish(p_string);
 	}
 }
