@@ -176,7 +176,7 @@ public class Deck
         while (m_deck.length > index) {
             card = (m_deck[index] as Card);
             if (card.type != p_type) {
-                Array group = (groups[p_type] as Array);
+                Array group = (groups[card.type] as Array);
                 group.push(card);
             }
             index++;
