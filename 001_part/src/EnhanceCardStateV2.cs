@@ -43,8 +43,8 @@ public class EnhanceCardStateV2 : GameAPIState
 		}
 
 		// Drops the trailing comma: ids 3 and 7 give "3,7". If no gear card is present the string
-		// is empty and Substring throws.
-		gearCardIds = gearCardIds.Substring(0, gearCardIds.Length - 1);
+		// stays empty.
+		gearCardIds = gearCardIds.TrimEnd(',');
 		
 		parameters["playerCardId"] = m_card1.id;
 		parameters["gearCardIds"] = gearCardIds;
