@@ -472,7 +472,9 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 	public virtual void onTakeoffFinished(int p_status)
 	{
 		var l_apiData = m_game.user.deck.apiData;
-		if ((l_apiData["equipCards"] as UnityScript.Lang.Array).length > 0)
+		if (p_status != ServiceLayer.SERVER_SUCCESS)
+			onFinishEnhancePlayer(p_status);
+		else if ((l_apiData["equipCards"] as UnityScript.Lang.Array).length > 0)
 			m_game.handleMessage(0, GameState.ENHANCE_CARD_V2);
 		else
 			onFinishEnhancePlayer(0);
