@@ -68,8 +68,9 @@ public class ErrorPopup : UIWindow
 	public virtual void setText(string p_title, string p_message) {
 		m_errorTitle = p_title;
 		m_errorMessage = p_message;
-		// The labels are refreshed by running the setup again with the new texts.
-		_setupLocal();
+		// The labels are refreshed with the new texts.
+		(getView("ErrorTitle")	as UILabel).text = m_errorTitle;
+		(getView("ErrorMessage")	as UILabel).text = m_errorMessage;
 	}
 	
 	public virtual void addCloseFunction(Boo.Lang.ICallable p_function) {
