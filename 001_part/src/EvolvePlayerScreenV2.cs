@@ -349,6 +349,8 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		m_moneyLabel.text = m_selectCard.evolveCost + string.Empty;
 		m_moneyCost = m_selectCard.evolveCost;
 		m_feedCards.Clear();
+		m_selectSecondCard = null;
+		m_secondCardBtn.visible = true;
 		UnityScript.Lang.Array feedCards = m_feedCards;
 		Card selectCard = m_selectCard;
 		Deck deck = m_game.user.deck;
