@@ -156,9 +156,9 @@ public class MatchResultsWindow : MatchHalfTimeWindow
 			if(rebounds >= 5 && rebounds <= 9) { stat += 2; }
 			if(rebounds >= 10) { stat += 3; }
 			
-			// Points are counted as field goals times 2 plus threes times 3. Example: 4 field
-			// goals of which 1 is a three gives 8 + 3 = 11, which earns 2 MVP points.
-			int shot = pstats.successfulFieldGoals*2+pstats.successfulThreePointers*3;
+			// Points are counted as two-pointers times 2 plus threes times 3. Example: 4 field
+			// goals of which 1 is a three gives 6 + 3 = 9, which earns no MVP points.
+			int shot = (pstats.successfulFieldGoals-pstats.successfulThreePointers)*2+pstats.successfulThreePointers*3;
 			if(shot >= 10 && shot <= 15) { stat += 2; }
 			if(shot >= 16) { stat += 3; }
 			
@@ -194,6 +194,7 @@ public class MatchResultsWindow : MatchHalfTimeWindow
 			stats.Add(players_ht);
 			
 			if(stat > mvpStat) {
+				mvpStat = stat;
 				mvp = players_ht;
 			}
 			
