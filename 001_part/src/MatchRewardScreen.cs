@@ -124,8 +124,8 @@ public class MatchRewardScreen : UIWindow {
     // The shown cups are clamped so honor never drops below zero: with honor 5 and cups -8 the
     // label shows -5.
     cupLabel.text = (( user.honor + cups ) >= 0 ) ? cups.ToString() : ( 0 - user.honor ).ToString();
-    // Honor takes the raw cups value even when the label showed the clamped one.
-    user.honor += cups;
+    // Honor takes the same clamped value the label shows.
+    user.honor += (( user.honor + cups ) >= 0 ) ? cups : ( 0 - user.honor );
 
     // update values
     user.pvpGroup = int.Parse( matchReward["pvpGroup"].ToString() );
