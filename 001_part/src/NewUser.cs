@@ -89,6 +89,7 @@ public class NewUser : NoOverScreens {
 	}
 
 	public virtual void centerOnButton(UIButton p_button) {
+		deleteIndicator();
 		m_indicator = new CircleIndicator(true);
 		m_indicator.preservePos = true;
 		// Both axes use the X factor; the circle is then moved 35 left and 15 up from the button
@@ -117,6 +118,7 @@ public class NewUser : NoOverScreens {
 		if(null != m_indicator) {
 			screen.removeElement(m_indicator);
 			m_indicator.dispose(true);
+			m_indicator = null;
 		}
 	}
 }
