@@ -322,7 +322,7 @@ public class SplashScreen : UIContainer
 
     /// <summary>
     /// An empty response shows a network error whose close handler fetches the list again. A
-    /// non-zero statusCode retries at once with no delay or limit.
+    /// non-zero statusCode shows the same error and retries only when it is closed.
     /// </summary>
     void serverCallback(string jsonCode)
     {
@@ -338,7 +338,10 @@ public class SplashScreen : UIContainer
         Hashtable gameServerResponce = gameServerInfo["jsonResponse"] as Hashtable;
         int gameServerCode = Convert.ToInt32(gameServerResponce["statusCode"]);
         if (gameServerCode != 0) {
-            getServerList();
+            ErrorPopup errPopup = new ErrorPopup(m_game, Localization.getString("TXT_LABEL_BADNETWORK"),
+                Localization.getString("TXT_LABEL_CANNOTCONECT"));
+            errPopup.addCloseFunction(new CallableAdapter((Action)getServerList));
+            m_game.getUI().overLayer.addElement(errPopup);
             return;
         }
         Hashtable gameServerJson = gameServerResponce["response"] as Hashtable;
@@ -381,8 +384,8 @@ public class SplashScreen : UIContainer
 
         // A missing current server passes an empty id, which makes getCurrentServerInfo fall back
         // to the first list entry.
-        string lastServerName = m_currentServerData != null ? m_currentServerData["serverName"] as string : string.Empty;
-        getCurrentServerInfo(lastServerName);
+        string lastServerId = m_currentServerData != null ? m_currentServerData["serverId"].ToString() : string.Empty;
+        getCurrentServerInfo(lastServerId);
     }
 
     private void loadLastServer()
