@@ -12,7 +12,7 @@ public class TestHUD : MonoBehaviour
 	{
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

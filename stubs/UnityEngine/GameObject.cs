@@ -262,11 +262,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		/// <summary>UnityScript's class body; a script may override it.</summary>
-		public virtual void Main()
-		{
-		}
-
 		/// <summary>Runs the routine up to its first yield now; Engine.step resumes it each frame.</summary>
 		public Coroutine StartCoroutine(System.Collections.IEnumerator p_routine)
 		{
