@@ -487,6 +487,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 				btn = (UIButton)getView(baseViewName + num3 + btnString);
 				border = (UICard)getView(baseViewName + num3);
 				btn.visible = false;
+				border.visible = true;
 				border.assignCard(fCard);
 				UnityRuntimeServices.Update(enumerator, fCard);
 				num += fCard.trainingExp;
@@ -503,6 +504,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 				border = (UICard)getView(baseViewName + num3);
 				addImage = (UIImage)getView(imgString + num3);
 				btn.visible = true;
+				border.visible = false;
 				if (null != m_selectCard)
 				{
 					addImage.visible = true;
