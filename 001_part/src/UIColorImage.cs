@@ -8,6 +8,10 @@ public class UIColorImage : UIImage
 {
 	private string m_color;
 
+	private Texture2D m_sourceImage;
+
+	private Texture2D m_tintedImage;
+
 	public UIColorImage(string p_path, Color p_color) : base(p_path)
 	{
 		UIColorImage self = this;
@@ -37,12 +41,16 @@ public class UIColorImage : UIImage
 	}
 
 	/// <summary>
-	/// The tint goes to a new texture in m_disposeList; the source is only read, but after tinting
-	/// that source is m_image, so each new colour multiplies onto the previous tint.
+	/// The tint goes to a new texture in m_disposeList; the source is only read and is kept
+	/// in m_sourceImage, so each new colour is applied to the untinted image.
 	/// </summary>
 	private void applyColor(Color p_color)
 	{
-		Texture2D originImage = m_image;
+		if (null == (UnityEngine.Object)m_sourceImage || m_image != m_tintedImage)
+		{
+			m_sourceImage = m_image;
+		}
+		Texture2D originImage = m_sourceImage;
 		if (null != (UnityEngine.Object)originImage)
 		{
 			m_image = new Texture2D(originImage.width, originImage.height, TextureFormat.ARGB32, false);
@@ -76,6 +84,7 @@ public class UIColorImage : UIImage
 			}
 		}
 		m_image.Apply();
+		m_tintedImage = m_image;
 	}
 
 	public virtual object color
