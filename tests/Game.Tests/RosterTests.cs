@@ -61,6 +61,8 @@ public class RosterTests
 
 			s.host.tap(480, 500);
 			s.waitFor(text("TXT_BUTTON_APPRAISE"));
+			// the only wish is spent: the blessing is no longer ticked
+			Assert.False(s.shows("UIData/Common/Icon_Check"));
 			s.tap(text("TXT_BUTTON_APPRAISE"));
 			s.waitFor(text("TXT_NO_MYSTERIOUS_CARD"));
 		}

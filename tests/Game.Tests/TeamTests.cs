@@ -31,18 +31,21 @@ public class TeamTests
 			// past the home list's edge: a slot hidden there takes no tap
 			s.host.tap(420, 510);
 			s.host.tap(705, 510);
+			// a swipe back to the first jersey, which is stored as 0
+			s.host.drag(520, 270, 660, 270);
 			s.tap(text("TXT_BUTTON_SAVE"));
 			s.waitFor(text("TXT_CREATE_TEAM_SUCCESS"));
 			s.tap(text("TXT_BUTTON_CONFIRM"));
 			s.waitFor(text("TXT_NAV_LINEUP"));
 			Assert.True(s.shows("Hoopers"));
 			BaseTeamVo team = s.game.user.teamVo;
-			Assert.Equal(new int[] { 24, 3, 4 }, new int[] { team.logoId, team.primaryColorId, team.secondaryColorId });
+			Assert.Equal(new int[] { 24, 3, 4, 0 }, new int[] { team.logoId, team.primaryColorId, team.secondaryColorId, team.jerseyId });
 
 			s.tap(text("TXT_NAV_LINEUP"));
 			s.waitFor(text("TXT_BUTTON_EDITTEAM"));
 			s.tap(text("TXT_BUTTON_EDITTEAM"));
 			s.waitFor(text("TXT_LABEL_EDITTEAM_PROMPT"));
+			Assert.Equal(0, EditUser.getInstance().jerseyId);
 			typeName(s, "Ballers");
 			s.tap(text("TXT_BUTTON_SAVE"));
 			s.waitFor(text("TXT_UPDATETEAM_MSG_VIPLEVEL"));
