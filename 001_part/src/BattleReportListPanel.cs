@@ -35,7 +35,7 @@ public class BattleReportListPanel : UIContainer
 		if (p_reports.length > 0) {
 			m_swipeList.reset();
 			m_swipeList.data = p_reports;
-			m_swipeList.callback = new dataBackF(dataBack);
+			m_swipeList.callback = new ListRowCallable(dataBack);
 			m_swipeList.draw();
 		}
 	}

@@ -70,7 +70,7 @@ public class ChooseMultipleCardPopup : UIEADBarWindow {
 		if (m_coins != null)
 			m_coins.value = wallet.igc;
 
-		addReturnCallback(new CompilerGenerated.ar(dispose));
+		addReturnCallback(new ActionCallable(dispose));
 	}
 		
 	protected virtual void _addListener() {

@@ -86,9 +86,9 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 		_list2.data = getEquipmentsByType(2, m_allEquipments, true);
 		_list3.data =  getEquipmentsByType(3, m_allEquipments, true);
 
-		_list1.callback = ( new CompilerGenerated.bm(_t.drawEquipment));
-		_list2.callback =  ( new CompilerGenerated.bm(_t.drawEquipment));
-		_list3.callback =  ( new CompilerGenerated.bm(_t.drawEquipment));
+		_list1.callback = ( new ListCellCallable(_t.drawEquipment));
+		_list2.callback =  ( new ListCellCallable(_t.drawEquipment));
+		_list3.callback =  ( new ListCellCallable(_t.drawEquipment));
 
 		_list1.visible = false;
 		_list2.visible = false;

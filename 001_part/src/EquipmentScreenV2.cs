@@ -80,8 +80,8 @@ public class EquipmentScreenV2 : UIEADBarWindow
 
 		m_card = getView("cardBackground") as UICard;
 		m_cardChooseBtn = getView("cardChooseBtn") as UIButton;
-		m_card.addClickCallback(new CompilerGenerated.aw(self.onClickChoose));
-		m_cardChooseBtn.addClickCallback(new CompilerGenerated.aw(self.onClickChoose));
+		m_card.addClickCallback(new ClickCallable<UIButton>(self.onClickChoose));
+		m_cardChooseBtn.addClickCallback(new ClickCallable<UIButton>(self.onClickChoose));
 		System.Collections.Hashtable obj = (m_game.user as User).deck.apiData;
 		PlayerCard playerCard = s_selectedPlayerCard as PlayerCard;
 		UnityScript.Lang.Array equips = s_selectedEquips;
@@ -303,12 +303,12 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		// Six equipment buttons get a click handler, while initButtonsStatus and installEquips
 		// only touch the first three.
 		for (int i = 0; i < 6; i++)
-			(getView("equipment" + (i + 1)) as UIButton).addClickCallback(new CompilerGenerated.aw(onClickEquipment));
+			(getView("equipment" + (i + 1)) as UIButton).addClickCallback(new ClickCallable<UIButton>(onClickEquipment));
 
-		(getView("unsnatchBtn") as UIButton).addClickCallback(new CompilerGenerated.aw(onUnsnatchAllEquipments));
-		(getView("rapidEquipBtn") as UIButton).addClickCallback(new CompilerGenerated.aw(onRapidEquip));
-		addReturnCallback(new CompilerGenerated.ar(toCardContorl));
-		addCloseCallback(new CompilerGenerated.ar(toHome));
+		(getView("unsnatchBtn") as UIButton).addClickCallback(new ClickCallable<UIButton>(onUnsnatchAllEquipments));
+		(getView("rapidEquipBtn") as UIButton).addClickCallback(new ClickCallable<UIButton>(onRapidEquip));
+		addReturnCallback(new ActionCallable(toCardContorl));
+		addCloseCallback(new ActionCallable(toHome));
 	}
 
 	private void onClickEquipment(UIButton p_button)
@@ -319,7 +319,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		EnhancePlayerScreenV2.m_selectedEquipType = num;
 		EnhancePlayerScreenV2.s_selectedEquipments = s_selectedEquips; 
 		EnhancePlayerScreenV2.s_selectedPlayerCard = s_selectedPlayerCard;
-		fadeOut(new CompilerGenerated.ar(dispose));
+		fadeOut(new ActionCallable(dispose));
 		m_game.getUI().showScreen(55);
 	}
 
@@ -572,7 +572,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		if (null != m_selectCard)
 			hashtable[m_selectCard] = true;
 
-		chooseCardPopup.addCloseCallback(new CompilerGenerated.bn(chooseFinished));
+		chooseCardPopup.addCloseCallback(new ClickCallable<System.Collections.Hashtable>(chooseFinished));
 		chooseCardPopup.populateData(m_cards, hashtable, 1);
 	}
 

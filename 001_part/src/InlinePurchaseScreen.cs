@@ -34,7 +34,7 @@ public class InlinePurchaseScreen : UIWindow
     {
         var itemId = "" + m_storeItemId;
         var userId = m_game.user.userId + "";
-        ServiceLayer.getService().purchaseItem(itemId, new event2aryt(onPurchaseFinished), userId);
+        ServiceLayer.getService().purchaseItem(itemId, new PurchaseResultCallable(onPurchaseFinished), userId);
     }
 
     /// <summary>
@@ -52,7 +52,7 @@ public class InlinePurchaseScreen : UIWindow
             apiData["type"] = "server";
             apiData["receipt"] = receipt;
             // The server checks the store receipt; its JSON reply goes to onCallFinishString.
-            ServiceLayer.getService().buyItem(apiData, new event2UIContainerary((x) => { onCallFinishString(x); }));
+            ServiceLayer.getService().buyItem(apiData, new CallableAction((x) => { onCallFinishString(x); }));
         }
         else
         {

@@ -28,7 +28,7 @@ public class LineupScreen : UIWindowWithBar
 		m_pageTable = getView("pageTable") as UIPageTable;
 		//set data to the cell
 		m_pageTable.data = m_game.user.deck.sortedLineup;
-		m_pageTable.callback = new CompilerGenerated.bk(drawLineup);
+		m_pageTable.callback = new PageCellCallable(drawLineup);
 		m_pageTable.draw();
 	}
 

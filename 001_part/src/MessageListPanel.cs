@@ -31,7 +31,7 @@ public class MessageListPanel : UIContainer
 		if (p_messages.length > 0) {
 			m_swipeList.reset();
 			m_swipeList.data = p_messages;
-			m_swipeList.callback = new dataBackF(dataBack);
+			m_swipeList.callback = new ListRowCallable(dataBack);
 			m_swipeList.draw();
 		}
 	}

@@ -1,4 +1,3 @@
-using CompilerGenerated;
 using System;
 using Boo.Lang.Runtime;
 using Boo.Lang;

@@ -1,4 +1,3 @@
-using CompilerGenerated;
 using System;
 using Boo.Lang.Runtime;
 using Boo.Lang;
@@ -180,7 +179,7 @@ public class NavigationBarBottom : UIContainer
 		p_setButton.wipeCallbacks();
 		if (!p_selected)
 		{
-			p_setButton.addClickCallback(new CompilerGenerated.aw(new IntScreenHandler(this, context).Invoke));
+			p_setButton.addClickCallback(new ClickCallable<UIButton>(new IntScreenHandler(this, context).Invoke));
 		}
 	}
 
@@ -191,7 +190,7 @@ public class NavigationBarBottom : UIContainer
 		p_setButton.wipeCallbacks();
 		if (!p_selected)
 		{
-			p_setButton.addClickCallback(new CompilerGenerated.aw(new StringScreenHandler(this, context).Invoke));
+			p_setButton.addClickCallback(new ClickCallable<UIButton>(new StringScreenHandler(this, context).Invoke));
 		}
 	}
 
@@ -203,7 +202,7 @@ public class NavigationBarBottom : UIContainer
 		HomeScreenContext context = new HomeScreenContext();
 		context.screen = p_screen;
 		m_home.wipeCallbacks();
-		m_home.addClickCallback(new CompilerGenerated.aw(new HomeScreenHandler(context, this).Invoke));
+		m_home.addClickCallback(new ClickCallable<UIButton>(new HomeScreenHandler(context, this).Invoke));
 	}
 
 	public override void update()
@@ -236,7 +235,7 @@ public class NavigationBarBottom : UIContainer
 		m_bottomRoot.tweenTo(1f, 0f, new Hash[1]
 		{
 			bottomTween
-		}, new CompilerGenerated.ar(onSlideIn), 2);
+		}, new ActionCallable(onSlideIn), 2);
 	}
 
 	/// <summary>
@@ -258,7 +257,7 @@ public class NavigationBarBottom : UIContainer
 		m_bottomRoot.tweenTo(1f, 0f, new Hash[1]
 		{
 			bottomTween
-		}, new CompilerGenerated.ar(onSlideOut), 1);
+		}, new ActionCallable(onSlideOut), 1);
 	}
 
 	/// <summary>

@@ -1,4 +1,3 @@
-using CompilerGenerated;
 using System;
 using System.Collections;
 using Boo.Lang.Runtime;
@@ -118,15 +117,15 @@ public class ProfileViewV2 : UIContainer
 	private void _addListener()
 	{
 		UIButton uIButton = getView("levelInfoIcon") as UIButton;
-		uIButton.addClickCallback(new CompilerGenerated.aw(toUserInfo));
+		uIButton.addClickCallback(new ClickCallable<UIButton>(toUserInfo));
 		UIButton uIButton2 = getView("energyAddIcon") as UIButton;
-		uIButton2.addClickCallback(new CompilerGenerated.aw(toEnergy));
+		uIButton2.addClickCallback(new ClickCallable<UIButton>(toEnergy));
 		UIButton uIButton3 = getView("coinAddIcon") as UIButton;
-		uIButton3.addClickCallback(new CompilerGenerated.aw(toCurrency));
+		uIButton3.addClickCallback(new ClickCallable<UIButton>(toCurrency));
 		UIButton uIButton4 = getView("diamondAddIcon") as UIButton;
-		uIButton4.addClickCallback(new CompilerGenerated.aw(toDiamond));
-		(getView("fansInfoIcon") as UIButton).addClickCallback(new CompilerGenerated.aw(toFans));
-		(getView("honorInfoIcon") as UIButton).addClickCallback(new CompilerGenerated.aw(toHonor));
+		uIButton4.addClickCallback(new ClickCallable<UIButton>(toDiamond));
+		(getView("fansInfoIcon") as UIButton).addClickCallback(new ClickCallable<UIButton>(toFans));
+		(getView("honorInfoIcon") as UIButton).addClickCallback(new ClickCallable<UIButton>(toHonor));
 	}
 
 	private void toFans(UIButton p_button)
@@ -169,7 +168,7 @@ public class ProfileViewV2 : UIContainer
 	{
 		System.Collections.Hashtable hashtable = new System.Collections.Hashtable();
 		hashtable["userId"] = m_game.user.userId;
-		ServiceLayer.getService().refreshEnergy(hashtable, new CompilerGenerated.av(refreshEnergy));
+		ServiceLayer.getService().refreshEnergy(hashtable, new CallableAction(refreshEnergy));
 	}
 
 	/// <summary>

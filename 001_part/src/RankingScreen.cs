@@ -49,7 +49,7 @@ public class RankingScreen : UIEADBarWindow
         var name = "rankingTabs";
         var p_layout = "UIData/RankingTabs";
         var p_initIndex = 0;
-        var p_onTabClicked = new event1oht(tabClicked);
+        var p_onTabClicked = new TabClickCallable(tabClicked);
         m_tabs = new UITabWidget(m_game, name, p_layout, p_onTabClicked);
         m_tabs.activeFirstTab();
         m_tabContainer.addElement(m_tabs);

@@ -1,4 +1,3 @@
-using CompilerGenerated;
 using System;
 using Boo.Lang.Runtime;
 using Boo.Lang;
@@ -45,7 +44,7 @@ public class SlideButton : UIWindow
 	private void _setup(bool p_isOff)
 	{
 		m_slider = getView("switchSlider") as UISliderBar;
-		m_slider.addSnapCallback(new CompilerGenerated.bl(changeAggression));
+		m_slider.addSnapCallback(new ClickCallable<UISliderBar>(changeAggression));
 		// Sets the position directly without calling the callbacks, so building the switch does
 		// not fire on or off.
 		m_slider.snapToDrawPoint((!p_isOff) ? ON_INDEX : OFF_INDEX);

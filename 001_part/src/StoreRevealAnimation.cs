@@ -57,7 +57,7 @@ public class StoreRevealAnimation : UIContainer
 	{
 		// No-op default so dispose can always call m_disposeFunc even when no callback was
 		// registered.
-		this.m_disposeFunc = new CompilerGenerated.ar(() => {
+		this.m_disposeFunc = new ActionCallable(() => {
 		});
 		this.m_game = p_game;
 		this.parseFile("UIData/StoreRevealAnimation");
@@ -75,14 +75,14 @@ public class StoreRevealAnimation : UIContainer
 		Hashtable hashtables = (Hashtable)obj1;
 		this.m_timingData = hashtables;
 		UIButton item = this.getView("darkener") as UIButton;
-		item.addClickCallback(new CompilerGenerated.ar(this.dispose));
+		item.addClickCallback(new ActionCallable(this.dispose));
 		this.m_cardBack = this.getView("cardBack") as UIImage;
 		this.m_cardLayer = this.getView("cardLayer") as UIContainer;
 		this.m_particleTable = this.getView("particles") as UIPageTable;
 		// Six entries produce six particles; each index i needs a matching "particle<i>Delay"
 		// timing key.
 		this.m_particleTable.data = new int[] { 1, 1, 1, 1, 1, 1 };
-		this.m_particleTable.callback = new CompilerGenerated.bk(this.drawParticles);
+		this.m_particleTable.callback = new PageCellCallable(this.drawParticles);
 		this.m_bottomCards = new UnityScript.Lang.Array();
 		this.m_spinner = this.getView("spinner") as UISpinner;
 		UISprite view = this.getView("explosion") as UISprite;
@@ -202,7 +202,7 @@ public class StoreRevealAnimation : UIContainer
 			float single = storeRevealAnimation.startShine();
 			// The next reward appears at 85% of the spinner's rise time, so it overlaps the end of
 			// the shine.
-			base.tweenTo(0.01f, single * 0.85f, new UnityScript.Lang.Array(), new CompilerGenerated.ar(this.showNextReward), 0);
+			base.tweenTo(0.01f, single * 0.85f, new UnityScript.Lang.Array(), new ActionCallable(this.showNextReward), 0);
 		}
 	}
 
@@ -274,7 +274,7 @@ public class StoreRevealAnimation : UIContainer
 		UILabel label = uIImage.getChildAt(1) as UILabel;
 		// Label reads "+" followed by the count, for example "+3".
 		label.text = RuntimeServices.op_Addition("+", this.m_boostNum);
-		ICallable r = new CompilerGenerated.ar(this.sortBottom);
+		ICallable r = new ActionCallable(this.sortBottom);
 		base.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(), r, 0);
 	}
 
@@ -294,7 +294,7 @@ public class StoreRevealAnimation : UIContainer
 		uIImage1.image = "Store/Store_Icon_ClockReset_Small";
 		UILabel label = uIImage.getChildAt(1) as UILabel;
 		label.text = RuntimeServices.op_Addition("+", this.m_clockNum);
-		ICallable r = new CompilerGenerated.ar(this.sortBottom);
+		ICallable r = new ActionCallable(this.sortBottom);
 		base.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(), r, 0);
 	}
 
@@ -315,7 +315,7 @@ public class StoreRevealAnimation : UIContainer
 		uIImage1.image = "Popup/PopUps_Confirm_RenamingCard";
 		UILabel label = uIImage.getChildAt(1) as UILabel;
 		label.text = RuntimeServices.op_Addition("+", this.m_renaming);
-		ICallable r = new CompilerGenerated.ar(this.sortBottom);
+		ICallable r = new ActionCallable(this.sortBottom);
 		base.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(), r, 0);
 	}
 
@@ -335,7 +335,7 @@ public class StoreRevealAnimation : UIContainer
 		uIImage1.image = "Store/Store_Icon_AddEnergy";
 		UILabel label = uIImage.getChildAt(1) as UILabel;
 		label.text = RuntimeServices.op_Addition("+", this.m_energyNum);
-		ICallable r = new CompilerGenerated.ar(this.sortBottom);
+		ICallable r = new ActionCallable(this.sortBottom);
 		base.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(), r, 0);
 	}
 
@@ -358,8 +358,8 @@ public class StoreRevealAnimation : UIContainer
 		this.m_uiCard.showMedals = false;
 		// The second argument marks whether this card is a double of one already in the deck.
 		this.m_uiCard.assignCard(card, flag);
-		this.m_uiCard.addClickCallback(new CompilerGenerated.ar(this.dispose));
-		ICallable r = new CompilerGenerated.ar(this.sortBottom);
+		this.m_uiCard.addClickCallback(new ActionCallable(this.dispose));
+		ICallable r = new ActionCallable(this.sortBottom);
 		base.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(), r, 0);
 	}
 
@@ -560,7 +560,7 @@ public class StoreRevealAnimation : UIContainer
 		itemInstance.scale = single8;
 		itemInstance.alpha = single7;
 		// The explosion sprite plays when the burst reaches full size.
-		base.tweenTo(0, single9 + single12, new UnityScript.Lang.Array(), new CompilerGenerated.ar(this.playSprite), 0);
+		base.tweenTo(0, single9 + single12, new UnityScript.Lang.Array(), new ActionCallable(this.playSprite), 0);
 		// The caller times the next reward from this value, so it must cover the spinner's delay
 		// plus its grow time.
 		return single2 + single5;

@@ -37,7 +37,7 @@ public class TopPlayerListPanel : UIContainer
     {
         var name = "playerAttrTabs";
         var p_layout = "UIData/PlayerAttrTabs";
-        var p_onTabClicked = new event1oht(tabClicked);
+        var p_onTabClicked = new TabClickCallable(tabClicked);
         m_tabs = new UITabWidget(m_game, name, p_layout, p_onTabClicked);
         m_tabContainer.addElement(m_tabs);
     }

@@ -41,7 +41,7 @@ public class TopTeamListPanel : UIContainer
 	{
 		m_swipeList.reset();
 		m_swipeList.data = p_datas;
-		m_swipeList.callback = new event3oht(dataBack);
+		m_swipeList.callback = new ListRowCallable(dataBack);
 		m_swipeList.draw();
 	}
 

@@ -6,11 +6,11 @@ using Boo.Lang;
 /// callback as a UIButton.OnClick, so it converts to one.
 /// </summary>
 [Serializable]
-public sealed class event1oht : ICallable
+public sealed class TabClickCallable : ICallable
 {
 	private UIButton.OnClick m_target;
 
-	public event1oht(UIButton.OnClick p_target)
+	public TabClickCallable(UIButton.OnClick p_target)
 	{
 		m_target = p_target;
 	}
@@ -21,7 +21,7 @@ public sealed class event1oht : ICallable
 		return null;
 	}
 
-	public static implicit operator UIButton.OnClick(event1oht p_callable)
+	public static implicit operator UIButton.OnClick(TabClickCallable p_callable)
 	{
 		return p_callable.m_target;
 	}

@@ -5,11 +5,11 @@ using Boo.Lang;
 /// Callable over the store purchase answer: item id, whether it succeeded, and the receipt.
 /// </summary>
 [Serializable]
-public sealed class event2aryt : ICallable
+public sealed class PurchaseResultCallable : ICallable
 {
 	private Action<string, bool, string> m_target;
 
-	public event2aryt(Action<string, bool, string> p_target)
+	public PurchaseResultCallable(Action<string, bool, string> p_target)
 	{
 		m_target = p_target;
 	}

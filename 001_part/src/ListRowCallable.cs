@@ -6,11 +6,11 @@ using Boo.Lang;
 /// Callable over a swipe-list row filler: the row's data, its set and its index.
 /// </summary>
 [Serializable]
-public class dataBackF : ICallable
+public class ListRowCallable : ICallable
 {
 	private Action<Hashtable, int, int> m_target;
 
-	public dataBackF(Action<Hashtable, int, int> p_target)
+	public ListRowCallable(Action<Hashtable, int, int> p_target)
 	{
 		m_target = p_target;
 	}
