@@ -758,7 +758,7 @@ public class AssistantScreen : UIEADBarWindow {
                 vo[("status" as object)] = 3;
                 self_._refreshTable(m_game.user.assistant.activityVos, this.m_activityTaskListTable);
             }
-            EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(7)));
+            EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP)));
             popup.setTitle(Localization.getString("TXT_LABEL_TIPS"));
             popup.setMessage("TXT_REWARD_RECEIVE_SUCCESS", new UnityScript.Lang.Array());
             popup.showOneButton();
@@ -776,7 +776,7 @@ public class AssistantScreen : UIEADBarWindow {
         // its placeholder text.
         if (((valStr.Length <= 0) 
                     || (valStr == Localization.getString("TXT_INPUT_REEDEM")))) {
-            EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(7)));
+            EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP)));
             popup.setTitle(Localization.getString("TXT_LABEL_TIPS"));
             popup.setMessage("TXT_INPUT_REEDEM", new UnityScript.Lang.Array());
             popup.showOneButton();
@@ -800,7 +800,7 @@ public class AssistantScreen : UIEADBarWindow {
         // numeric statusCode instead.
         if ((response == "success")) {
             self_.closeLoadingSpinner();
-            EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(7)));
+            EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP)));
             popup.setTitle(Localization.getString("TXT_LABEL_TIPS"));
             popup.setMessage(Localization.getString("TXT_LABEL_PICKGIFTSUCCESS"), new UnityScript.Lang.Array());
             popup.showOneButton();
@@ -837,7 +837,7 @@ public class AssistantScreen : UIEADBarWindow {
             // Code 8103 gets its own popup. The message picked by the switch above is used only in
             // the other branch.
             if ((code == 8103)) {
-                EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(7)));
+                EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP)));
                 popup.setTitle(Localization.getString("TXT_LABEL_TIPS"));
                 popup.setMessage("TXT_GIFTERROR_NOTREQUIREDLEVEL", new UnityScript.Lang.Array());
                 popup.showOneButton();
@@ -972,7 +972,7 @@ public class AssistantScreen : UIEADBarWindow {
                     // revealed. m_isSlideCard is set so that navigation is not blocked.
                     m_isCardSlide = false;
                     m_isSlideCard = true;
-                    EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(7)));
+                    EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP)));
                     popup.setTitle(Localization.getString("TXT_LABEL_TIPS"));
                     popup.setMessage("TXT_SCOUT_NOT_SEARCH", new UnityScript.Lang.Array());
                     popup.showOneButton();
@@ -1361,7 +1361,7 @@ public class AssistantScreen : UIEADBarWindow {
                     // stacked.
                     EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().findOverScreenByName("enhanceErrorPopup")));
                     if (popup == null) {
-                        popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(7)));
+                        popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP)));
                     }
                     popup.setTitle(Localization.getString("TXT_LABEL_TIPS"));
                     popup.setMessage("TXT_SIGN_SUCCESS", new UnityScript.Lang.Array());

@@ -141,7 +141,7 @@ public class BuyEnergyPopup : UIEADBarWindow
 		else if(m_game.user.canPurchaseEnergy < 1)
 		{
 			// Both refusal popups offer a route to the diamond store through toBuyDiamond.
-			_popup = ((object) m_game.getUI().showScreenOver(9) as ConfirmPopup) as ConfirmPopup;
+			_popup = ((object) m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup) as ConfirmPopup;
 			_popup.setText(Localization.getString("TXT_LABEL_TIPS" ), Localization.getString("TXT_LABEL_NO_BUY_ENERGY_TIME"));
 			_popup.setButtonText(Localization.getString("TXT_BUTTON_BUYDIAMOND"), Localization.getString("TXT_BUTTON_CANCEL"));
 			_popup.addCallback(new CallableDelegate(new System.Action(this.toBuyDiamond)));
@@ -149,7 +149,7 @@ public class BuyEnergyPopup : UIEADBarWindow
 		}
 		else if(m_game.user.wallet.diamond < m_game.user.energyPrice)
 		{
-			_popup = ((object) m_game.getUI().showScreenOver(9) as ConfirmPopup) as ConfirmPopup;
+			_popup = ((object) m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup) as ConfirmPopup;
 			_popup.setText(Localization.getString("TXT_LABEL_TIPS" ), Localization.getString("TXT_LABEL_LACKDIAMOND"));
 			_popup.setButtonText(Localization.getString("TXT_BUTTON_BUYDIAMOND"), Localization.getString("TXT_BUTTON_CANCEL"));
 			_popup.addCallback(new CallableDelegate(new System.Action(this.toBuyDiamond)));

@@ -89,7 +89,7 @@ public class BuyEnergyState : GameAPIState
 				// Passes the diamond balance from before the purchase so the popup can show the
 				// change.
 				popupBuyWindow.refreshWindow(beforeBuyDiamond);
-                InfoPopup infoPopup = (InfoPopup)m_game.getUI().showScreenOver(46);
+                InfoPopup infoPopup = (InfoPopup)m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP);
                 string pString = Localization.getString("TXT_LABEL_ONEFREETITLE");
                 infoPopup.setContent(pString);
             }
@@ -104,14 +104,14 @@ public class BuyEnergyState : GameAPIState
         }
         else if (status == ServiceLayer.SERVER_LACK_VIP_LEVEL)
         {
-            popup = m_game.getUI().showScreenOver(9) as ConfirmPopup;
+            popup = m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup;
             popup.setText(Localization.getString("TXT_LABEL_LACK_VIP_LEVEL"));
             popup.setButtonText(Localization.getString("TXT_BUTTON_BUYDIAMOND"), Localization.getString("TXT_BUTTON_CANCEL"));
             popup.addCallback(toBuyDiamond);
         }
         else if (status == ServiceLayer.SERVER_LACK_DIAMOND)  // lack diamond
         {
-            popup = m_game.getUI().showScreenOver(9) as ConfirmPopup;
+            popup = m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup;
             popup.setText(Localization.getString("TXT_LABEL_LACKDIAMOND"));
             popup.setButtonText(Localization.getString("TXT_BUTTON_BUYDIAMOND"), Localization.getString("TXT_BUTTON_CANCEL"));
             popup.addCallback(toBuyDiamond);
@@ -123,14 +123,14 @@ public class BuyEnergyState : GameAPIState
             // give more buys. From level 8 on, the player is only told to try again tomorrow.
             if (m_game.user.vipLv < 8)
             {
-                popup = m_game.getUI().showScreenOver(9) as ConfirmPopup;
+                popup = m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup;
                 popup.setText(Localization.getString("TXT_LABEL_NO_BUY_ENERGY_TIME"));
                 popup.setButtonText(Localization.getString("TXT_BUTTON_BUYDIAMOND"), Localization.getString("TXT_BUTTON_CANCEL"));
                 popup.addCallback(toBuyDiamond);
             }
             else
             {
-                InfoPopup infoPopup = (InfoPopup)m_game.getUI().showScreenOver(46);
+                InfoPopup infoPopup = (InfoPopup)m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP);
                 infoPopup.setContent(Localization.getString("TXT_LABEL_BUYTOMMOROW"));
             }
         }

@@ -201,7 +201,7 @@ public class BuyItemState : GameAPIState
 			m_callFinished = true;
 		} else if(m_status == ServiceLayer.SERVER_LEVEL_TOO_LOW) {
 		    EnhanceErrorPopup lowerWarning;
-		    lowerWarning = m_game.getUI().showScreenOver(7) as EnhanceErrorPopup;
+		    lowerWarning = m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP) as EnhanceErrorPopup;
 		    lowerWarning.setMessage("level too low", new Array());
 			if(m_loadScreen != null) m_loadScreen.dispose();
 		} else if(m_status == ServiceLayer.SERVER_ERROR) {
@@ -210,7 +210,7 @@ public class BuyItemState : GameAPIState
 			m_game.getUI().errorLayer.addElement(errorPopup);
 			if(m_loadScreen != null) m_loadScreen.dispose();
 		} else if(m_status == ServiceLayer.NO_ENOUGH_CARD_SPACE){
-		    ErrorPopup2 warn = m_game.getUI().showScreenOver(47) as ErrorPopup2;
+		    ErrorPopup2 warn = m_game.getUI().showScreenOver(UIScreenFactory.ERROR_POPUP) as ErrorPopup2;
 		    warn.setContent(Localization.getString("TXT_NO_ENOUGH_CARD_SPACE"));
 			if(m_loadScreen != null) m_loadScreen.dispose();
 		} else if(m_status == ServiceLayer.VIP_LEVEL_NOT_ENOUGH) {

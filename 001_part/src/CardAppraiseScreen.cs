@@ -364,7 +364,7 @@ public class CardAppraiseScreen : UIEADBarWindow
 		else 
 		{
 			// 46 is the screen id that showScreenOver turns into an InfoPopup.
-			InfoPopup popup = (m_game.getUI().showScreenOver(46) as InfoPopup);
+			InfoPopup popup = (m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup);
 			popup.showIcon(false);
 			popup.setContent(Localization.getString("TXT_CARD_NOWISH"));
 		}

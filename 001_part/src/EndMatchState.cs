@@ -62,7 +62,7 @@ public class EndMatchState : GameAPIState
         }
         else
         {
-            ErrorPopup2 warn = m_game.getUI().showScreenOver(47) as ErrorPopup2;
+            ErrorPopup2 warn = m_game.getUI().showScreenOver(UIScreenFactory.ERROR_POPUP) as ErrorPopup2;
             warn.setContent(Localization.getString("TXT_LABEL_ENDMATCHERROR"));
             warn.addCallback(new ApiCallback<UIButton>(gotoPrev));
         }

@@ -320,7 +320,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		EnhancePlayerScreenV2.s_selectedEquipments = s_selectedEquips; 
 		EnhancePlayerScreenV2.s_selectedPlayerCard = s_selectedPlayerCard;
 		fadeOut(new ActionCallable(dispose));
-		m_game.getUI().showScreen(55);
+		m_game.getUI().showScreen(UIScreenFactory.ENHANCE_PLAYER_SCREEN);
 	}
 
 	private void onUnsnatchAllEquipments(UIButton p_button)
@@ -566,7 +566,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 	private void popupChooseCard()
 	{
 		m_canClick = true;
-		ChooseCardPopup chooseCardPopup = m_game.getUI().showScreenOver(53) as ChooseCardPopup;
+		ChooseCardPopup chooseCardPopup = m_game.getUI().showScreenOver(UIScreenFactory.CHOOSE_CARD_POPUP) as ChooseCardPopup;
 		System.Collections.Hashtable hashtable = new System.Collections.Hashtable();
 		// The current card is passed as a preselected key so the popup opens with it marked.
 		if (null != m_selectCard)

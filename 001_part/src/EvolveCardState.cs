@@ -132,7 +132,7 @@ public class EvolveCardState : GameAPIState
 		    Debug.Log("Evolve faild!");
 	        // On failure m_callFinished stays false, so the state stays active until something
 	        // else changes it.
-	        ErrorPopup2 warn = m_game.getUI().showScreenOver(47) as ErrorPopup2;
+	        ErrorPopup2 warn = m_game.getUI().showScreenOver(UIScreenFactory.ERROR_POPUP) as ErrorPopup2;
 	        warn.setContent(Localization.getString("TXT_LABEL_TRAINFIALD"));
 		}
 	}

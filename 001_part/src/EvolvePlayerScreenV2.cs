@@ -110,7 +110,7 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		// The second card may still be null here; the request carries whatever is selected.
 		if (RuntimeServices.EqualityOperator(null, m_selectCard))
 		{
-			InfoPopup infoPopup = m_game.getUI().showScreenOver(46) as InfoPopup;
+			InfoPopup infoPopup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 			infoPopup.showIcon(false);
 			infoPopup.setContent(Localization.getString("TXT_CARD_CHOOSEMAINCARD"));
 			return;
@@ -120,7 +120,7 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		// it stays 0.
 		if (wallet.igc < m_moneyCost)
 		{
-			InfoPopup infoPopup2 = m_game.getUI().showScreenOver(46) as InfoPopup;
+			InfoPopup infoPopup2 = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 			infoPopup2.showIcon(false);
 			infoPopup2.setContent(Localization.getString("TXT_ERROR_NOCOINS"));
 			return;
@@ -157,7 +157,7 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 	{
 		if (RuntimeServices.EqualityOperator(null, m_selectCard))
 		{
-			InfoPopup infoPopup = m_game.getUI().showScreenOver(46) as InfoPopup;
+			InfoPopup infoPopup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 			infoPopup.showIcon(false);
 			infoPopup.setContent(Localization.getString("TXT_CARD_CHOOSEMAINCARD"));
 		}
@@ -182,7 +182,7 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		}
 		else
 		{
-			InfoPopup infoPopup = m_game.getUI().showScreenOver(46) as InfoPopup;
+			InfoPopup infoPopup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 			infoPopup.showIcon(false);
 			infoPopup.setContent(Localization.getString("TXT_CARD_NOWISH"));
 		}
@@ -280,14 +280,14 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		}
 		if (array4.length > 0)
 		{
-			ChooseCardPopup chooseCardPopup = m_game.getUI().showScreenOver(53) as ChooseCardPopup;
+			ChooseCardPopup chooseCardPopup = m_game.getUI().showScreenOver(UIScreenFactory.CHOOSE_CARD_POPUP) as ChooseCardPopup;
 			array4 = deck.sortDeck(array4, 0);
 			chooseCardPopup.populateData(array4, hashtable, 1);
 			chooseCardPopup.addCloseCallback(chooseFirstCardFinished);
 		}
 		else
 		{
-			InfoPopup infoPopup = m_game.getUI().showScreenOver(46) as InfoPopup;
+			InfoPopup infoPopup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 			infoPopup.showIcon(false);
 			infoPopup.setContent(Localization.getString("TXT_CARD_NOEVOLVECARD"));
 		}
@@ -303,12 +303,12 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		// Same generation ceilings as the first-card filter: type 4 stops at 4 and type 3 at 3.
 		if ((m_selectCard.type == 4 && m_selectCard.generation >= 4) || (m_selectCard.type == 3 && m_selectCard.generation >= 3))
 		{
-			InfoPopup infoPopup = m_game.getUI().showScreenOver(46) as InfoPopup;
+			InfoPopup infoPopup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 			infoPopup.showIcon(false);
 			infoPopup.setContent(Localization.getString("TXT_CARD_CANNOTEVOLVE"));
 			return;
 		}
-		ChooseCardPopup chooseCardPopup = m_game.getUI().showScreenOver(53) as ChooseCardPopup;
+		ChooseCardPopup chooseCardPopup = m_game.getUI().showScreenOver(UIScreenFactory.CHOOSE_CARD_POPUP) as ChooseCardPopup;
 		chooseCardPopup.addCloseCallback(chooseSecondCardFinished);
 		// With no feed cards the popup opens empty rather than showing a message.
 		if (!RuntimeServices.EqualityOperator(null, m_feedCards) && ((ICollection)m_feedCards).Count > 0)
@@ -603,7 +603,7 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 			m_secondCardBtn.visible = true;
 			m_selectSecondCard = null;
 			m_coins.tickToValue(wallet.igc);
-			ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(47) as ErrorPopup2;
+			ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(UIScreenFactory.ERROR_POPUP) as ErrorPopup2;
 			errorPopup.setContent(Localization.getString("TXT_CARD_EVOLVEFAILD"));
 		}
 	}

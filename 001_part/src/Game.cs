@@ -801,7 +801,7 @@ public class Game : MonoBehaviour {
 
         private void onOvertime()
         {
-                this.m_uiLayer.showScreen(19);
+                this.m_uiLayer.showScreen(UIScreenFactory.MATCH_OVERTIME_WINDOW);
         }
         public virtual void analyticStart(string userId)
         {

@@ -44,7 +44,7 @@ public class Guide {
 		var game = p_controller.game;
 		// Screen 33 is opened over the current screen; subclasses reach it through screen,
 		// container and label.
-		m_tutorialScreen = game.getUI().showScreenOver(33) as TutorialScreen;
+		m_tutorialScreen = game.getUI().showScreenOver(UIScreenFactory.TUTORIAL_SCREEN) as TutorialScreen;
 		m_tutorialScreen.usePopup = m_usePopup;
 		(m_tutorialScreen.getView("closeBtn") as UIButton).addClickCallback(onScreenClose);
 		(m_tutorialScreen.getView("visualBtn") as VisualButton).addClickCallback(onScreenClose);

@@ -158,12 +158,12 @@ public class LeagueInfoPopup : UIWindowWithBar
 		// Diamonds are checked before rating, so a player short on both sees the diamond error.
 		if (m_game.user.wallet.diamond < m_diamondCondition)
 		{
-			errorPopup = m_game.getUI().showScreenOver(47) as ErrorPopup2;
+			errorPopup = m_game.getUI().showScreenOver(UIScreenFactory.ERROR_POPUP) as ErrorPopup2;
 			errorPopup.setContent(Localization.getString("TXT_ERROR_NODIMONDS"));
 		}
 		else if (m_game.user.deck.lineupRating < m_ratingCondition)
 		{
-			errorPopup = m_game.getUI().showScreenOver(47) as ErrorPopup2;
+			errorPopup = m_game.getUI().showScreenOver(UIScreenFactory.ERROR_POPUP) as ErrorPopup2;
 			errorPopup.setContent(Localization.getString("TXT_LABEL_LEAGUEFAILD3"));
 		}
 		else if (m_game.user.wallet.diamond >= m_diamondCondition)
@@ -235,7 +235,7 @@ public class LeagueInfoPopup : UIWindowWithBar
 		// Every error branch sets text, so each failure shows exactly one error popup.
 		if (errorText != string.Empty)
 		{
-			errorPopup = (m_game.getUI().showScreenOver(47) as ErrorPopup2);
+			errorPopup = (m_game.getUI().showScreenOver(UIScreenFactory.ERROR_POPUP) as ErrorPopup2);
 			errorPopup.setContent(errorText);
 		}
 	}

@@ -105,7 +105,7 @@ public class LeagueInfoStartPopup : UIWindowWithBar
 
 	private void buyEnergy()
 	{
-		BuyEnergyPopup buyEnergyPopup = m_game.getUI().showScreenOver(38) as BuyEnergyPopup;
+		BuyEnergyPopup buyEnergyPopup = m_game.getUI().showScreenOver(UIScreenFactory.BUY_ENERGY_POPUP) as BuyEnergyPopup;
 		buyEnergyPopup.isToLanding = true;
 	}
 
@@ -132,7 +132,7 @@ public class LeagueInfoStartPopup : UIWindowWithBar
 		}
 		else
 		{
-			ConfirmPopup confirmPopup = m_game.getUI().showScreenOver(9) as ConfirmPopup;
+			ConfirmPopup confirmPopup = m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup;
 			string text = Localization.getString("TXT_LABEL_BUYENERGY");
 			confirmPopup.setText(Localization.getString("TXT_LABEL_TIPS"), text);
 			confirmPopup.setButtonText(Localization.getString("TXT_LABEL_STOREBUY1"), Localization.getString("TXT_BUTTON_CANCEL"));

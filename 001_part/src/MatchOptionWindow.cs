@@ -187,7 +187,7 @@ public class MatchOptionWindow : UIWindow
 
     private void onHelpButton(UIButton p_button)
     {
-        var screen = m_game.getUI().showScreenOver(8) as HelpPopup;
+        var screen = m_game.getUI().showScreenOver(UIScreenFactory.HELP_POPUP) as HelpPopup;
         screen.showText(Localization.getString("TXT_INFO_PAUSE"));
     }
     

@@ -83,7 +83,7 @@ public class MessageListPanel : UIContainer
 		// the popup shows the panel again.
 		var messageScreen = overLayer.getChildBy("messageScreen") as MessageScreen;
 		if (messageScreen != null) messageScreen.showContentPanel(false);
-		popup = m_game.getUI().showScreenOver(25) as MessageDetailPopup;
+		popup = m_game.getUI().showScreenOver(UIScreenFactory.MESSAGE_DETAIL_POPUP) as MessageDetailPopup;
 		popup.updateMessage(p_entry);
 	}
 
@@ -160,7 +160,7 @@ public class MessageListPanel : UIContainer
 		}
 		else
 		{
-			info = m_game.getUI().showScreenOver(46) as InfoPopup;
+			info = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 			info.setContent(Localization.getString("TXT_GIFT_OBTAIN_FAIL"));
 		}
 	}

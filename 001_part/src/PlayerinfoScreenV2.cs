@@ -96,7 +96,7 @@ public class PlayerInfoScreenV2 : UIWindowWithBar
 		}
 		sortDeck = (m_game.user as User).deck.sortDeck(sortDeck, 0);
 		m_cards = finalSortDeck.Concat(sortDeck);
-		var pop = (m_game.getUI().showScreenOver(53) as ChooseCardPopup);
+		var pop = (m_game.getUI().showScreenOver(UIScreenFactory.CHOOSE_CARD_POPUP) as ChooseCardPopup);
 		Hashtable cardList = new Hashtable();
 		// Pre-marks the card already on display so it shows as selected in the chooser.
 		if(null != m_selectCard)

@@ -161,7 +161,7 @@ public class ProfileViewV2 : UIContainer
 
 	private void toEnergy(UIButton p_button)
 	{
-		BuyEnergyPopup buyEnergyPopup = m_game.getUI().showScreenOver(38) as BuyEnergyPopup;
+		BuyEnergyPopup buyEnergyPopup = m_game.getUI().showScreenOver(UIScreenFactory.BUY_ENERGY_POPUP) as BuyEnergyPopup;
 	}
 
 	private void toRefreshEnergy(UIButton p_button)

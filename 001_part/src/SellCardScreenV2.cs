@@ -99,7 +99,7 @@ public class SellCardScreenV2 : UIEADBarWindow
 		}
 		if(needToWarn)
 		{
-			var alert = m_game.getUI().showScreenOver(9) as ConfirmPopup;
+			var alert = m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup;
 			alert.setText(Localization.getString("TXT_LABEL_HASHIGHTIER"));
 			alert.addCallback(sellCards);
 		}else
@@ -217,7 +217,7 @@ public class SellCardScreenV2 : UIEADBarWindow
 		// Example: 900 coins, a cap of 1000 and a selection worth 150 shows the max-gold popup.
 		if(cIgc + nIgc > mIgc)
 		{
-			var succPopup = m_game.getUI().showScreenOver(47) as ErrorPopup2;
+			var succPopup = m_game.getUI().showScreenOver(UIScreenFactory.ERROR_POPUP) as ErrorPopup2;
 			succPopup.setContent(Localization.getString("TXT_POPUP_MAXGOLD"));
 			if(null != m_selected[card])
 			{
@@ -340,7 +340,7 @@ public class SellCardScreenV2 : UIEADBarWindow
 	{
 		if(!m_afterSell) return;
 		m_afterSell = false;
-		var succPopup = m_game.getUI().showScreenOver(46) as InfoPopup;
+		var succPopup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 		var str = Localization.getString("TXT_LABEL_SELLSUCCESS");
 		succPopup.setContent(str);
 		m_sellButton.enabled = true;

@@ -79,7 +79,7 @@ public class StadiumScreen : UIWindow
 		// The notice board opens over this screen only while NoticeScreen reports a first showing.
 		if (NoticeScreen.s_isFirstShow)
 		{
-			NoticeScreen noticeScreen = this.m_game.getUI().showScreenOver(0x30) as NoticeScreen;
+			NoticeScreen noticeScreen = this.m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_SCREEN) as NoticeScreen;
 		}
 	}
 

@@ -42,7 +42,7 @@ public class StartMatchState : GameAPIState
 		int status = int.Parse(jsonResponse["statusCode"].ToString());
 		if (ServiceLayer.SERVER_SUCCESS != status)
 		{
-			ErrorPopup2 popup = m_game.getUI().showScreenOver(47) as ErrorPopup2;
+			ErrorPopup2 popup = m_game.getUI().showScreenOver(UIScreenFactory.ERROR_POPUP) as ErrorPopup2;
 			popup.setContent(Localization.getString(ServiceLayer.SERVER_NO_ENERGY == status ? "TXT_LABEL_NOMOREENERGY" : "TXT_LABEL_CONNERROR"));
 			popup.addCallback(new ApiCallback<UIButton>(gotoPrev));
 			return;

@@ -248,7 +248,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 		// The flag is set back to true at once, so chooseFirstCard's guard only blocks re-entry
 		// within the same call.
 		m_canClickFirst = true;
-		ChooseCardPopup m_popup = m_game.getUI().showScreenOver(53) as ChooseCardPopup;
+		ChooseCardPopup m_popup = m_game.getUI().showScreenOver(UIScreenFactory.CHOOSE_CARD_POPUP) as ChooseCardPopup;
 		Hashtable selectedCards = new Hashtable();
 		if (null != m_selectCard)
 		{
@@ -304,7 +304,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 		// train" message and no picker.
 		if (allCard.length <= 0)
 		{
-			ConfirmPopup confirmPopup = m_game.getUI().showScreenOver(9) as ConfirmPopup;
+			ConfirmPopup confirmPopup = m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup;
 			confirmPopup.setText(Localization.getString("TXT_CARD_NOTRAINCARD"));
 			confirmPopup.setButtonText(Localization.getString("TXT_STORE_PURCHASE"), Localization.getString("TXT_BUTTON_CANCEL"));
 			confirmPopup.addCallback(toStore);
@@ -314,14 +314,14 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 			PlayerCard target = m_selectCard as PlayerCard;
 			if (!(null == target) && target.level >= target.maxLevel)
 			{
-				m_popup = m_game.getUI().showScreenOver(46) as InfoPopup;
+				m_popup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 				m_popup.showIcon(false);
 				((BasePopup)m_popup).setContent(Localization.getString("TXT_CARD_CANNOTTRAIN"));
 			}
 			else
 			{
 				allCard = m_game.user.deck.sortDeck(allCard, 1);
-				ChooseMultipleCardPopup m_popup2 = m_game.getUI().showScreenOver(60) as ChooseMultipleCardPopup;
+				ChooseMultipleCardPopup m_popup2 = m_game.getUI().showScreenOver(UIScreenFactory.CHOOSE_MULTIPLE_CARD_POPUP) as ChooseMultipleCardPopup;
 				m_popup2.addCloseCallback(chooseFeedCardFinished);
 				// The 6 caps the picker at the six feed slots laid out in _setupLocal.
 				m_popup2.populateData(allCard, cloneMap, 6);
@@ -346,7 +346,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 		}
 		else
 		{
-			InfoPopup m_popup = m_game.getUI().showScreenOver(46) as InfoPopup;
+			InfoPopup m_popup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 			m_popup.showIcon(false);
 			((BasePopup)m_popup).setContent(Localization.getString("TXT_CARD_NOWISH"));
 		}
@@ -358,13 +358,13 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 		InfoPopup m_popup = null;
 		if (null == m_selectCard)
 		{
-			m_popup = m_game.getUI().showScreenOver(46) as InfoPopup;
+			m_popup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 			m_popup.showIcon(false);
 			((BasePopup)m_popup).setContent(Localization.getString("TXT_CARD_CHOOSETRIANCARD"));
 		}
 		else if (null == m_selectFeedCardMap || m_selectFeedCardMap.Count <= 0)
 		{
-			m_popup = m_game.getUI().showScreenOver(46) as InfoPopup;
+			m_popup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 			m_popup.showIcon(false);
 			((BasePopup)m_popup).setContent(Localization.getString("TXT_CARD_CHOOSEFEEDCARD"));
 		}
@@ -375,7 +375,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 			// sent.
 			if (wallet.igc < m_moneyCost)
 			{
-				m_popup = m_game.getUI().showScreenOver(46) as InfoPopup;
+				m_popup = m_game.getUI().showScreenOver(UIScreenFactory.NOTICE_POPUP) as InfoPopup;
 				m_popup.showIcon(false);
 				((BasePopup)m_popup).setContent(Localization.getString("TXT_ERROR_NOCOINS"));
 			}
