@@ -175,7 +175,7 @@ public class GameAuthorizingState : GameState
 			Hashtable jsonResponse = result["jsonResponse"] as Hashtable;
 			int statusCode = Convert.ToInt32(jsonResponse["statusCode"]);
 			// A nonzero status clears m_call, so update can never move on from this attempt.
-			if((0 != statusCode))
+			if((ServiceLayer.SERVER_SUCCESS != statusCode))
 			{
 				m_game.dbTimeout = true;
 				m_call = null;

@@ -337,7 +337,7 @@ public class SplashScreen : UIContainer
         Hashtable gameServerInfo = MiniJSON.MiniJSON.jsonDecode(jsonCode) as Hashtable;
         Hashtable gameServerResponce = gameServerInfo["jsonResponse"] as Hashtable;
         int gameServerCode = Convert.ToInt32(gameServerResponce["statusCode"]);
-        if (gameServerCode != 0) {
+        if (gameServerCode != ServiceLayer.SERVER_SUCCESS) {
             ErrorPopup errPopup = new ErrorPopup(m_game, Localization.getString("TXT_LABEL_BADNETWORK"),
                 Localization.getString("TXT_LABEL_CANNOTCONECT"));
             errPopup.addCloseFunction(new CallableAdapter((Action)getServerList));
