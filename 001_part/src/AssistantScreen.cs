@@ -49,20 +49,19 @@ public class AssistantScreen : UIEADBarWindow {
     /// </summary>
     public AssistantScreen(Game p_game) : 
             base(p_game) {
-        AssistantScreen self_ = this;
-        self_.m_clickIndex = -1;
-        self_.m_receiveRewardType = 1;
-        self_.m_searchType = 1;
-        self_.m_playerVos = new UnityScript.Lang.Array();
-        self_.m_isNeedSearch = true;
-        self_.m_isAutoFlip = true;
+        this.m_clickIndex = -1;
+        this.m_receiveRewardType = 1;
+        this.m_searchType = 1;
+        this.m_playerVos = new UnityScript.Lang.Array();
+        this.m_isNeedSearch = true;
+        this.m_isAutoFlip = true;
         // The VIP level at which drawViplement shows the max-level text.
-        self_.m_vipMaxLevel = 8;
+        this.m_vipMaxLevel = 8;
         this.parseFile("UIData/AssistantScreen");
         this.name = "AssistantScreen";
         this.setTabFlag();
-        self_._setupLocal();
-        self_._addListener();
+        this._setupLocal();
+        this._addListener();
     }
     
     private void _setTabUnSelected() {
@@ -88,7 +87,6 @@ public class AssistantScreen : UIEADBarWindow {
     }
     
     private void _setupLocal() {
-        AssistantScreen self_ = this;
         this.m_coins = new CoinCount(((UILabel)(this.getView("coins"))));
         this.m_diamonds = new CoinCount(((UILabel)(this.getView("diamonds"))));
         this.addElement(this.m_coins);
@@ -106,7 +104,7 @@ public class AssistantScreen : UIEADBarWindow {
         this.m_activityButton = ((UIButton)(this.getView("activityButton")));
         this.m_vipButton = ((UIButton)(this.getView("vipButton")));
         this.m_scoutSearchButton = ((UIButton)(this.getView("scoutSearchButton")));
-        self_._setTabUnSelected();
+        this._setTabUnSelected();
         // The scout tab starts highlighted, matching the scout panel made visible at the end of
         // _setupLocal.
         this.m_scoutSearchButton.normalState = "Mission/V2/Mission_tab_hover";
@@ -134,11 +132,11 @@ public class AssistantScreen : UIEADBarWindow {
         this.m_activityTaskListTable.data = activityData;
         this.m_activityTaskListTable.callback = new DrawCallback(this.drawActivitylement);
         this.m_activityTaskListTable.draw();
-        self_.drawScoutSearch();
-        self_.drawViplement();
+        this.drawScoutSearch();
+        this.drawViplement();
         // All panels are hidden first, then the scout panel is shown, so exactly one panel is
         // visible when the screen opens.
-        self_._setAllModuleUnsee();
+        this._setAllModuleUnsee();
         this.m_scoutSearchRoot.visible = true;
     }
     
@@ -293,7 +291,6 @@ public class AssistantScreen : UIEADBarWindow {
     }
     
     private void drawActivitylement(object p_data, int p_set, int p_index) {
-        AssistantScreen self_ = this;
         string cacheString = (string.Empty 
                     + (p_set + ("," + p_index)));
         System.Collections.Hashtable data = ((System.Collections.Hashtable)(p_data));
@@ -370,7 +367,7 @@ public class AssistantScreen : UIEADBarWindow {
         System.Collections.Hashtable rewardVo = ((System.Collections.Hashtable)(data[("rewardVo" as object)]));
         // This count and the loop below must use the same key filter. The count hides unused
         // reward slots, while the loop fills slots 1, 2 and so on in enumeration order.
-        int rewardCount = self_._calRewardCount(rewardVo);
+        int rewardCount = this._calRewardCount(rewardVo);
         if ((rewardCount == 0)) {
             ((UILabel)(this.m_activityTaskListTable.getView(("rewardLabel." + cacheString)))).visible = false;
             ((UIImage)(this.m_activityTaskListTable.getView(("rewardImage1." + cacheString)))).visible = false;
@@ -394,7 +391,7 @@ public class AssistantScreen : UIEADBarWindow {
                         && entry.Key.ToString() != "playerCardTier" 
                         && entry.Key.ToString() != "mysteriousCard") {
                 // playerCardTier is parsed for every drawn entry, not only for playerCard ones.
-                self_._drawActivityReward(entry, count, cacheString, UnityBuiltins.parseInt(((rewardVo[("playerCardTier" as object)] as object)).ToString()));
+                this._drawActivityReward(entry, count, cacheString, UnityBuiltins.parseInt(((rewardVo[("playerCardTier" as object)] as object)).ToString()));
                 count = (count + 1);
             }
         }
@@ -666,7 +663,6 @@ public class AssistantScreen : UIEADBarWindow {
     }
     
     private void onReceiveReward(UIButton p_button) {
-        AssistantScreen self_ = this;
         System.Collections.Hashtable vo = null;
         System.Collections.Hashtable obj = new System.Collections.Hashtable();
         // m_receiveRewardType reflects the tab last opened, so a press is resolved against the
@@ -697,14 +693,13 @@ public class AssistantScreen : UIEADBarWindow {
                 obj[("taskId" as object)] = -1;
             }
         }
-        self_.showLoadingSpinner();
+        this.showLoadingSpinner();
         ServiceLayer.getService().receiveReward(obj, new ResponseCallback(this.onCallReceiveFinish));
     }
     
     private void onCallReceiveFinish(string p_string) {
-        AssistantScreen self_ = this;
         // The spinner is closed before parsing, so a reply of any code removes it.
-        self_.closeLoadingSpinner();
+        this.closeLoadingSpinner();
         System.Collections.Hashtable rspJson = ((System.Collections.Hashtable)(MiniJSON.MiniJSON.jsonDecode(p_string)));
         System.Collections.Hashtable decJson = ((System.Collections.Hashtable)(rspJson[("jsonResponse" as object)]));
         System.Collections.Hashtable svrResponse = ((System.Collections.Hashtable)(decJson[("response" as object)]));
@@ -744,19 +739,19 @@ public class AssistantScreen : UIEADBarWindow {
                 }
                 m_game.handleMessage(0, GameState.GET_DECK);
             }
-            self_._refreshBottom(oldCoin, oldDiamond);
+            this._refreshBottom(oldCoin, oldDiamond);
             System.Collections.Hashtable vo = null;
             if ((m_receiveRewardType == 1)) {
                 vo = ((System.Collections.Hashtable)(this.m_achievementTaskListTable.getDataByIndex(this.m_clickIndex)));
                 // The row is marked locally as claimed (status 3) and the list redrawn, so the
                 // grey claimed button appears without reloading from the server.
                 vo[("status" as object)] = 3;
-                self_._refreshTable(m_game.user.assistant.achievementVos, this.m_achievementTaskListTable);
+                this._refreshTable(m_game.user.assistant.achievementVos, this.m_achievementTaskListTable);
             }
             else if ((m_receiveRewardType == 2)) {
                 vo = ((System.Collections.Hashtable)(this.m_activityTaskListTable.getDataByIndex(this.m_clickIndex)));
                 vo[("status" as object)] = 3;
-                self_._refreshTable(m_game.user.assistant.activityVos, this.m_activityTaskListTable);
+                this._refreshTable(m_game.user.assistant.activityVos, this.m_activityTaskListTable);
             }
             EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP)));
             popup.setTitle(Localization.getString("TXT_LABEL_TIPS"));
@@ -766,7 +761,6 @@ public class AssistantScreen : UIEADBarWindow {
     }
     
     private void onReedomCodePicked(UIButton p_button) {
-        AssistantScreen self_ = this;
         UIContainer ptn = ((UIContainer)(p_button.parent));
         // The code input is taken to be the last child of the button's parent row container. The
         // row layout must keep that order.
@@ -785,13 +779,12 @@ public class AssistantScreen : UIEADBarWindow {
             System.Collections.Hashtable reedomCode = new System.Collections.Hashtable();
             reedomCode[("userId" as object)] = m_game.user.userId;
             reedomCode[("codeString" as object)] = valStr;
-            self_.showLoadingSpinner();
+            this.showLoadingSpinner();
             ServiceLayer.getService().getGiftCode(reedomCode, new ResponseCallback(this.onFinishGetCode));
         }
     }
     
     private void onFinishGetCode(string jsonString) {
-        AssistantScreen self_ = this;
         System.Collections.Hashtable rspJson = ((System.Collections.Hashtable)(MiniJSON.MiniJSON.jsonDecode(jsonString)));
         System.Collections.Hashtable decJson = ((System.Collections.Hashtable)(rspJson[("jsonResponse" as object)]));
         object svrResponse = decJson[("response" as object)];
@@ -799,14 +792,14 @@ public class AssistantScreen : UIEADBarWindow {
         // Success is signalled by the literal string "success" in response. Failures carry a
         // numeric statusCode instead.
         if ((response == "success")) {
-            self_.closeLoadingSpinner();
+            this.closeLoadingSpinner();
             EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().showScreenOver(UIScreenFactory.ENHANCE_POPUP)));
             popup.setTitle(Localization.getString("TXT_LABEL_TIPS"));
             popup.setMessage(Localization.getString("TXT_LABEL_PICKGIFTSUCCESS"), new UnityScript.Lang.Array());
             popup.showOneButton();
         }
         else {
-            self_.closeLoadingSpinner();
+            this.closeLoadingSpinner();
             int code = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(decJson[("statusCode" as object)]);
             string msg = string.Empty;
             // Codes 8000 to 8003 all map to the same message. Any code not listed falls back to
@@ -851,7 +844,6 @@ public class AssistantScreen : UIEADBarWindow {
     }
     
     private void onSearch(UIButton p_button) {
-        AssistantScreen self_ = this;
         ((UIImage)(this.getView("scoutActivityImage"))).visible = false;
         System.Collections.Hashtable vos = ((System.Collections.Hashtable)(m_game.user.assistant.scoutsSearchVo));
         System.Collections.Hashtable cost = ((System.Collections.Hashtable)(vos[("searchCostVo" as object)]));
@@ -895,14 +887,13 @@ public class AssistantScreen : UIEADBarWindow {
             }
             System.Collections.Hashtable obj = new System.Collections.Hashtable();
             obj[("userId" as object)] = m_game.user.userId;
-            self_.showLoadingSpinner();
+            this.showLoadingSpinner();
             ServiceLayer.getService().scoutSearch(obj, new ResponseCallback(this.onCallSearchFinish));
         }
     }
     
     private void onCallSearchFinish(string p_string) {
-        AssistantScreen self_ = this;
-        self_.closeLoadingSpinner();
+        this.closeLoadingSpinner();
         System.Collections.Hashtable rspJson = ((System.Collections.Hashtable)(MiniJSON.MiniJSON.jsonDecode(p_string)));
         System.Collections.Hashtable decJson = ((System.Collections.Hashtable)(rspJson[("jsonResponse" as object)]));
         System.Collections.Hashtable svrResponse = ((System.Collections.Hashtable)(decJson[("response" as object)]));
@@ -935,7 +926,7 @@ public class AssistantScreen : UIEADBarWindow {
                         int diamondCost = UnityBuiltins.parseInt(((cost[("diamondNeed" as object)] as object)).ToString());
                         wal.addDiamond((0 - diamondCost));
                     }
-                    self_._refreshBottom(oldCoin, oldDiamond);
+                    this._refreshBottom(oldCoin, oldDiamond);
                     ((UIButton)(this.getView("searchButton"))).visible = false;
                     ((UIImage)(this.getView("signingImage"))).visible = false;
                     ((UIButton)(this.getView("dropButton"))).visible = false;
@@ -964,7 +955,7 @@ public class AssistantScreen : UIEADBarWindow {
                     ((UIButton)(this.getView("signingButton"))).addClickCallback(new ButtonCallback(this.onSigning));
                     ((UIButton)(this.getView("dropButton"))).wipeCallbacks();
                     ((UIButton)(this.getView("dropButton"))).addClickCallback(new ButtonCallback(this.onDropSigning));
-                    self_.initCountDown();
+                    this.initCountDown();
                     ((UILabel)(this.getView("descriptionLabel"))).text = Localization.getString("TXT_SCOUT_SEARCH_EXPLAIN");
                 }
                 else {
@@ -977,7 +968,7 @@ public class AssistantScreen : UIEADBarWindow {
                     popup.setMessage("TXT_SCOUT_NOT_SEARCH", new UnityScript.Lang.Array());
                     popup.showOneButton();
                     m_game.user.assistant.setSearchVo(svrResponse);
-                    self_.drawScoutSearch();
+                    this.drawScoutSearch();
                 }
             }
             // The search cost is replaced by the server's new value after every successful search,
@@ -1031,7 +1022,6 @@ public class AssistantScreen : UIEADBarWindow {
     }
     
     public override void update() {
-        AssistantScreen self_ = this;
         base.update();
         UIImage cardImage = ((UIImage)(this.getView("cardImageRoot")));
         UICard card1 = ((UICard)(this.getView("cardImage1")));
@@ -1071,7 +1061,7 @@ public class AssistantScreen : UIEADBarWindow {
                 m_game.user.assistant.searchVo = null;
                 m_isAutoFlip = true;
                 m_autoFlipCount = 0;
-                self_.drawScoutSearch();
+                this.drawScoutSearch();
             }
             else {
                 UIMeterFill mFill = ((UIMeterFill)(this.getView("countDownFill")));
@@ -1091,7 +1081,7 @@ public class AssistantScreen : UIEADBarWindow {
                 // happens once, because the flag is cleared in the same step. flipMain clears it
                 // as well, so a manual flip cancels the automatic one.
                 if ((m_autoFlipCount == 250)) {
-                    self_.flipMain(card1_Flip);
+                    this.flipMain(card1_Flip);
                     m_autoFlipCount = 0;
                     m_isAutoFlip = false;
                 }
@@ -1264,7 +1254,6 @@ public class AssistantScreen : UIEADBarWindow {
     }
     
     private void onSigning(UIButton p_button) {
-        AssistantScreen self_ = this;
         System.Collections.Hashtable descend = new System.Collections.Hashtable();
         ErrorPopup errorPopup = null;
         System.Collections.Hashtable signCost = ((System.Collections.Hashtable)(m_game.user.assistant.searchVo[("signCostVo" as object)]));
@@ -1294,7 +1283,7 @@ public class AssistantScreen : UIEADBarWindow {
             else {
                 descend[("userId" as object)] = m_game.user.userId;
                 descend[("taskId" as object)] = m_game.user.assistant.searchVo[("taskId" as object)].ToString();
-                self_.showLoadingSpinner();
+                this.showLoadingSpinner();
                 ServiceLayer.getService().signingCard(descend, new ResponseCallback(this.onCallSignFinish));
             }
         }
@@ -1312,15 +1301,14 @@ public class AssistantScreen : UIEADBarWindow {
             else {
                 descend[("userId" as object)] = m_game.user.userId;
                 descend[("taskId" as object)] = m_game.user.assistant.searchVo[("taskId" as object)].ToString();
-                self_.showLoadingSpinner();
+                this.showLoadingSpinner();
                 ServiceLayer.getService().signingCard(descend, new ResponseCallback(this.onCallSignFinish));
             }
         }
     }
     
     private void onCallSignFinish(string p_string) {
-        AssistantScreen self_ = this;
-        self_.closeLoadingSpinner();
+        this.closeLoadingSpinner();
         System.Collections.Hashtable rspJson = ((System.Collections.Hashtable)(MiniJSON.MiniJSON.jsonDecode(p_string)));
         System.Collections.Hashtable decJson = ((System.Collections.Hashtable)(rspJson[("jsonResponse" as object)]));
         System.Collections.Hashtable svrResponse = ((System.Collections.Hashtable)(decJson[("response" as object)]));
@@ -1356,7 +1344,7 @@ public class AssistantScreen : UIEADBarWindow {
                         // onSigning is reconciled.
                         wal.addDiamond((UnityBuiltins.parseInt(((costVo[("remDiamond" as object)] as object)).ToString()) - wal.diamond));
                     }
-                    self_._refreshBottom(oldCoin, oldDiamond);
+                    this._refreshBottom(oldCoin, oldDiamond);
                     // An already open tips popup is reused if there is one, so only one is
                     // stacked.
                     EnhanceErrorPopup popup = ((EnhanceErrorPopup)(m_game.getUI().findOverScreenByName("enhanceErrorPopup")));
@@ -1371,7 +1359,7 @@ public class AssistantScreen : UIEADBarWindow {
                     m_game.user.assistant.sec = -(1);
                     m_game.user.assistant.searchVo = null;
                     m_isSlideCard = false;
-                    self_.drawScoutSearch();
+                    this.drawScoutSearch();
                     break;
                 case 2:
                     errorPopup = ((ErrorPopup)(m_game.getUI().findOverScreenByName("errorPopup")));
@@ -1394,7 +1382,6 @@ public class AssistantScreen : UIEADBarWindow {
     }
     
     private void onDropSigning(UIButton p_button) {
-        AssistantScreen self_ = this;
         System.Collections.Hashtable descend = new System.Collections.Hashtable();
         ErrorPopup errorPopup = null;
         System.Collections.Hashtable signCost = ((System.Collections.Hashtable)(m_game.user.assistant.searchVo[("signCostVo" as object)]));
@@ -1422,15 +1409,14 @@ public class AssistantScreen : UIEADBarWindow {
                 // taskId comes from the current search, so searchVo must be non-null while the
                 // sign and drop buttons are live.
                 descend[("taskId" as object)] = m_game.user.assistant.searchVo[("taskId" as object)].ToString();
-                self_.showLoadingSpinner();
+                this.showLoadingSpinner();
                 ServiceLayer.getService().dropCard(descend, new ResponseCallback(this.onCallDropFinish));
             }
         }
     }
     
     private void onCallDropFinish(string p_string) {
-        AssistantScreen self_ = this;
-        self_.closeLoadingSpinner();
+        this.closeLoadingSpinner();
         System.Collections.Hashtable rspJson = ((System.Collections.Hashtable)(MiniJSON.MiniJSON.jsonDecode(p_string)));
         System.Collections.Hashtable decJson = ((System.Collections.Hashtable)(rspJson[("jsonResponse" as object)]));
         System.Collections.Hashtable svrResponse = ((System.Collections.Hashtable)(decJson[("response" as object)]));
@@ -1451,10 +1437,10 @@ public class AssistantScreen : UIEADBarWindow {
                     m_game.user.assistant.sec = -(1);
                     m_game.user.assistant.searchVo = null;
                     m_isSlideCard = false;
-                    self_.drawScoutSearch();
+                    this.drawScoutSearch();
                     // The current igc is passed as the old coin value, so _refreshBottom sees no
                     // coin change and starts no coin tick. Only diamonds animate after a drop.
-                    self_._refreshBottom(((User)(m_game.user)).wallet.igc, oldDiamond);
+                    this._refreshBottom(((User)(m_game.user)).wallet.igc, oldDiamond);
                     break;
                 case 2:
                     errorPopup = ((ErrorPopup)(m_game.getUI().findOverScreenByName("errorPopup")));
@@ -1484,7 +1470,6 @@ public class AssistantScreen : UIEADBarWindow {
     }
     
     private void onShowAchievement(UIButton p_button) {
-        AssistantScreen self_ = this;
         ErrorPopup errorPopup = null;
         // This gate blocks leaving the tab while a search has returned cards (m_isNeedSearch
         // false) but the reveal has not finished (m_isSlideCard false). Both flags go back to true
@@ -1502,17 +1487,16 @@ public class AssistantScreen : UIEADBarWindow {
         else {
             m_isDouble = true;
             m_receiveRewardType = 1;
-            self_._setTabUnSelected();
+            this._setTabUnSelected();
             m_achievementButton.normalState = "Mission/V2/Mission_tab_hover";
             m_achievementButton.overState = "Mission/V2/Mission_tab_hover";
             m_achievementButton.downState = "Mission/V2/Mission_tab_hover";
-            self_._setAllModuleUnsee();
+            this._setAllModuleUnsee();
             this.m_achievementTaskListTable.visible = true;
         }
     }
     
     private void onShowActivity(UIButton p_button) {
-        AssistantScreen self_ = this;
         ErrorPopup errorPopup = null;
         if (((!m_isSlideCard) 
                     && !m_isNeedSearch)) {
@@ -1526,17 +1510,16 @@ public class AssistantScreen : UIEADBarWindow {
         else {
             m_isDouble = true;
             m_receiveRewardType = 2;
-            self_._setTabUnSelected();
+            this._setTabUnSelected();
             m_activityButton.normalState = "Mission/V2/Mission_tab_hover";
             m_activityButton.overState = "Mission/V2/Mission_tab_hover";
             m_activityButton.downState = "Mission/V2/Mission_tab_hover";
-            self_._setAllModuleUnsee();
+            this._setAllModuleUnsee();
             this.m_activityTaskListTable.visible = true;
         }
     }
     
     private void onShowVip(UIButton p_button) {
-        AssistantScreen self_ = this;
         ErrorPopup errorPopup = null;
         if (((!m_isSlideCard) 
                     && !m_isNeedSearch)) {
@@ -1552,26 +1535,25 @@ public class AssistantScreen : UIEADBarWindow {
             // Value 3 means the VIP tab. onReceiveReward builds a request only for 1
             // (achievements) and 2 (activities).
             m_receiveRewardType = 3;
-            self_._setTabUnSelected();
+            this._setTabUnSelected();
             m_vipButton.normalState = "Mission/V2/Mission_tab_hover";
             m_vipButton.overState = "Mission/V2/Mission_tab_hover";
             m_vipButton.downState = "Mission/V2/Mission_tab_hover";
-            self_._setAllModuleUnsee();
+            this._setAllModuleUnsee();
             this.m_vipTaskRoot.visible = true;
         }
     }
     
     private void onShowScoutSearch(UIButton p_button) {
-        AssistantScreen self_ = this;
         // The scout panel is redrawn only when another tab was opened since the last visit. The
         // other tab handlers set m_isDouble and this handler clears it, so a repeated tap on the
         // scout tab does nothing.
         if (m_isDouble) {
-            self_._setTabUnSelected();
+            this._setTabUnSelected();
             m_scoutSearchButton.normalState = "Mission/V2/Mission_tab_hover";
             m_scoutSearchButton.overState = "Mission/V2/Mission_tab_hover";
             m_scoutSearchButton.downState = "Mission/V2/Mission_tab_hover";
-            self_._setAllModuleUnsee();
+            this._setAllModuleUnsee();
             this.m_scoutSearchRoot.visible = true;
         }
         m_isDouble = false;

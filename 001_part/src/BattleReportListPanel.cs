@@ -15,12 +15,11 @@ public class BattleReportListPanel : UIContainer
 	
 	public BattleReportListPanel(Game p_game, UnityScript.Lang.Array p_reports) : base(true)
 	{
-		var _this = this;
 		m_game = p_game;
 		parseFile("UIData/BattleReportListPanel");
 		name = "battleReportListPanel";
-		_this.setupLocal();
-		_this.updateSwipeWithData(p_reports);
+		this.setupLocal();
+		this.updateSwipeWithData(p_reports);
 	}
 
 	private void setupLocal()

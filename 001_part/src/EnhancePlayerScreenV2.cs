@@ -48,7 +48,6 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 
 	protected virtual void _setupLocal()
 	{
-		EnhancePlayerScreenV2 _t = this;
 		m_coins = new CoinCount(getView("coins") as UILabel);
 		m_diamonds = new CoinCount(getView("diamonds") as UILabel);
 		addElement(m_coins);
@@ -67,10 +66,10 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 		
 		//get all equipments whihc are not in the deck
 		m_allEquipments = m_game.user.deck.getDeckCards(3, 3, m_isDeck);
-		_t.sortEquipmetnsByTier(m_allEquipments);
+		this.sortEquipmetnsByTier(m_allEquipments);
 		// Runs after the sort, so equipped cards end up ahead of the tier-ordered cards rather
 		// than among them.
-		m_allEquipments = _t.concatEquippedEquipments(s_selectedEquipments, m_allEquipments);
+		m_allEquipments = this.concatEquippedEquipments(s_selectedEquipments, m_allEquipments);
 
 		//Set up swipe list
 		var _list1 = getView("equipmentList1") as UISwipeList;
@@ -86,9 +85,9 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 		_list2.data = getEquipmentsByType(2, m_allEquipments, true);
 		_list3.data =  getEquipmentsByType(3, m_allEquipments, true);
 
-		_list1.callback = ( new ListCellCallable(_t.drawEquipment));
-		_list2.callback =  ( new ListCellCallable(_t.drawEquipment));
-		_list3.callback =  ( new ListCellCallable(_t.drawEquipment));
+		_list1.callback = ( new ListCellCallable(this.drawEquipment));
+		_list2.callback =  ( new ListCellCallable(this.drawEquipment));
+		_list3.callback =  ( new ListCellCallable(this.drawEquipment));
 
 		_list1.visible = false;
 		_list2.visible = false;
@@ -101,13 +100,13 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 		(m_equipmentsTables[m_selectedEquipType - 1] as UISwipeList).draw();
 
 		//find the seleted card in the showed list
-		m_preSelectedCard = _t.getPreSelectedCard(m_equipmentsTables[m_selectedEquipType - 1] as UISwipeList);
+		m_preSelectedCard = this.getPreSelectedCard(m_equipmentsTables[m_selectedEquipType - 1] as UISwipeList);
 
 		m_equipmentTypeTable = getView("equipmentType") as UIContainer;
 		//init the equipment type icons and current selected equipments
-		_t.initEquipementTypeIcons();
+		this.initEquipementTypeIcons();
 		// Button names end in the type number, for example "equipmentBackground2" for type 2.
-		_t.setButtonImage("equipmentBackground"+m_selectedEquipType,"Card/Equipment/SelectLight");
+		this.setButtonImage("equipmentBackground"+m_selectedEquipType,"Card/Equipment/SelectLight");
 		UILabel noEquipment=(getView("emptyText") as UILabel);
 		// Repeated because each getEquipmentsByType call above sets this label from its own type,
 		// so only the last call (type 3) would otherwise decide.
@@ -277,13 +276,12 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 
 	protected virtual void _addListener()
 	{
-		var _t = this;
 		var i = 0;
 		var j = 0;
 
-		_t._addListenerToSwipeList(m_equipmentsTables[0] as UISwipeList);
-		_t._addListenerToSwipeList(m_equipmentsTables[1] as UISwipeList);
-		_t._addListenerToSwipeList(m_equipmentsTables[2] as UISwipeList);
+		this._addListenerToSwipeList(m_equipmentsTables[0] as UISwipeList);
+		this._addListenerToSwipeList(m_equipmentsTables[1] as UISwipeList);
+		this._addListenerToSwipeList(m_equipmentsTables[2] as UISwipeList);
 		
 		for (i = 1; i <= EQUIP_TYPE_COUNT; i++)
 		{
@@ -314,7 +312,6 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 
 	private void onEquipmentTypeItemClicked(UIButton p_button)
 	{
-		var _t = this;
 		// Reads only the last character of the name, so type numbers must be a single digit
 		// (1..9).
 		var _clickedItemIndex = UnityScript.Lang.UnityBuiltins.@parseInt(p_button.name.Substring(p_button.name.get_length() - 1));
@@ -322,17 +319,17 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 
 
 		// Clear the highlight on the old type before m_selectedEquipType changes.
-		_t.setButtonImage("equipmentBackground" + m_selectedEquipType, "Card/Equipment/Equipment");
+		this.setButtonImage("equipmentBackground" + m_selectedEquipType, "Card/Equipment/Equipment");
 		_currentSwipeList.visible = false;
 		m_selectedEquipType = _clickedItemIndex;
 
-		_t.setButtonImage("equipmentBackground" + m_selectedEquipType, "Card/Equipment/SelectLight");
+		this.setButtonImage("equipmentBackground" + m_selectedEquipType, "Card/Equipment/SelectLight");
 		_currentSwipeList = m_equipmentsTables[m_selectedEquipType - 1] as UISwipeList;
 		_currentSwipeList.visible = true;
 		_currentSwipeList.reset();
 		_currentSwipeList.draw();
-		m_preSelectedCard = _t.getPreSelectedCard(_currentSwipeList);
-		_t.showStoreButton();
+		m_preSelectedCard = this.getPreSelectedCard(_currentSwipeList);
+		this.showStoreButton();
 	}
 
 	/// <summary>
@@ -366,7 +363,6 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 
 	private void enhancePlayer()
 	{
-		var _t = this;
 		GearCard _card = null;
 		UnityScript.Lang.Array _newSelectedEquipments = new UnityScript.Lang.Array();  
 		//the array will record those new selected gear cards
@@ -397,7 +393,7 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 				m_copySelectedEquipments[UnityScript.Lang.UnityBuiltins.@parseInt(_card.subtype) - 1] = _card;
 			}
 		}
-		var _takeOffEquipList = (_t.getEquipAndTakeoffEquipments(_newSelectedEquipments, s_selectedEquipments) as System.Collections.Hashtable);
+		var _takeOffEquipList = (this.getEquipAndTakeoffEquipments(_newSelectedEquipments, s_selectedEquipments) as System.Collections.Hashtable);
 		//the equipments that will be equipped
 		//the equipments which will be takeoff 
 		var l_apiData = m_game.user.deck.apiData;
@@ -482,7 +478,6 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 
 	public virtual void onFinishEnhancePlayer(int l_status)
 	{
-		EnhancePlayerScreenV2 _t = this;
 
 
 		// On failure the old slots are put back, so the card and the static state keep the old
@@ -498,11 +493,11 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow
 		{
 			EquipmentScreenV2.updateAttributes(s_selectedPlayerCard);
 			m_game.user.deck.upateCard(s_selectedPlayerCard);
-			_t.showPopup(Localization.getString("TXT_EQUIP_SAVE_COMPLETED"));
+			this.showPopup(Localization.getString("TXT_EQUIP_SAVE_COMPLETED"));
 		}
 		else
 		{
-			_t.showPopup(Localization.getString("TXT_EQUIP_FAILED"));
+			this.showPopup(Localization.getString("TXT_EQUIP_FAILED"));
 		}
 	}
 

@@ -76,12 +76,11 @@ public class EquipmentScreenV2 : UIEADBarWindow
 
 	private void _setupLocal()
 	{
-		EquipmentScreenV2 self = this;
 
 		m_card = getView("cardBackground") as UICard;
 		m_cardChooseBtn = getView("cardChooseBtn") as UIButton;
-		m_card.addClickCallback(new ClickCallable<UIButton>(self.onClickChoose));
-		m_cardChooseBtn.addClickCallback(new ClickCallable<UIButton>(self.onClickChoose));
+		m_card.addClickCallback(new ClickCallable<UIButton>(this.onClickChoose));
+		m_cardChooseBtn.addClickCallback(new ClickCallable<UIButton>(this.onClickChoose));
 		System.Collections.Hashtable obj = (m_game.user as User).deck.apiData;
 		PlayerCard playerCard = s_selectedPlayerCard as PlayerCard;
 		UnityScript.Lang.Array equips = s_selectedEquips;
@@ -96,7 +95,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 			obj["equipCards"] = equips;
 		}
 		else
-			equips = self.getSelectedEquipsFromPlayerCard(playerCard);
+			equips = this.getSelectedEquipsFromPlayerCard(playerCard);
 
 		m_coins = new CoinCount(getView("coins") as UILabel);
 		m_diamonds = new CoinCount(getView("diamonds") as UILabel);
@@ -114,19 +113,18 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		{
 			m_coins.value = wallet.igc;
 		}
-		self.initPlayerCardData(playerCard, equips);
+		this.initPlayerCardData(playerCard, equips);
 	}
 
 	private void initPlayerCardData(PlayerCard p_playerCard, UnityScript.Lang.Array p_selectedEquips)
 	{
-		EquipmentScreenV2 self = this;
 
 		// Buttons are enabled first, the gear icons drawn next, and the stat labels are filled
 		// from the same equips array last.
-		self.initButtonsStatus(p_playerCard);
-		self.initPlayerCard(p_playerCard);
-		self.installEquips(p_selectedEquips);
-		self.initPlayerCardAttributes(p_playerCard, p_selectedEquips);
+		this.initButtonsStatus(p_playerCard);
+		this.initPlayerCard(p_playerCard);
+		this.installEquips(p_selectedEquips);
+		this.initPlayerCardAttributes(p_playerCard, p_selectedEquips);
 	}
 
 	private void initPlayerCard(PlayerCard p_playerCard)
@@ -325,19 +323,18 @@ public class EquipmentScreenV2 : UIEADBarWindow
 
 	private void onUnsnatchAllEquipments(UIButton p_button)
 	{
-		EquipmentScreenV2 self = this;
 		// Gear currently worn is collected before the slots are cleared, so the server can be told
 		// what was taken off.
-		UnityScript.Lang.Array equipCards = self.getEquipCards(s_selectedEquips);
+		UnityScript.Lang.Array equipCards = this.getEquipCards(s_selectedEquips);
 		System.Collections.Hashtable hashtable = (m_game.user as User).deck.apiData;
-		s_selectedEquips = self.getSelectedEquipsFromPlayerCard(null);
+		s_selectedEquips = this.getSelectedEquipsFromPlayerCard(null);
 		s_selectedPlayerCard.headCard = null;
 		s_selectedPlayerCard.armsCard = null;
 		s_selectedPlayerCard.shoesCard = null;
-		self.initPlayerCardData(s_selectedPlayerCard, s_selectedEquips);
+		this.initPlayerCardData(s_selectedPlayerCard, s_selectedEquips);
 		if (null != s_selectedPlayerCard)
 		{
-			self.updatePlayerCards(s_selectedPlayerCard);
+			this.updatePlayerCards(s_selectedPlayerCard);
 		}
 		hashtable["playerCard"] = s_selectedPlayerCard;
 		hashtable["unequipCards"] = equipCards;
@@ -346,23 +343,22 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		if (((hashtable["unequipCards"] as UnityScript.Lang.Array).length) > 0)
 			m_game.handleMessage(0, GameState.TAKEOFF_GEAR_CARD_V2);
 		else
-			self.showPopup(Localization.getString("TXT_NO_EQUIPMENTS_TO_TAKEOFF"));
+			this.showPopup(Localization.getString("TXT_NO_EQUIPMENTS_TO_TAKEOFF"));
 	}
 
 	private void onRapidEquip(UIButton p_button)
 	{
-		EquipmentScreenV2 self = this;
 
 		// The candidate gear is whatever deck.getDeckCards(3, 3, false) returns; it is then split
 		// by subtype.
 		UnityScript.Lang.Array allEquipments = (m_game.user as User).deck.getDeckCards(3, 3,false);
 		
-		UnityScript.Lang.Array headEquipments = self.getEquipmentsByType(EquipmentType.HEAD, allEquipments);
-		UnityScript.Lang.Array armEquipments = self.getEquipmentsByType(EquipmentType.ARMS, allEquipments);
-		UnityScript.Lang.Array shoesEquipments = self.getEquipmentsByType(EquipmentType.SHOES, allEquipments);
-		GearCard headEquipment = self.getOptimalEquipment(headEquipments);
-		GearCard armEquipment = self.getOptimalEquipment(armEquipments);
-		GearCard shoesEquipment = self.getOptimalEquipment(shoesEquipments);
+		UnityScript.Lang.Array headEquipments = this.getEquipmentsByType(EquipmentType.HEAD, allEquipments);
+		UnityScript.Lang.Array armEquipments = this.getEquipmentsByType(EquipmentType.ARMS, allEquipments);
+		UnityScript.Lang.Array shoesEquipments = this.getEquipmentsByType(EquipmentType.SHOES, allEquipments);
+		GearCard headEquipment = this.getOptimalEquipment(headEquipments);
+		GearCard armEquipment = this.getOptimalEquipment(armEquipments);
+		GearCard shoesEquipment = this.getOptimalEquipment(shoesEquipments);
 		// finalEquipCards holds only the slots filled here, so occupied slots keep their gear and
 		// are not sent again.
 		UnityScript.Lang.Array finalEquipCards = new UnityScript.Lang.Array(new object[3]);
@@ -384,19 +380,19 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		s_selectedPlayerCard.headCard = (GearCard)s_selectedEquips[0];
 		s_selectedPlayerCard.armsCard = (GearCard)s_selectedEquips[1];
 		s_selectedPlayerCard.shoesCard = (GearCard)s_selectedEquips[2];
-		self.initPlayerCardData(s_selectedPlayerCard, s_selectedEquips);
+		this.initPlayerCardData(s_selectedPlayerCard, s_selectedEquips);
 		if (null != s_selectedPlayerCard)
 		{
-			self.updatePlayerCards(s_selectedPlayerCard);
+			this.updatePlayerCards(s_selectedPlayerCard);
 		}
 		System.Collections.Hashtable hashtable = (m_game.user as User).deck.apiData;
 		hashtable["playerCard"] = s_selectedPlayerCard;
-		hashtable["equipCards"] = self.getEquipCards(finalEquipCards);
+		hashtable["equipCards"] = this.getEquipCards(finalEquipCards);
 
 		if ((hashtable["equipCards"] as UnityScript.Lang.Array).length > 0)
 			m_game.handleMessage(0, GameState.ENHANCE_CARD_V2);
 		else
-			self.showPopup(Localization.getString("TXT_NO_EQUIPMENTS_TO_EQUIP"));
+			this.showPopup(Localization.getString("TXT_NO_EQUIPMENTS_TO_EQUIP"));
 	}
 
 	private void updatePlayerCards(PlayerCard p_playerCard)
@@ -550,7 +546,6 @@ public class EquipmentScreenV2 : UIEADBarWindow
 
 	private void onClickChoose(UIButton p_button)
 	{
-		EquipmentScreenV2 self = this;
 		// m_canClick blocks a second GET_PLAYER request while one is pending, and popupChooseCard
 		// sets it back to true.
 		if (m_canClick)
@@ -559,7 +554,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 			if (null == m_cards)
 				m_game.handleMessage(0, GameState.GET_PLAYER);
 			else
-				self.popupChooseCard();
+				this.popupChooseCard();
 		}
 	}
 
@@ -589,7 +584,6 @@ public class EquipmentScreenV2 : UIEADBarWindow
 
 	private void chooseFinished(System.Collections.Hashtable p_selectCard)
 	{
-		EquipmentScreenV2 self = this;
 
 		// The popup returns the chosen cards as hashtable keys. When more than one comes back, the
 		// last key enumerated wins; an empty table clears the selection.
@@ -608,10 +602,10 @@ public class EquipmentScreenV2 : UIEADBarWindow
 			m_selectCard = null;
 		}
 
-		UnityScript.Lang.Array selectedEquipsFromPlayerCard = self.getSelectedEquipsFromPlayerCard((PlayerCard)m_selectCard);
+		UnityScript.Lang.Array selectedEquipsFromPlayerCard = this.getSelectedEquipsFromPlayerCard((PlayerCard)m_selectCard);
 		// The static fields are set first because initPlayerCardData reads them back directly.
 		setPlayerCardData((PlayerCard)m_selectCard, selectedEquipsFromPlayerCard);
-		self.initPlayerCardData(s_selectedPlayerCard, s_selectedEquips);
+		this.initPlayerCardData(s_selectedPlayerCard, s_selectedEquips);
 		m_selectCard = s_selectedPlayerCard;
 	}
 

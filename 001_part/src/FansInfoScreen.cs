@@ -8,10 +8,9 @@ public class FansInfoScreen : UIWindowWithBar
 	public FansInfoScreen(Game p_game) :
 		base(p_game)
 	{
-		FansInfoScreen _t = this;
 		parseFile("UIData/FansInfoScreen");
 		name = "FansInfoScreen";
-		_t._setupLocal();
+		this._setupLocal();
 	}
 
 	private void _setupLocal()

@@ -5,10 +5,9 @@ public class GoldCupScreen : UIWindowWithBar
 	public GoldCupScreen(Game p_game) :
 		base(p_game)
 	{
-		GoldCupScreen _t = this;
 		parseFile("UIData/GoldCupScreen");
 		name = "GoldCupScreen";
-		_t._setupLocal();
+		this._setupLocal();
 	}
 
 	/// <summary>

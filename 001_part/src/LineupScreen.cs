@@ -12,11 +12,10 @@ public class LineupScreen : UIWindowWithBar
 	public LineupScreen(Game p_game) :
 		base(p_game)
 	{
-		LineupScreen _t = this;
 		parseFile("UIData/LineupScreen");
 		name = "LineupScreen";
-		_t._setupLocal();
-		_t._addListener();
+		this._setupLocal();
+		this._addListener();
 	}
 
 	private void _setupLocal()

@@ -13,12 +13,11 @@ public class MessageListPanel : UIContainer
 
 	public MessageListPanel(Game p_game, UnityScript.Lang.Array p_messages) : base(true)
 	{
-		var _this = this;
 		m_game = p_game;
 		parseFile("UIData/MessageListPanel");
 		name = "messageListPanel";
-		_this.setupLocal();
-		_this.updateSwipeWithData(p_messages);
+		this.setupLocal();
+		this.updateSwipeWithData(p_messages);
 	}
 
 	private void setupLocal()

@@ -82,7 +82,6 @@ public class MessageScreen : UIEADBarWindow
 
 	public virtual void stimulateTabClicked(int p_index)
 	{
-		var _this = this;
 		var tabs = m_messageTabs.tabs;
 		var tab = null as UIButton;
 		if (null != tabs && tabs.length > p_index)
@@ -91,7 +90,7 @@ public class MessageScreen : UIEADBarWindow
 			// already active.
 			m_messageTabs.resetCurrentIndex();
 			tab = tabs[p_index] as UIButton;
-			_this.tabClicked(tab);
+			this.tabClicked(tab);
 		}
 		var wallet = m_game.user.wallet;
 		if (null != m_diamonds)
@@ -108,16 +107,15 @@ public class MessageScreen : UIEADBarWindow
 
 	private void tabClicked(UIButton p_tab)
 	{
-		var _this = this;
 		// Tab switches are ignored while any popup sits in the over layer.
-		if (_this.isOverLayerEmpty())
+		if (this.isOverLayerEmpty())
 		{
-			var tabIndex = _this.getTabIndex(p_tab);
+			var tabIndex = this.getTabIndex(p_tab);
 			if (tabIndex != m_messageTabs.currentIndex)
 			{
 				m_messageTabs.switchActive(p_tab);
 				m_uiLayer.wipeOver();
-				_this.emptyContentContainer();
+				this.emptyContentContainer();
 				if (tabIndex == 0)
 				{
 					m_messageTabs.newMessage.visible = false;

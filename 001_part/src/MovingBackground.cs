@@ -57,7 +57,6 @@ public class MovingBackground : UIContainer
 	public MovingBackground(bool p_init)
 		: base(p_init)
 	{
-		MovingBackground movingBackground = this;
 		// Four (x, y) pairs; with MOVE_DIST 25 the pair (-0.5, -0.5) gives a target offset of
 		// (-12.5, -12.5) before screen scaling.
 		m_moveTargets = new UnityScript.Lang.Array(new float[8] { -0.5f, -0.5f, 0.5f, 0.5f, 0.5f, -0.5f, -0.5f, 0.5f });
@@ -65,7 +64,7 @@ public class MovingBackground : UIContainer
 		m_waitTime = 10.5f;
 		m_moving = true;
 		parseFile("UIData/NavBackground");
-		movingBackground._setupLocal();
+		this._setupLocal();
 		// Shifts by the fixed screen offset converted to layout units, the same adjustment
 		// SlideButton makes.
 		x = x + UIElement.s_fixedX / UIElement.s_screenXFactor;
@@ -109,8 +108,7 @@ public class MovingBackground : UIContainer
 	/// </summary>
 	private void updateStep(double p_alpha)
 	{
-		MovingBackground movingBackground = this;
-		movingBackground.updateHeading(p_alpha);
+		this.updateHeading(p_alpha);
 		double num = m_heading.x * MOVE_SPEED * p_alpha;
 		double num2 = m_heading.y * MOVE_SPEED * p_alpha;
 		m_startX = (float)((double)m_startX + num);
@@ -119,9 +117,9 @@ public class MovingBackground : UIContainer
 		m_background.y = m_startY;
 		// The test runs after the move, so a step that lands inside the 0.5 radius switches the
 		// target on that same call.
-		if (movingBackground.atTarget())
+		if (this.atTarget())
 		{
-			movingBackground.getNewTarget();
+			this.getNewTarget();
 		}
 	}
 

@@ -44,13 +44,12 @@ public class NavigationBarBottom : UIContainer
 	public NavigationBarBottom(Game p_game)
 		: base(true)
 	{
-		NavigationBarBottom navigationBarBottom = this;
 		m_onScreen = true;
 		m_game = p_game;
 		name = "navigationBarBottom";
 		parseFile("UIData/NavigationBarBottom");
-		navigationBarBottom._setupLocal();
-		navigationBarBottom._addListener();
+		this._setupLocal();
+		this._addListener();
 	}
 
 	private void _setupLocal()

@@ -33,13 +33,12 @@ public class PlayerAttrListPanel : UIContainer
     /// </summary>
     public PlayerAttrListPanel(Game p_game, Array p_datas, int p_type) : base(true)
     {
-        var self = this;
         m_game = p_game;
         parseFile("UIData/PlayerAttrListPanel");
         name = "playerAttrListPanel";
         m_type = p_type;
         m_swipeList = ((getView("playerAttrSwipeList") as UISwipeListVertical));
-        self.updateSwipeWithData(p_datas);
+        this.updateSwipeWithData(p_datas);
     }
 
     private void  updateSwipeWithData(Array p_datas)
@@ -62,13 +61,12 @@ public class PlayerAttrListPanel : UIContainer
     /// </summary>
     private void  dataBack(Hashtable p_object, int p_set, int p_index)
     {
-        var self = this;
         var l_suffix = "." + p_set + "," + p_index;
         var index = m_swipeList.getDataIndex(p_object);
-        self.setupLocal(l_suffix);
-        self.setupCommonValues(p_object);
+        this.setupLocal(l_suffix);
+        this.setupCommonValues(p_object);
         setupDesperatValues(p_object);
-        self.setupSepcialBgAndDivide(index);
+        this.setupSepcialBgAndDivide(index);
     }
 
     /// <summary>
@@ -150,7 +148,6 @@ public class PlayerAttrListPanel : UIContainer
     /// </summary>
     public virtual void  setupDesperatValues(Hashtable p_object)
     {
-        var self = this;
         var l_content = "";
         var l_type = m_type;
         if (l_type == PlayerAttrConst.RANKING_POINTS)
@@ -158,41 +155,41 @@ public class PlayerAttrListPanel : UIContainer
             // Labels concatenate with no separator, so any spacing must be in the localized
             // string; rates get a "%" appended, e.g. rate 45 shows as "…45%".
             l_content = Localization.getString("TXT_RANKING_POINTS") + p_object["points"].ToString();
-            self.setText(m_points, l_content);
+            this.setText(m_points, l_content);
             l_content = Localization.getString("TXT_RANKING_RATE") + p_object["rate"].ToString() + "%";
-            self.setText(m_rate, l_content);
+            this.setText(m_rate, l_content);
         }
         else if (l_type == PlayerAttrConst.RANKING_REBOUNDS)
         {
             l_content = Localization.getString("TXT_RANKING_REBOUNDS") + p_object["rebounds"].ToString();
-            self.setText(m_rebounds, l_content);
+            this.setText(m_rebounds, l_content);
         }
         else if (l_type == PlayerAttrConst.RANKING_ASSISTS)
         {
             l_content = Localization.getString("TXT_RANKING_ASSISTS") + p_object["assists"].ToString();
-            self.setText(m_assists, l_content);
+            this.setText(m_assists, l_content);
         }
         else if (l_type == PlayerAttrConst.RANKING_STEALS)
         {
             l_content = Localization.getString("TXT_RANKING_STEALS") + p_object["steals"].ToString();
-            self.setText(m_steals, l_content);
+            this.setText(m_steals, l_content);
         }
         else if (l_type == PlayerAttrConst.RANKING_BLOCKS)
         {
             l_content = Localization.getString("TXT_RANKING_BLOCKS") + p_object["blocks"].ToString();
-            self.setText(m_blocks, l_content);
+            this.setText(m_blocks, l_content);
         }
         else if (l_type == PlayerAttrConst.RANKING_SHOOT3P)
         {
             l_content = Localization.getString("TXT_RANKING_SUCCESS3P") + p_object["success3p"].ToString();
-            self.setText(m_success3p, l_content);
+            this.setText(m_success3p, l_content);
             l_content = Localization.getString("TXT_RANKING_RATE3P") + p_object["rate3p"].ToString() + "%";
-            self.setText(m_rate3p, l_content);
+            this.setText(m_rate3p, l_content);
         }
         else if (l_type == PlayerAttrConst.RANKING_RATING)
         {
             l_content = Localization.getString("TXT_RANKING_RATING") + p_object["rating"].ToString();
-            self.setText(m_rating, l_content);
+            this.setText(m_rating, l_content);
         }
     }
 

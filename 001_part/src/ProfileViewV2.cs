@@ -47,16 +47,15 @@ public class ProfileViewV2 : UIContainer
 	public ProfileViewV2(Game p_game, TickerBar p_ticker)
 		: base(true)
 	{
-		ProfileViewV2 profileViewV = this;
 		// Setup order matters: the ticker must be in the layout before _setupLocal reads the
 		// views, and _addListener needs the views from the parsed file.
 		m_switchTime = 5L;
 		m_game = p_game;
 		name = "profileRootV2";
 		parseFile("UIData/ProfileViewV2");
-		profileViewV._setupTicker(p_ticker);
-		profileViewV._setupLocal();
-		profileViewV._addListener();
+		this._setupTicker(p_ticker);
+		this._setupLocal();
+		this._addListener();
 	}
 
 	private void _setupTicker(TickerBar p_ticker)
@@ -145,18 +144,16 @@ public class ProfileViewV2 : UIContainer
 
 	private void toCurrency(UIButton p_button)
 	{
-		ProfileViewV2 profileViewV = this;
 		// Store category 11 is coins and 10 is diamonds; it is set in shared API data before the
 		// store is opened.
 		BaseService.apiData["storeCategory"] = 11;
-		profileViewV.toStore();
+		this.toStore();
 	}
 
 	private void toDiamond(UIButton p_button)
 	{
-		ProfileViewV2 profileViewV = this;
 		BaseService.apiData["storeCategory"] = 10;
-		profileViewV.toStore();
+		this.toStore();
 	}
 
 	private void toEnergy(UIButton p_button)

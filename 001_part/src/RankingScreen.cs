@@ -14,13 +14,12 @@ public class RankingScreen : UIEADBarWindow
     private TopPlayerListPanel m_topPlayerListPanel;
     public RankingScreen(Game p_game) : base(p_game)
     {
-        var self = this;
         // -1 means no tab chosen yet.
         m_tabIndex = -1;
         parseFile("UIData/RankingScreen");
         name = "rankingScreen";
-        self.setupLocal();
-        self.setupTabs();
+        this.setupLocal();
+        this.setupTabs();
     }
 
     private void  setupLocal()
@@ -61,8 +60,7 @@ public class RankingScreen : UIEADBarWindow
     /// </summary>
     private void  tabClicked(UIButton p_tab)
     {
-        var self = this;
-        if (!(self.isOverLayerEmpty()))
+        if (!(this.isOverLayerEmpty()))
         {
             return;
         }
@@ -76,7 +74,7 @@ public class RankingScreen : UIEADBarWindow
             m_tabs.switchActive(p_tab);
             m_uiLayer.wipeOver();
             // Clears the old content before the new state or panel adds its own.
-            self.emptyContentContainer();
+            this.emptyContentContainer();
             
             var l_selected = l_index;
             if (l_selected == 0)
@@ -91,11 +89,11 @@ public class RankingScreen : UIEADBarWindow
             }
             else if (l_selected == 2)
             {
-                self.renderTopPlayer();
+                this.renderTopPlayer();
             }
             else
             {
-                self.renderPlacement();
+                this.renderPlacement();
             }
         }
     }

@@ -27,13 +27,12 @@ public class SlideButton : UIWindow
 
 	public SlideButton(Game p_game, bool p_isOff, string p_name, ICallable p_onCallback, ICallable p_offCallback)
 	{
-		SlideButton slideButton = this;
 		parseFile("UIData/SlideButton");
 		name = p_name;
 		m_game = p_game;
 		m_onCallback = p_onCallback;
 		m_offCallback = p_offCallback;
-		slideButton._setup(p_isOff);
+		this._setup(p_isOff);
 	}
 
 	public SlideButton(Game p_game, bool p_isOff, string p_name, Delegate p_onCallback, Delegate p_offCallback)
@@ -76,15 +75,14 @@ public class SlideButton : UIWindow
 	/// </summary>
 	private void changeAggression(UISliderBar p_slider)
 	{
-		SlideButton slideButton = this;
 		int currIndex = p_slider.currIndex;
 		if (currIndex == OFF_INDEX)
 		{
-			slideButton.turnOff();
+			this.turnOff();
 		}
 		else if (currIndex == ON_INDEX)
 		{
-			slideButton.turnOn();
+			this.turnOn();
 		}
 	}
 

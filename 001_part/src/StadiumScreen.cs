@@ -16,14 +16,13 @@ public class StadiumScreen : UIWindow
 
 	public StadiumScreen(Game p_game) : base()
 	{
-		StadiumScreen stadiumScreen = this;
 		this.m_game = p_game;
 		// Layout must be parsed before any view lookups or nav bar setup that depend on the loaded
 		// UI data.
 		this.parseFile("UIData/StadiumScreen");
 		base.name = "StadiumScreen";
-		stadiumScreen._setNavBar2();
-		stadiumScreen._setupLocals();
+		this._setNavBar2();
+		this._setupLocals();
 	}
 
 	private void _setNavBar2()

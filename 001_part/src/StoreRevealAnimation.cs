@@ -106,7 +106,6 @@ public class StoreRevealAnimation : UIContainer
 
 	public virtual void startAnimation(UnityScript.Lang.Array p_array, int p_boosts, int p_clocks, int p_energyUnlock, bool p_hasBoosts, bool p_hasClocks, bool p_hasEnergyUnlock)
 	{
-		StoreRevealAnimation storeRevealAnimation = this;
 		this.m_array = p_array;
 		// The difference from the user's current count gives the amount gained, for example 7
 		// boosts after purchase against 5 held shows "+2".
@@ -128,12 +127,11 @@ public class StoreRevealAnimation : UIContainer
 		this.m_hasBoosts = p_hasBoosts;
 		this.m_hasClocks = p_hasClocks;
 		this.m_hasEnergyUnlock = p_hasEnergyUnlock;
-		storeRevealAnimation.startShineSequence();
+		this.startShineSequence();
 	}
 
 	public virtual void startAnimation(UnityScript.Lang.Array p_array, int p_boosts, int p_energyUnlock, bool p_hasBoosts, bool p_hasEnergyUnlock)
 	{
-		StoreRevealAnimation storeRevealAnimation = this;
 		this.m_array = p_array;
 		int num = p_boosts - this.m_game.user.boosts;
 		if (num > 0)
@@ -144,12 +142,11 @@ public class StoreRevealAnimation : UIContainer
 		this.m_energyNum = p_energyUnlock;
 		this.m_hasBoosts = p_hasBoosts;
 		this.m_hasEnergyUnlock = p_hasEnergyUnlock;
-		storeRevealAnimation.startShineSequence();
+		this.startShineSequence();
 	}
 
 	public virtual void startAnimation(UnityScript.Lang.Array p_array, int p_renamings, int p_boosts, int p_clocks, int p_energyUnlock, bool p_hasBoosts, bool p_hasClocks, bool p_hasEnergyUnlock)
 	{
-		StoreRevealAnimation storeRevealAnimation = this;
 		this.m_array = p_array;
 		// When renamings are not gained, m_hasRenaming is cleared explicitly, unlike boosts and
 		// clocks, which keep any earlier value.
@@ -179,7 +176,7 @@ public class StoreRevealAnimation : UIContainer
 		this.m_hasBoosts = p_hasBoosts;
 		this.m_hasClocks = p_hasClocks;
 		this.m_hasEnergyUnlock = p_hasEnergyUnlock;
-		storeRevealAnimation.startShineSequence();
+		this.startShineSequence();
 	}
 
 	/// <summary>
@@ -188,18 +185,17 @@ public class StoreRevealAnimation : UIContainer
 	/// </summary>
 	private void startShineSequence()
 	{
-		StoreRevealAnimation storeRevealAnimation = this;
 		// With nothing left to reveal, the shine is skipped and the card back is hidden before the
 		// final step.
 		if (!this.m_hasRenaming && !this.m_hasBoosts && !this.m_hasClocks && !RuntimeServices.ToBool(this.m_hasEnergyUnlock) && (object.ReferenceEquals(null, this.m_array) || this.m_array.length == 0))
 		{
 			this.m_cardBack.visible = false;
-			storeRevealAnimation.showNextReward();
+			this.showNextReward();
 		}
 		else
 		{
 			this.m_particleTable.draw();
-			float single = storeRevealAnimation.startShine();
+			float single = this.startShine();
 			// The next reward appears at 85% of the spinner's rise time, so it overlaps the end of
 			// the shine.
 			base.tweenTo(0.01f, single * 0.85f, new UnityScript.Lang.Array(), new ActionCallable(this.showNextReward), 0);
@@ -208,10 +204,9 @@ public class StoreRevealAnimation : UIContainer
 
 	private void showNextReward()
 	{
-		StoreRevealAnimation storeRevealAnimation = this;
 		if (!object.ReferenceEquals(null, this.m_array) && this.m_array.length > 0)
 		{
-			storeRevealAnimation.showNextCard();
+			this.showNextCard();
 		}
 		else
 		{
@@ -224,28 +219,28 @@ public class StoreRevealAnimation : UIContainer
 			if (RuntimeServices.ToBool(this.m_hasEnergyUnlock))
 			{
 				this.m_hasEnergyUnlock = false;
-				storeRevealAnimation.showEnergy();
+				this.showEnergy();
 			}
 			else if (this.m_hasBoosts)
 			{
 				this.m_hasBoosts = false;
-				storeRevealAnimation.showBoosts();
+				this.showBoosts();
 			}
 			else if (this.m_hasClocks)
 			{
 				this.m_hasClocks = false;
-				storeRevealAnimation.showClocks();
+				this.showClocks();
 			}
 			else if (!this.m_hasRenaming)
 			{
 				// This is reached only when every card and bonus is shown, which makes it the
 				// single exit into the final layout.
-				storeRevealAnimation.sortFinalRows();
+				this.sortFinalRows();
 			}
 			else
 			{
 				this.m_hasRenaming = false;
-				storeRevealAnimation.showRenamings();
+				this.showRenamings();
 			}
 		}
 	}
@@ -368,7 +363,6 @@ public class StoreRevealAnimation : UIContainer
 	/// </summary>
 	private void sortBottom()
 	{
-		StoreRevealAnimation storeRevealAnimation = this;
 		if (object.ReferenceEquals(null, this.m_bottomCards) || this.m_bottomCards.length == 0)
 		{
 			return;
@@ -411,7 +405,7 @@ public class StoreRevealAnimation : UIContainer
 			};
 			uIRotateContainer.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(hashtableArray), null, 2);
 		}
-		storeRevealAnimation.startShineSequence();
+		this.startShineSequence();
 	}
 
 	private void sortFinalRows()

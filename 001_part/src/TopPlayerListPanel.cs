@@ -15,15 +15,14 @@ public class TopPlayerListPanel : UIContainer
     private int m_paramType;
     public TopPlayerListPanel(Game p_game) : base(true)
     {
-        var self = this;
         m_tabIndex = -1;
         // -1 matches no attribute type until a tab is clicked.
         m_paramType = -1;
         m_game = p_game;
         parseFile("UIData/TopPlayerListPanel");
         name = "topPlayerListPanel";
-        self.setupLocal();
-        self.setupTabs();
+        this.setupLocal();
+        this.setupTabs();
     }
 
     private void  setupLocal()
@@ -44,13 +43,12 @@ public class TopPlayerListPanel : UIContainer
 
     private void  tabClicked(UIButton p_tab)
     {
-        var self = this;
         var l_index = m_tabs.getTabIndex(p_tab);
         if (l_index != m_tabs.currentIndex)
         {
             m_tabs.switchActive(p_tab);
             m_uiLayer.wipeOver();
-            self.emptyContentContainer();
+            this.emptyContentContainer();
             
             var l_selected = l_index;
             if (l_selected == 0)
@@ -97,7 +95,6 @@ public class TopPlayerListPanel : UIContainer
     /// </summary>
     public virtual void  renderListPanel(Array p_datas)
     {
-        var self = this;
         UIContainer p_widget = null;
         if (p_datas != null && p_datas.length > 0)
         {
@@ -109,7 +106,7 @@ public class TopPlayerListPanel : UIContainer
             ((p_widget as PlacementPanel)).setText(Localization.getString("TXT_NO_DATA_RIGHT_NOW"));
         }
         // Cleared again because a response could land after other content was added.
-        self.emptyContentContainer();
+        this.emptyContentContainer();
         m_contentContainer.addElement(p_widget);
         p_widget.refreshPosition();
     }

@@ -82,14 +82,13 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 	public TrainPlayerScreenV2(Game p_game)
 		: base(p_game)
 	{
-		TrainPlayerScreenV2 trainPlayerScreenV = this;
 		m_selectFeedCardMap = new Hashtable();
 		m_canClickFirst = true;
 		m_cards = new Array();
 		m_flipped = new Hashtable();
 		parseFile("UIData/TrainPlayerScreenV2");
 		name = "TrainPlayerScreenV2";
-		trainPlayerScreenV._setupLocal();
+		this._setupLocal();
 	}
 
 	private void _setupLocal()
@@ -235,11 +234,10 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 
 	private void chooseFirstCard(UIButton p_button)
 	{
-		TrainPlayerScreenV2 trainPlayerScreenV = this;
 		if (m_canClickFirst)
 		{
 			m_canClickFirst = false;
-			trainPlayerScreenV.popupChooseFirstCard();
+			this.popupChooseFirstCard();
 		}
 	}
 
@@ -331,7 +329,6 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 
 	private void clickWish(UIButton p_button)
 	{
-		TrainPlayerScreenV2 trainPlayerScreenV = this;
 		// Turning the wish off is always allowed. Turning it on requires at least one wish. Either
 		// way, the preview is recomputed.
 		if (m_withWish)
@@ -350,7 +347,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 			m_popup.showIcon(false);
 			((BasePopup)m_popup).setContent(Localization.getString("TXT_CARD_NOWISH"));
 		}
-		trainPlayerScreenV.refreshFeedCards();
+		this.refreshFeedCards();
 	}
 
 	private void onClickTrian(UIButton p_button)
@@ -395,7 +392,6 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 
 	private void chooseFeedCard(UIButton p_button)
 	{
-		TrainPlayerScreenV2 trainPlayerScreenV = this;
 		// Feed cards can only be chosen after a player card has been picked.
 		if (!(null == m_selectCard) && m_clickFeedCardNum == 0)
 		{
@@ -408,7 +404,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 			// as soon as it runs.
 			int num = int.Parse(name.Substring(name.IndexOf(baseViewName) + baseViewName.Length, 1));
 			m_clickFeedCardNum = num;
-			trainPlayerScreenV.popupChooseFeedCard();
+			this.popupChooseFeedCard();
 		}
 	}
 
@@ -419,7 +415,6 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 	/// </summary>
 	private void chooseCardFinished(Hashtable p_selectCard)
 	{
-		TrainPlayerScreenV2 trainPlayerScreenV = this;
 		if (p_selectCard.Count > 0)
 		{
 			object obj;
@@ -436,19 +431,18 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 			}
 			// Passing null as the result hides the "+n" stat gains, since those only apply right
 			// after training.
-			trainPlayerScreenV.refreshResult((PlayerCard)m_selectCard, null);
+			this.refreshResult((PlayerCard)m_selectCard, null);
 			m_flipped.Clear();
 			m_firstCardBtn.visible = false;
 			m_selectFeedCardMap = new Hashtable();
-			trainPlayerScreenV.refreshFeedCards();
+			this.refreshFeedCards();
 		}
 	}
 
 	private void chooseFeedCardFinished(Hashtable p_selectCard)
 	{
-		TrainPlayerScreenV2 trainPlayerScreenV = this;
 		m_selectFeedCardMap = p_selectCard;
-		trainPlayerScreenV.refreshFeedCards();
+		this.refreshFeedCards();
 	}
 
 	/// <summary>
@@ -557,14 +551,13 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 	/// </summary>
 	private void trainFinished()
 	{
-		TrainPlayerScreenV2 trainPlayerScreenV = this;
 		refreshCards();
 		// The stat gains are the result card's base stats minus the old card's. Example: shoot 40
 		// before and 43 after shows "+3". Stats that did not rise show nothing.
-		trainPlayerScreenV.refreshResult((PlayerCard)m_selectCard, (PlayerCard)(object)m_trainedCard);
+		this.refreshResult((PlayerCard)m_selectCard, (PlayerCard)(object)m_trainedCard);
 		m_selectCard = m_trainedCard;
 		m_selectFeedCardMap.Clear();
-		trainPlayerScreenV.refreshFeedCards();
+		this.refreshFeedCards();
 		Wallet wallet = m_game.user.wallet;
 		m_coins.tickToValue(wallet.igc);
 	}
@@ -730,13 +723,12 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 	/// </summary>
 	public override void update()
 	{
-		TrainPlayerScreenV2 trainPlayerScreenV = this;
 		base.update();
 		Card card = BaseService.apiData["trainedCard"] as Card;
 		if (!(null == card))
 		{
 			m_trainedCard = card;
-			trainPlayerScreenV.trainFinished();
+			this.trainFinished();
 			BaseService.apiData.Clear();
 		}
 	}

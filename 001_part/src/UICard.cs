@@ -46,7 +46,6 @@ public class UICard : CardFlip
 	/// </summary>
 	public override void fromJSON(Hashtable p_obj, bool p_isChild)
 	{
-		UICard self = this;
 		Hashtable defaultObj = UIContainer.loadFile("UIData/UICard");
 		p_obj["normalState"] = (defaultObj["normalState"] as Hashtable);
 		p_obj["overState"] = (defaultObj["overState"] as Hashtable);
@@ -58,7 +57,7 @@ public class UICard : CardFlip
 			// Registering the card under its own name lets getView find the card itself.
 			m_subViews[name] = this;
 		}
-		self._setupLocal();
+		this._setupLocal();
 	}
 
 	/// <summary>

@@ -14,8 +14,7 @@ public class UIColorImage : UIImage
 
 	public UIColorImage(string p_path, Color p_color) : base(p_path)
 	{
-		UIColorImage self = this;
-		self.applyColor(p_color);
+		this.applyColor(p_color);
 	}
 
 	public UIColorImage()
@@ -24,7 +23,6 @@ public class UIColorImage : UIImage
 
 	public override void fromJSON(Hashtable p_obj, bool p_isChild)
 	{
-		UIColorImage self = this;
 		base.fromJSON(p_obj, p_isChild);
 		if (null != p_obj["color"])
 		{
@@ -35,7 +33,7 @@ public class UIColorImage : UIImage
 			}
 			string type = (string)colorValue;
 			Color color = ColorUtility.HexToRGB(type);
-			self.applyColor(color);
+			this.applyColor(color);
 			m_color = type;
 		}
 	}
@@ -91,7 +89,6 @@ public class UIColorImage : UIImage
 	{
 		set
 		{
-			UIColorImage self = this;
 			// The last hex string is compared so that setting the same colour again skips
 			// rebuilding the texture.
 			if (!Equals(m_color, value))
@@ -102,7 +99,7 @@ public class UIColorImage : UIImage
 					hex = RuntimeServices.Coerce(hex, typeof(string));
 				}
 				Color color = ColorUtility.HexToRGB((string)hex);
-				self.applyColor(color);
+				this.applyColor(color);
 				m_color = (string)hex;
 			}
 		}
