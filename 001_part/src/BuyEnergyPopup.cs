@@ -38,18 +38,18 @@ public class BuyEnergyPopup : UIEADBarWindow
 	private void _setupLocal()
 	{
 		m_clickable = true;
-		m_coins = new CoinCount((object) getView("coins") as UILabel);
-		m_diamonds = new CoinCount((object) getView("diamonds") as UILabel);
+		m_coins = new CoinCount(getView("coins") as UILabel);
+		m_diamonds = new CoinCount(getView("diamonds") as UILabel);
 		addElement(m_coins);
 		addElement(m_diamonds);
-		UILabel energyLabel = ((object) getView("energyLabel") as UILabel) as UILabel;
-		UILabel buyEnergyLabel = ((object) getView("buyEnergyLabel") as UILabel) as UILabel;
-		UIButton buyEnergyBtn = ((object) getView("buyEnergyBtn") as UIButton) as UIButton;
-		UIButton buyDiamondBtn = ((object) getView("buyDiamondBtn") as UIButton) as UIButton;
-		UILabel discriptionLabel = ((object) getView("discriptionLabel") as UILabel) as UILabel;
-		UILabel discriptionLabel1 = ((object) getView("discriptionLabel1") as UILabel) as UILabel;
-		UILabel VIPCanBuyLabel = ((object) getView("VIPCanBuyLabel") as UILabel) as UILabel;
-		UIImage activity = ((object) getView("activity") as UIImage) as UIImage;
+		UILabel energyLabel = getView("energyLabel") as UILabel;
+		UILabel buyEnergyLabel = getView("buyEnergyLabel") as UILabel;
+		UIButton buyEnergyBtn = getView("buyEnergyBtn") as UIButton;
+		UIButton buyDiamondBtn = getView("buyDiamondBtn") as UIButton;
+		UILabel discriptionLabel = getView("discriptionLabel") as UILabel;
+		UILabel discriptionLabel1 = getView("discriptionLabel1") as UILabel;
+		UILabel VIPCanBuyLabel = getView("VIPCanBuyLabel") as UILabel;
+		UIImage activity = getView("activity") as UIImage;
 		energyLabel.text = m_game.user.recoverEnergy.ToString();
 		buyEnergyLabel.text = m_game.user.energyPrice.ToString();
 		string vip_begin = "<b><color=#F1B803> ";
@@ -141,7 +141,7 @@ public class BuyEnergyPopup : UIEADBarWindow
 		else if(m_game.user.canPurchaseEnergy < 1)
 		{
 			// Both refusal popups offer a route to the diamond store through toBuyDiamond.
-			_popup = ((object) m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup) as ConfirmPopup;
+			_popup = m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup;
 			_popup.setText(Localization.getString("TXT_LABEL_TIPS" ), Localization.getString("TXT_LABEL_NO_BUY_ENERGY_TIME"));
 			_popup.setButtonText(Localization.getString("TXT_BUTTON_BUYDIAMOND"), Localization.getString("TXT_BUTTON_CANCEL"));
 			_popup.addCallback(new CallableDelegate(new System.Action(this.toBuyDiamond)));
@@ -149,7 +149,7 @@ public class BuyEnergyPopup : UIEADBarWindow
 		}
 		else if(m_game.user.wallet.diamond < m_game.user.energyPrice)
 		{
-			_popup = ((object) m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup) as ConfirmPopup;
+			_popup = m_game.getUI().showScreenOver(UIScreenFactory.CONFIRM_POPUP) as ConfirmPopup;
 			_popup.setText(Localization.getString("TXT_LABEL_TIPS" ), Localization.getString("TXT_LABEL_LACKDIAMOND"));
 			_popup.setButtonText(Localization.getString("TXT_BUTTON_BUYDIAMOND"), Localization.getString("TXT_BUTTON_CANCEL"));
 			_popup.addCallback(new CallableDelegate(new System.Action(this.toBuyDiamond)));
@@ -165,10 +165,10 @@ public class BuyEnergyPopup : UIEADBarWindow
 	public virtual void refreshWindow(int oldDiamond)
 	{
 		m_clickable = true;
-		UILabel energyLabel = ((object) getView("energyLabel") as UILabel) as UILabel;
-		UILabel buyEnergyLabel = ((object) getView("buyEnergyLabel") as UILabel) as UILabel;
-		UILabel discriptionLabel = ((object) getView("discriptionLabel") as UILabel) as UILabel;
-		UIButton buyEnergyBtn = ((object) getView("buyEnergyBtn") as UIButton) as UIButton;
+		UILabel energyLabel = getView("energyLabel") as UILabel;
+		UILabel buyEnergyLabel = getView("buyEnergyLabel") as UILabel;
+		UILabel discriptionLabel = getView("discriptionLabel") as UILabel;
+		UIButton buyEnergyBtn = getView("buyEnergyBtn") as UIButton;
 		Wallet wallet = m_game.user.wallet;
 		
 		if(!(RuntimeServices.EqualityOperator(null, m_diamonds)))

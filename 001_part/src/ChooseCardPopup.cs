@@ -37,11 +37,11 @@ public class ChooseCardPopup : UIEADBarWindow
 	
 	private void _setupLocal()
 	{
-		m_coins = new CoinCount((object) getView("coins") as UILabel);
-		m_diamonds = new CoinCount((object) getView("diamonds") as UILabel);
+		m_coins = new CoinCount(getView("coins") as UILabel);
+		m_diamonds = new CoinCount(getView("diamonds") as UILabel);
 		addElement(m_coins);
 		addElement(m_diamonds);
-		m_pageTable = ((object) getView("swipelist") as UISwipeList) as UISwipeList;
+		m_pageTable = getView("swipelist") as UISwipeList;
 		m_pageTable.callback = new System.Action<object, int, int> (this.drawDeck);
 		Wallet wallet = m_game.user.wallet;
 		if(!(RuntimeServices.EqualityOperator(null, m_diamonds)))
@@ -68,7 +68,7 @@ public class ChooseCardPopup : UIEADBarWindow
 			int j = 0;
 			for(; j < m_pageTable.numItems; j++)
 			{
-				CardFlip card = (object) m_pageTable.getView(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("cardBackground." , i), ","), j)) as CardFlip;
+				CardFlip card = m_pageTable.getView(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("cardBackground." , i), ","), j)) as CardFlip;
 				card.addSwipeCallback(new CallableDelegate(new System.Action<UIButton>(this.flipCard)));
 				card.midFlip = new System.Action<UIButton>(showStatDeck);
 				card.addClickCallback(new CallableDelegate(new System.Action<UIButton>(selectCard)));
@@ -88,7 +88,7 @@ public class ChooseCardPopup : UIEADBarWindow
 		{
 			return;	
 		}
-		CardFlip fan = ((object) p_button) as CardFlip;
+		CardFlip fan = p_button as CardFlip;
 		if(!(RuntimeServices.EqualityOperator(null, fan)))
 		{	
 			fan.flip();
@@ -109,12 +109,12 @@ public class ChooseCardPopup : UIEADBarWindow
 			return;	
 		}
 		bool isNew = m_game.user.deck.checkNewCard(card);
-		UIImage newCard = ((object) m_pageTable.getView(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("new." , tabIndex), ","), pageIndex)) as UIImage) as UIImage;
-		UIImage chooseCard = ((object) m_pageTable.getView(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("chose." , tabIndex), ","), pageIndex)) as UIImage) as UIImage;
+		UIImage newCard = m_pageTable.getView(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("new." , tabIndex), ","), pageIndex)) as UIImage;
+		UIImage chooseCard = m_pageTable.getView(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("chose." , tabIndex), ","), pageIndex)) as UIImage;
 		AttributePanel panel = null;
 		// The stat panel is expected to be the last child. Adding it here lets later flips find
 		// and toggle it.
-		panel = ((object) p_button.getChildAt(p_button.numChildren-1) as AttributePanel) as AttributePanel;
+		panel = p_button.getChildAt(p_button.numChildren-1) as AttributePanel;
 		if(RuntimeServices.EqualityOperator(null, panel) && !(RuntimeServices.EqualityOperator(null, card)))
 		{
 			panel = new AttributePanel("UIData/AttributePanel250x350");
@@ -162,7 +162,7 @@ public class ChooseCardPopup : UIEADBarWindow
 			return;
 		}
 		string cardId = p_button.name.Substring(p_button.name.Length - 3);
-		UIImage chooseCard = ((object) m_pageTable.getView(RuntimeServices.op_Addition("chose." , cardId)) as UIImage) as UIImage;
+		UIImage chooseCard = m_pageTable.getView(RuntimeServices.op_Addition("chose." , cardId)) as UIImage;
 
 		unselectAll();
 		{
@@ -195,13 +195,13 @@ public class ChooseCardPopup : UIEADBarWindow
 			return;
 		}
 		
-		UICard cardBoard = ((object) m_pageTable.getView(RuntimeServices.op_Addition("cardBackground." , cardId)) as UICard) as UICard;
+		UICard cardBoard = m_pageTable.getView(RuntimeServices.op_Addition("cardBackground." , cardId)) as UICard;
 		AttributePanel attrPanel = null;
-		attrPanel = ((object) cardBoard.getChildAt(cardBoard.numChildren-1) as AttributePanel) as AttributePanel;
+		attrPanel = cardBoard.getChildAt(cardBoard.numChildren-1) as AttributePanel;
 		
-		UIImage newCard = ((object) m_pageTable.getView(cardId.Insert(0, "new.")) as UIImage) as UIImage;
+		UIImage newCard = m_pageTable.getView(cardId.Insert(0, "new.")) as UIImage;
 		newCard.visible = m_game.user.deck.checkNewCard(card);
-		UIImage chooseCard = ((object) m_pageTable.getView(cardId.Insert(0, "chose.")) as UIImage) as UIImage;;
+		UIImage chooseCard = m_pageTable.getView(cardId.Insert(0, "chose.")) as UIImage;;
 		chooseCard.visible = (!(RuntimeServices.EqualityOperator(null, m_selected[card])));//保存在selected中代表已经选择	
 		bool isFromAttribute = false;
 		cardBoard.assignCard(card, isFromAttribute);
@@ -234,7 +234,7 @@ public class ChooseCardPopup : UIEADBarWindow
 				attrPanel.visible = false;
 			}
 		}
-		UIImage lineupMarker = ((object) m_pageTable.getView(cardId.Insert(0, "lineup.")) as UIImage) as UIImage;
+		UIImage lineupMarker = m_pageTable.getView(cardId.Insert(0, "lineup.")) as UIImage;
 		PlayerCard playerCard =  p_data as PlayerCard;
 		// A cardState of 1 shows the lineup marker.
 		if(1 == card.cardState)
@@ -281,7 +281,7 @@ public class ChooseCardPopup : UIEADBarWindow
 				for(; k < m_pageTable.numItems; k++)
 				{
 					string cardId = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, j), ","), k);
-					UIImage chooseCard = ((object) m_pageTable.getView(RuntimeServices.op_Addition("chose." , cardId)) as UIImage) as UIImage;
+					UIImage chooseCard = m_pageTable.getView(RuntimeServices.op_Addition("chose." , cardId)) as UIImage;
 					chooseCard.visible = false;
 				}
 			}

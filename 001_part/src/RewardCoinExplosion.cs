@@ -19,7 +19,7 @@ _init();
 
 private  void _init()
 {
-UnityScript.Lang.Array data = ((MiniJSON.MiniJSON.jsonDecode(((object)UnityEngine.Resources.Load("UIData/RewardCoinExplosion") as UnityEngine.TextAsset).text) as System.Collections.ArrayList).ToArray());
+UnityScript.Lang.Array data = ((MiniJSON.MiniJSON.jsonDecode((UnityEngine.Resources.Load("UIData/RewardCoinExplosion") as UnityEngine.TextAsset).text) as System.Collections.ArrayList).ToArray());
 m_data = data;
 m_containers = new UnityScript.Lang.Array();
 }

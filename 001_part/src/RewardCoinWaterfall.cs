@@ -21,7 +21,7 @@ _setup();
 
 private  void _setup()
 {
-UnityScript.Lang.Array data = ((MiniJSON.MiniJSON.jsonDecode(((object)UnityEngine.Resources.Load("UIData/RewardCoinWaterfall") as UnityEngine.TextAsset).text) as System.Collections.ArrayList).ToArray());
+UnityScript.Lang.Array data = ((MiniJSON.MiniJSON.jsonDecode((UnityEngine.Resources.Load("UIData/RewardCoinWaterfall") as UnityEngine.TextAsset).text) as System.Collections.ArrayList).ToArray());
 m_data = data;
 m_containers = new UnityScript.Lang.Array();
 }
