@@ -20,10 +20,10 @@ public class CircleTagLayer : UIContainer
 		: base(true)
 	{
 		m_game = p_game;
-		UnityEngine.Object obj = Resources.Load("UIData/dummy");
-		m_buttonTexture = (Texture2D)((obj is Texture2D) ? obj : null);
-		UnityEngine.Object obj2 = Resources.Load("Textures/Player/Training_HUD_Icon_Complete");
-		m_completeTexture = (Texture2D)((obj2 is Texture2D) ? obj2 : null);
+		UnityEngine.Object buttonAsset = Resources.Load("UIData/dummy");
+		m_buttonTexture = (Texture2D)((buttonAsset is Texture2D) ? buttonAsset : null);
+		UnityEngine.Object completeAsset = Resources.Load("Textures/Player/Training_HUD_Icon_Complete");
+		m_completeTexture = (Texture2D)((completeAsset is Texture2D) ? completeAsset : null);
 	}
 
 	/// <summary>
@@ -43,12 +43,12 @@ public class CircleTagLayer : UIContainer
 
 	private void drawButtons()
 	{
-		string text = null;
+		string actionLabel = null;
 		int trainingType = m_game.getMatch().trainingType;
 		// Label is picked from the training type, with drive as the fallback; it is not drawn
 		// here.
-		text = ((Match.TRAINING_2PSHOOT != trainingType) ? ((Match.TRAINING_3PSHOOT != trainingType) ? Localization.getString(Localization.TXT_DRILL_ACTION_DRIVE) : Localization.getString(Localization.TXT_DRILL_ACTION_3PSHOOT)) : Localization.getString(Localization.TXT_DRILL_ACTION_2PSHOOT));
-		double num = UIElement.factor();
+		actionLabel = ((Match.TRAINING_2PSHOOT != trainingType) ? ((Match.TRAINING_3PSHOOT != trainingType) ? Localization.getString(Localization.TXT_DRILL_ACTION_DRIVE) : Localization.getString(Localization.TXT_DRILL_ACTION_3PSHOOT)) : Localization.getString(Localization.TXT_DRILL_ACTION_2PSHOOT));
+		double scaleFactor = UIElement.factor();
 		Circle3D[] circle3Ds = m_game.getRoot3D().circle3Ds;
 		int circleCount = m_game.getRoot3D().circleCount;
 		for (int i = 0; i < circleCount; i++)
@@ -68,11 +68,11 @@ public class CircleTagLayer : UIContainer
 
 	private void drawFadeButton(Rect p_rect, DrillCircle p_circle)
 	{
-		Event current = Event.current;
-		Vector2 mousePosition = current.mousePosition;
+		Event currentEvent = Event.current;
+		Vector2 mousePosition = currentEvent.mousePosition;
 		Rect p_position = new Rect(0f, 0f, p_rect.width, p_rect.height);
 		GUI.BeginGroup(new Rect(p_rect.x, p_rect.y, p_rect.width + 6f + 28f * UIElement.XFactor, p_rect.height));
-		if (p_rect.Contains(mousePosition) && current.button == 0 && current.isMouse && current.type == EventType.MouseDown)
+		if (p_rect.Contains(mousePosition) && currentEvent.button == 0 && currentEvent.isMouse && currentEvent.type == EventType.MouseDown)
 		{
 			GUI.DrawTexture(p_position, m_buttonTexture);
 			// A left mouse-down inside the rect starts the drill circle; the same texture is drawn
