@@ -28,8 +28,8 @@ public class GestureGuide : MatchGuide {
 		List<Player> players = match.humanTeam.courtPlayers;
 		foreach(Player p in players) {
 			UnityScript.Lang.Array gestures = (System.Array)p.getGestures();
-			int num = gestures.length;
-			for(int i = 0; i < num; ++i) {
+			int gestureCount = gestures.length;
+			for(int i = 0; i < gestureCount; ++i) {
 				GestureArrow gesture = gestures[i] as GestureArrow;
 				Button button = null;
 				if(null != gesture && gesture.visible) {
@@ -57,15 +57,15 @@ public class GestureGuide : MatchGuide {
 		var game = p_controller.game;
 		game.handleMessage(0, GameState.PAUSE_MATCH_STATE);
 		var player3Ds = game.getRoot3D().player3Ds;
-		int num = game.getRoot3D().playerCount;
+		int playerCount = game.getRoot3D().playerCount;
 		// Walks every 3D player, not only the human team, and marks the first matching gesture of
 		// each player.
-		for(int j = 0; j < num; ++j) {
+		for(int j = 0; j < playerCount; ++j) {
 			Player3D p3D = player3Ds[j];
 			Player p = p3D.getPlayer();
 			UnityScript.Lang.Array gestures = (System.Array)p.getGestures();
-			int num1 = gestures.length;
-			for(int i = 0; i < num1; ++i) {
+			int gestureCount = gestures.length;
+			for(int i = 0; i < gestureCount; ++i) {
 				GestureArrow gesture = gestures[i] as GestureArrow;
 				Button button = null;
 				if(null != gesture && gesture.visible) {
