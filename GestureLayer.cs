@@ -43,8 +43,8 @@ public class GestureLayer : UIContainer
 	public override void update()
 	{
 		base.update();
-		Event current = Event.current;
-		Vector2 mousePosition = current.mousePosition;
+		Event currentEvent = Event.current;
+		Vector2 mousePosition = currentEvent.mousePosition;
 		Player3D[] player3Ds = m_rootView.player3Ds;
 		Player player = player3Ds[0].getPlayer();
 		// No input is handled while the game does not allow interaction; player 0 is only used to
@@ -53,15 +53,15 @@ public class GestureLayer : UIContainer
 		{
 			return;
 		}
-		if (current.type == EventType.MouseDown)
+		if (currentEvent.type == EventType.MouseDown)
 		{
 			onMouseDown(mousePosition);
 		}
-		else if (current.type == EventType.MouseUp)
+		else if (currentEvent.type == EventType.MouseUp)
 		{
 			onMouseUp(mousePosition);
 		}
-		else if (current.type == EventType.MouseDrag)
+		else if (currentEvent.type == EventType.MouseDrag)
 		{
 			onMouseDrag(mousePosition);
 		}
@@ -130,25 +130,25 @@ public class GestureLayer : UIContainer
 
 	private void updateClickRangeFlags(Vector2 p_location)
 	{
-		int num = 0;
+		int playerIndex = 0;
 		int playerCount = m_rootView.playerCount;
 		Player3D[] player3Ds = m_rootView.player3Ds;
-		for (num = 0; num < playerCount; num++)
+		for (playerIndex = 0; playerIndex < playerCount; playerIndex++)
 		{
-			Player3D player3D = player3Ds[num];
+			Player3D player3D = player3Ds[playerIndex];
 			player3D.isInClickRange = playerIsInClickRange(player3D, p_location);
 		}
 	}
 
 	private void collectPotentialGestures()
 	{
-		int num = 0;
+		int playerIndex = 0;
 		int playerCount = m_rootView.playerCount;
 		m_gestureCandidates.Clear();
 		Player3D[] player3Ds = m_rootView.player3Ds;
-		for (num = 0; num < playerCount; num++)
+		for (playerIndex = 0; playerIndex < playerCount; playerIndex++)
 		{
-			Player3D p_playerView = player3Ds[num];
+			Player3D p_playerView = player3Ds[playerIndex];
 			if (isHumanTeam(p_playerView))
 			{
 				collectPotentialGesturesFromPlayer(p_playerView);
@@ -167,14 +167,14 @@ public class GestureLayer : UIContainer
 
 	private void collectPotentialGesturesFromPlayer(Player3D p_playerView)
 	{
-		int num = 0;
+		int gestureIndex = 0;
 		Player player = p_playerView.getPlayer();
-		UnityScript.Lang.Array array = player.getGestures();
-		int length = array.length;
+		UnityScript.Lang.Array gestures = player.getGestures();
+		int length = gestures.length;
 		GestureArrow gestureArrow = null;
-		for (num = 0; num < length; num++)
+		for (gestureIndex = 0; gestureIndex < length; gestureIndex++)
 		{
-			gestureArrow = array[num] as GestureArrow;
+			gestureArrow = gestures[gestureIndex] as GestureArrow;
 			Player sourcePlayer = gestureArrow.getSourcePlayer();
 			Player3D key = m_playerToViewMap[sourcePlayer];
 			if (playerClickRangeFlagSet(sourcePlayer) && gestureArrow.visible)
@@ -188,9 +188,9 @@ public class GestureLayer : UIContainer
 	private bool playerIsInClickRange(Player3D p_player, Vector2 p_click)
 	{
 		bool result = false;
-		float num = distanceToClick(p_player, p_click);
+		float distance = distanceToClick(p_player, p_click);
 		// In range means strictly closer than 60 scaled units to the player's screen point.
-		if (!((double)num >= (double)GESTURE_CLICK_RANGE * (double)UIElement.XFactor))
+		if (!((double)distance >= (double)GESTURE_CLICK_RANGE * (double)UIElement.XFactor))
 		{
 			result = true;
 		}
@@ -255,16 +255,16 @@ public class GestureLayer : UIContainer
 		double successRate = default(double);
 		bool success = default(bool);
 		Team team = null;
-		string text = null;
-		text = p_button.text;
-		p_player.match.spawnActionFeedback(p_player, text, false, false);
+		string buttonText = null;
+		buttonText = p_button.text;
+		p_player.match.spawnActionFeedback(p_player, buttonText, false, false);
 		p_button.pressed = true;
 		p_player.match.startInactivityClock();
 		successRate = p_button.successRate;
 		probabilityCalculator = ProbabilityCalculator.instance();
-		success = probabilityCalculator.successRoll(RuntimeServices.op_Addition(RuntimeServices.op_Addition("setActiveChoice (", text), ")"), successRate, 2);
+		success = probabilityCalculator.successRoll(RuntimeServices.op_Addition(RuntimeServices.op_Addition("setActiveChoice (", buttonText), ")"), successRate, 2);
 		// The guided action always succeeds, with success rate forced to 10.
-		if (text == Guide.CURR_ACTION)
+		if (buttonText == Guide.CURR_ACTION)
 		{
 			success = true;
 			successRate = 10.0;
@@ -273,7 +273,7 @@ public class GestureLayer : UIContainer
 
 		team = p_player.team;
 		activeChoice = team.activeChoice;
-		activeChoice.name = text;
+		activeChoice.name = buttonText;
 		activeChoice.successRate = successRate;
 		activeChoice.success = success;
 		activeChoice.player = p_player;
