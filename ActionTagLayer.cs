@@ -88,18 +88,18 @@ public class ActionTagLayer : MatchHUD
 		m_actionStyleOver = createStyle(TextAnchor.MiddleCenter, Color.black);
 		m_percentageStyleNormal = createStyle(TextAnchor.MiddleCenter, Color.black);
 		m_actionStyleNormal = createStyle(TextAnchor.MiddleCenter, Color.black);
-		UnityEngine.Object obj = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Red_Normal"));
-		m_redTexture = (Texture2D)((obj is Texture2D) ? obj : null);
-		UnityEngine.Object obj2 = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Green_Normal"));
-		m_greenTexture = (Texture2D)((obj2 is Texture2D) ? obj2 : null);
-		UnityEngine.Object obj3 = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Yellow_Normal"));
-		m_yellowTexture = (Texture2D)((obj3 is Texture2D) ? obj3 : null);
-		UnityEngine.Object obj4 = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Red_Down"));
-		m_redOver = (Texture2D)((obj4 is Texture2D) ? obj4 : null);
-		UnityEngine.Object obj5 = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Green_Down"));
-		m_greenOver = (Texture2D)((obj5 is Texture2D) ? obj5 : null);
-		UnityEngine.Object obj6 = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Yellow_Down"));
-		m_yellowOver = (Texture2D)((obj6 is Texture2D) ? obj6 : null);
+		UnityEngine.Object redNormalAsset = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Red_Normal"));
+		m_redTexture = (Texture2D)((redNormalAsset is Texture2D) ? redNormalAsset : null);
+		UnityEngine.Object greenNormalAsset = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Green_Normal"));
+		m_greenTexture = (Texture2D)((greenNormalAsset is Texture2D) ? greenNormalAsset : null);
+		UnityEngine.Object yellowNormalAsset = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Yellow_Normal"));
+		m_yellowTexture = (Texture2D)((yellowNormalAsset is Texture2D) ? yellowNormalAsset : null);
+		UnityEngine.Object redDownAsset = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Red_Down"));
+		m_redOver = (Texture2D)((redDownAsset is Texture2D) ? redDownAsset : null);
+		UnityEngine.Object greenDownAsset = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Green_Down"));
+		m_greenOver = (Texture2D)((greenDownAsset is Texture2D) ? greenDownAsset : null);
+		UnityEngine.Object yellowDownAsset = Resources.Load(RuntimeServices.op_Addition(UIElement.assetPath(), "InGame/InGame_HUD_Btn_Action_Yellow_Down"));
+		m_yellowOver = (Texture2D)((yellowDownAsset is Texture2D) ? yellowDownAsset : null);
 		parseFile("UIData/ActionLayer");
 		name = "actionTagLayer";
 		_init();
@@ -164,8 +164,8 @@ public class ActionTagLayer : MatchHUD
 		GUIStyle gUIStyle = new GUIStyle();
 		gUIStyle.alignment = p_alignment;
 		gUIStyle.normal.textColor = p_color;
-		UnityEngine.Object obj = Resources.Load("Fonts/USCORERGH17");
-		gUIStyle.font = (Font)((obj is Font) ? obj : null);
+		UnityEngine.Object fontAsset = Resources.Load("Fonts/USCORERGH17");
+		gUIStyle.font = (Font)((fontAsset is Font) ? fontAsset : null);
 		gUIStyle.fontStyle = FontStyle.Bold;
 		gUIStyle.fontSize = (int)((float)17 * UIElement.YFactor);
 		return gUIStyle;
@@ -211,7 +211,7 @@ public class ActionTagLayer : MatchHUD
 	public virtual void updateButtons(bool p_doRender)
 	{
 		Matrix4x4 matrix = default(Matrix4x4);
-		double num = UIElement.factor();
+		double scaleFactor = UIElement.factor();
 		Player3D[] player3Ds = m_game.getRoot3D().player3Ds;
 		int playerCount = m_game.getRoot3D().playerCount;
 		m_currentMarkedLocations = 0;
@@ -224,10 +224,10 @@ public class ActionTagLayer : MatchHUD
 				continue;
 			}
 			Button[] buttons = player.buttons;
-			int num2 = 0;
+			int visibleButtonCount = 0;
 			// True when the first button is a visible action other than pass or empty; it shifts
 			// the hold and defence rotations.
-			bool flag = (((buttons[0].visible ? 1 : 0) != 0 && buttons[0].text != Button.PASS && buttons[0].text != Button.NO_TEXT) ? 1 : 0) != 0;
+			bool hasFirstAction = (((buttons[0].visible ? 1 : 0) != 0 && buttons[0].text != Button.PASS && buttons[0].text != Button.NO_TEXT) ? 1 : 0) != 0;
 			player3D.resetGestures();
 			for (int j = 0; j < Extensions.get_length(buttons); j++)
 			{
@@ -237,11 +237,11 @@ public class ActionTagLayer : MatchHUD
 					continue;
 				}
 				Vector2D screenLocation = player3D.getScreenLocation();
-				Vector2 vector = m_vector2Cache;
-				vector.x = screenLocation.x;
+				Vector2 pivot = m_vector2Cache;
+				pivot.x = screenLocation.x;
 				// Pivot sits a quarter tag height below the player's screen point, while the tag's
 				// top-left sits a quarter height above and half a width left.
-				vector.y = (float)((double)screenLocation.y + ActionTagLayer.TAG_HEIGHT * 0.25 * (double)UIElement.YFactor);
+				pivot.y = (float)((double)screenLocation.y + ActionTagLayer.TAG_HEIGHT * 0.25 * (double)UIElement.YFactor);
 				screenLocation.x = (float)((double)screenLocation.x - ActionTagLayer.TAG_WIDTH * 0.5 * (double)UIElement.XFactor);
 				screenLocation.y = (float)((double)screenLocation.y - ActionTagLayer.TAG_HEIGHT * 0.25 * (double)UIElement.YFactor);
 				// Boost is added to the button on every pass, in both update and render, and also
@@ -250,92 +250,92 @@ public class ActionTagLayer : MatchHUD
 				m_game.getMatch().boostPercentage = button.boostPercent;
 				// Success rate is a fraction scaled to a percentage; 0.456 becomes 46. Dunk always
 				// shows 100.
-				int num3 = Mathf.RoundToInt((float)(button.successRate * 100));
-				if (num3 > 100 || button.text == "DUNK")
+				int successPercent = Mathf.RoundToInt((float)(button.successRate * 100));
+				if (successPercent > 100 || button.text == "DUNK")
 				{
-					num3 = 100;
+					successPercent = 100;
 				}
-				if (num3 > 0 && num3 < 1)
+				if (successPercent > 0 && successPercent < 1)
 				{
-					num3 = 1;
+					successPercent = 1;
 				}
 				// Default fan is 35 degrees per button index; on offense the sign flips so tags
 				// fan the other way, and on defence without a first action every tag turns 35
 				// more.
-				float num4 = -(j * 35);
+				float tagAngle = -(j * 35);
 				if (button.text == Button.SHOOT_THREE)
 				{
-					num4 = -35f;
+					tagAngle = -35f;
 				}
 				if (button.text == Button.HOLD)
 				{
-					num4 = ((!flag) ? 0f : 35f);
+					tagAngle = ((!hasFirstAction) ? 0f : 35f);
 				}
 				if (player.team.onOffense())
 				{
-					num4 *= -1f;
+					tagAngle *= -1f;
 				}
-				else if (!flag)
+				else if (!hasFirstAction)
 				{
-					num4 += 35f;
+					tagAngle += 35f;
 				}
-				num2++;
-				clampToScreen(screenLocation, vector, player3D);
+				visibleButtonCount++;
+				clampToScreen(screenLocation, pivot, player3D);
 				// Pivot is moved after clamping so it tracks the clamped tag, now half a tag
 				// height below its top.
-				vector.y = (float)((double)screenLocation.y + ActionTagLayer.TAG_HEIGHT * 0.5 * (double)UIElement.YFactor);
-				bool flag2 = button.canAnimate || m_bulletTime;
-				string text = button.text;
-				bool flag3 = false;
+				pivot.y = (float)((double)screenLocation.y + ActionTagLayer.TAG_HEIGHT * 0.5 * (double)UIElement.YFactor);
+				bool canAnimate = button.canAnimate || m_bulletTime;
+				string buttonText = button.text;
+				bool isRotated = false;
 				// Gesture actions outside single training are drawn as swipe arrows instead of
 				// tags and take no marked location.
-				if (text == Button.DRIVE || text == Button.FAKE_SHOT || text == Button.ALLEYOOP || text == Button.POST || text == Button.FAST_BREAK || text == Button.DOUBLE_UP || text == Button.KICKOUT || text == Button.DOUBLE_UP || text == Button.GIVE_AND_GO || text == Button.CHEAT || text == Button.PICK)
+				if (buttonText == Button.DRIVE || buttonText == Button.FAKE_SHOT || buttonText == Button.ALLEYOOP || buttonText == Button.POST || buttonText == Button.FAST_BREAK || buttonText == Button.DOUBLE_UP || buttonText == Button.KICKOUT || buttonText == Button.DOUBLE_UP || buttonText == Button.GIVE_AND_GO || buttonText == Button.CHEAT || buttonText == Button.PICK)
 				{
 					if (!m_game.getMatch().isSingleTraining())
 					{
 						player3D.drawGesture(button);
-						player3D.setGestureVisible(flag2);
+						player3D.setGestureVisible(canAnimate);
 						player3D.incrementGesture();
 						continue;
 					}
 				}
-				if (flag2)
+				if (canAnimate)
 				{
 					if (m_bulletTime)
 					{
 						// In bullet time rotation is searched to avoid earlier tags; otherwise the
 						// button's own angle is used.
-						num4 = (float)getSafeRotation(vector, num4, screenLocation);
+						tagAngle = (float)getSafeRotation(pivot, tagAngle, screenLocation);
 					}
 					else
 					{
-						num4 = (float)button.angle;
+						tagAngle = (float)button.angle;
 					}
-					if ((double)num4 != 0.0)
+					if ((double)tagAngle != 0.0)
 					{
 						// GUI.matrix is saved before rotating and restored after drawing so the
 						// rotation does not carry into later buttons.
 						matrix = GUI.matrix;
-						flag3 = true;
-						GUIUtility.RotateAroundPivot(num4, vector);
+						isRotated = true;
+						GUIUtility.RotateAroundPivot(tagAngle, pivot);
 					}
-					markLocation(screenLocation, num4, vector);
-					bool flag4 = Guide.CURR_ACTION != null && Guide.CURR_ACTION != Guide.NOACTION;
-					bool flag5 = Guide.CURR_ACTION == button.text;
+					markLocation(screenLocation, tagAngle, pivot);
+					bool guidedActionActive = Guide.CURR_ACTION != null && Guide.CURR_ACTION != Guide.NOACTION;
+					bool isGuidedAction = Guide.CURR_ACTION == button.text;
 					if (p_doRender)
 					{
 						// While a guided action is active, only the button matching it is drawn.
-						if (!flag4 || (flag4 && flag5))
+						if (!guidedActionActive || (guidedActionActive && isGuidedAction))
 						{
-							m_actionButton.render(button, num3, player, screenLocation, num4);
+							m_actionButton.render(button, successPercent, player, screenLocation, tagAngle);
 						}
 					}
 					else
 					{
-						m_actionButton.update(button, num3, player, screenLocation, num4);
+						m_actionButton.update(button, successPercent, player, screenLocation, tagAngle);
 					}
 				}
-				if (flag3)
+				if (isRotated)
 				{
 					GUI.matrix = matrix;
 				}
@@ -376,26 +376,26 @@ public class ActionTagLayer : MatchHUD
 	private bool isOccupied(Vector2 p_pivot, float p_rotation, Vector2D p_location)
 	{
 		// Uses the last pool slot as scratch so the probe does not allocate.
-		Vector2D vector2D = m_buttonLocations[m_buttonLocations.Count - 1];
-		vector2D.copy(p_location);
+		Vector2D probe = m_buttonLocations[m_buttonLocations.Count - 1];
+		probe.copy(p_location);
 		// Probe point is 135 scaled units above the tag plus a quarter tag width, then half a
 		// width right, rotated about the pivot; markLocation uses the same offsets so probes and
 		// marks compare alike.
-		vector2D.y = (float)((double)vector2D.y + (-135.0 * (double)UIElement.YFactor + ActionTagLayer.TAG_WIDTH * 0.25 * (double)UIElement.YFactor));
-		vector2D.x = (float)((double)vector2D.x + ActionTagLayer.TAG_WIDTH * 0.5 * (double)UIElement.XFactor);
-		vector2D.x -= p_pivot.x;
-		vector2D.y -= p_pivot.y;
-		vector2D.rotate((float)((double)p_rotation * (Math.PI / 180.0)));
-		vector2D.x += p_pivot.x;
-		vector2D.y += p_pivot.y;
+		probe.y = (float)((double)probe.y + (-135.0 * (double)UIElement.YFactor + ActionTagLayer.TAG_WIDTH * 0.25 * (double)UIElement.YFactor));
+		probe.x = (float)((double)probe.x + ActionTagLayer.TAG_WIDTH * 0.5 * (double)UIElement.XFactor);
+		probe.x -= p_pivot.x;
+		probe.y -= p_pivot.y;
+		probe.rotate((float)((double)p_rotation * (Math.PI / 180.0)));
+		probe.x += p_pivot.x;
+		probe.y += p_pivot.y;
 		// Tags clash when centres are closer than 68% of a tag width; compared squared to avoid a
 		// square root. At XFactor 1 that is 68 units, 4624 squared.
-		double num = ActionTagLayer.TAG_WIDTH * (double)UIElement.XFactor * 0.68f;
-		num *= num;
+		double clashDistance = ActionTagLayer.TAG_WIDTH * (double)UIElement.XFactor * 0.68f;
+		clashDistance *= clashDistance;
 		for (int i = 0; i < m_currentMarkedLocations; i++)
 		{
-			Vector2D vector2D2 = m_buttonLocations[i];
-			if (vector2D2.distanceSquaredTo(vector2D) < num)
+			Vector2D markedLocation = m_buttonLocations[i];
+			if (markedLocation.distanceSquaredTo(probe) < clashDistance)
 			{
 				return true;
 			}
@@ -405,23 +405,23 @@ public class ActionTagLayer : MatchHUD
 
 	private void markLocation(Vector2D p_location, float p_angle, Vector2 p_pivot)
 	{
-		Vector2D vector2D = null;
+		Vector2D markedLocation = null;
 		// Takes the next pool slot, growing the pool ahead of the scratch slot when it is full.
 		if (m_currentMarkedLocations >= m_buttonLocations.Count - 1)
 		{
 			m_buttonLocations.Insert(m_currentMarkedLocations, new Vector2D());
 		}
-		vector2D = m_buttonLocations[m_currentMarkedLocations++];
-		vector2D.copy(p_location);
-		vector2D.y = (float)((double)vector2D.y + (-135.0 * (double)UIElement.YFactor + ActionTagLayer.TAG_WIDTH * 0.25 * (double)UIElement.YFactor));
-		vector2D.x = (float)((double)vector2D.x + ActionTagLayer.TAG_WIDTH * 0.5 * (double)UIElement.XFactor);
+		markedLocation = m_buttonLocations[m_currentMarkedLocations++];
+		markedLocation.copy(p_location);
+		markedLocation.y = (float)((double)markedLocation.y + (-135.0 * (double)UIElement.YFactor + ActionTagLayer.TAG_WIDTH * 0.25 * (double)UIElement.YFactor));
+		markedLocation.x = (float)((double)markedLocation.x + ActionTagLayer.TAG_WIDTH * 0.5 * (double)UIElement.XFactor);
 		if ((double)p_angle != 0.0)
 		{
-			vector2D.x -= p_pivot.x;
-			vector2D.y -= p_pivot.y;
-			vector2D.rotate((float)((double)p_angle * (Math.PI / 180.0)));
-			vector2D.x += p_pivot.x;
-			vector2D.y += p_pivot.y;
+			markedLocation.x -= p_pivot.x;
+			markedLocation.y -= p_pivot.y;
+			markedLocation.rotate((float)((double)p_angle * (Math.PI / 180.0)));
+			markedLocation.x += p_pivot.x;
+			markedLocation.y += p_pivot.y;
 		}
 	}
 
@@ -436,7 +436,7 @@ public class ActionTagLayer : MatchHUD
 		camera = p_player.getCamera();
 		float screenHeight = camera.GetScreenHeight();
 		float screenWidth = camera.GetScreenWidth();
-		float num = screenHeight - p_location.y;
+		float distanceFromBottom = screenHeight - p_location.y;
 		if ((double)p_location.x >= (double)screenWidth * 0.5)
 		{
 			if ((double)p_location.y < ActionTagLayer.TAG_HEIGHT * (double)UIElement.YFactor * 2.0)
@@ -450,12 +450,12 @@ public class ActionTagLayer : MatchHUD
 		}
 		if ((double)p_location.x >= (double)screenWidth * 0.4)
 		{
-			if ((double)num < ActionTagLayer.TAG_HEIGHT * 2.0 * (double)UIElement.YFactor)
+			if ((double)distanceFromBottom < ActionTagLayer.TAG_HEIGHT * 2.0 * (double)UIElement.YFactor)
 			{
 				p_location.y = (float)((double)screenHeight - ActionTagLayer.TAG_HEIGHT * (double)UIElement.YFactor * 2.0);
 			}
 		}
-		else if ((double)num < ActionTagLayer.TAG_HEIGHT * (double)UIElement.YFactor)
+		else if ((double)distanceFromBottom < ActionTagLayer.TAG_HEIGHT * (double)UIElement.YFactor)
 		{
 			p_location.y = (float)((double)screenHeight - ActionTagLayer.TAG_HEIGHT * (double)UIElement.YFactor);
 		}
@@ -468,21 +468,21 @@ public class ActionTagLayer : MatchHUD
 		{
 			return;
 		}
-		Event current = Event.current;
-		Vector2 mousePosition = current.mousePosition;
+		Event currentEvent = Event.current;
+		Vector2 mousePosition = currentEvent.mousePosition;
 		Rect p_position = new Rect(0f, 0f, p_rect.width, p_rect.height);
 		p_button.boostPercent += m_game.getMatch().boostNum * 10;
 		m_game.getMatch().boostPercentage = p_button.boostPercent;
 		// Group width grows with animationPercent, so the tag slides open from its left edge.
 		GUI.BeginGroup(new Rect(p_rect.x, p_rect.y, (p_rect.width + 6 + 28 * UIElement.XFactor) * p_button.animationPercent, p_rect.height));
-		if (p_rect.Contains(mousePosition) && current.button == 0 && current.isMouse && current.type == EventType.MouseDown)
+		if (p_rect.Contains(mousePosition) && currentEvent.button == 0 && currentEvent.isMouse && currentEvent.type == EventType.MouseDown)
 		{
 			GUI.DrawTexture(p_position, m_greenOver);
 			p_position.y = (float)(-7.0 * p_scale);
 			GUI.Label(p_position, p_text, m_actionStyleOver);
 			p_position.y += 25f * UIElement.XFactor;
-			string text = RuntimeServices.op_Addition(p_percent.ToString(), "%");
-			GUI.Label(p_position, text, m_percentageStyleOver);
+			string percentText = RuntimeServices.op_Addition(p_percent.ToString(), "%");
+			GUI.Label(p_position, percentText, m_percentageStyleOver);
 			p_button.pressed = true;
 			setActiveChoice(p_player, p_button);
 			p_player.match.startInactivityClock();
@@ -505,8 +505,8 @@ public class ActionTagLayer : MatchHUD
 			p_position.y = (float)(-3.0 * p_scale);
 			GUI.Label(p_position, p_text, m_actionStyleNormal);
 			p_position.y += 25f * UIElement.XFactor;
-			string text2 = RuntimeServices.op_Addition(p_percent.ToString(), "%");
-			GUI.Label(p_position, text2, m_percentageStyleNormal);
+			string percentText = RuntimeServices.op_Addition(p_percent.ToString(), "%");
+			GUI.Label(p_position, percentText, m_percentageStyleNormal);
 		}
 		GUI.EndGroup();
 	}
