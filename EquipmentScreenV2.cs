@@ -41,22 +41,22 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		{
 			UnityScript.Lang.Array activeCards = new UnityScript.Lang.Array();
 			UnityScript.Lang.Array otherCards = new UnityScript.Lang.Array();
-			System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(apiCards);
-			while (enumerator.MoveNext())
+			System.Collections.IEnumerator cardEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(apiCards);
+			while (cardEnumerator.MoveNext())
 			{
-				object element = enumerator.Current;
+				object element = cardEnumerator.Current;
 				Card card = (Card)element;
 				// Cards whose cardState is 1 always come first, in their API order; every other
 				// card follows in the order deck.sortDeck gives them.
 				if (1 == card.cardState)
 				{
 					activeCards.Add(card);
-					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, card);
+					UnityScript.Lang.UnityRuntimeServices.Update(cardEnumerator, card);
 				}
 				else
 				{
 					otherCards.Add(card);
-					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, card);
+					UnityScript.Lang.UnityRuntimeServices.Update(cardEnumerator, card);
 				}
 			}
 			otherCards = (m_game.user as User).deck.sortDeck(otherCards, 0);
@@ -81,7 +81,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		m_cardChooseBtn = getView("cardChooseBtn") as UIButton;
 		m_card.addClickCallback(new ClickCallable<UIButton>(this.onClickChoose));
 		m_cardChooseBtn.addClickCallback(new ClickCallable<UIButton>(this.onClickChoose));
-		System.Collections.Hashtable obj = (m_game.user as User).deck.apiData;
+		System.Collections.Hashtable deckApiData = (m_game.user as User).deck.apiData;
 		PlayerCard playerCard = s_selectedPlayerCard as PlayerCard;
 		UnityScript.Lang.Array equips = s_selectedEquips;
 		m_selectCard = playerCard;
@@ -90,9 +90,9 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		// keys left over from an earlier request are not sent along.
 		if (null != playerCard)
 		{
-			obj.Clear();
-			obj["playerCard"] = playerCard;
-			obj["equipCards"] = equips;
+			deckApiData.Clear();
+			deckApiData["playerCard"] = playerCard;
+			deckApiData["equipCards"] = equips;
 		}
 		else
 			equips = this.getSelectedEquipsFromPlayerCard(playerCard);
@@ -155,11 +155,11 @@ public class EquipmentScreenV2 : UIEADBarWindow
 	{
 		GearCard gearCard = null;
 		UIButton equipBtn = null;
-		UnityScript.Lang.Array array = new[]{ "Card/Equipment/Head", "Card/Equipment/Wrist", "Card/Equipment/Shose" };
+		UnityScript.Lang.Array emptyIcons = new[]{ "Card/Equipment/Head", "Card/Equipment/Wrist", "Card/Equipment/Shose" };
 		string normalState;
 		UnityScript.Lang.Array textAndColor;
 		// Slot i maps to button and label "equipment(i+1)"/"equipmentName(i+1)" and to the empty
-		// icon array[i], so the array must hold at most three entries in head, wrist, shoe order.
+		// icon emptyIcons[i], so the array must hold at most three entries in head, wrist, shoe order.
 		for (int i = 0; i < p_selectedEquips.length; i++)
 		{
 			gearCard = p_selectedEquips[i] as GearCard;
@@ -179,9 +179,9 @@ public class EquipmentScreenV2 : UIEADBarWindow
 			}
 			else
 			{
-				equipBtn.normalState = array[i];
-				equipBtn.overState = array[i];
-				equipBtn.downState = array[i];
+				equipBtn.normalState = emptyIcons[i];
+				equipBtn.overState = emptyIcons[i];
+				equipBtn.downState = emptyIcons[i];
 				equipmentName = getView("equipmentName" + (i + 1)) as UILabel;
 				equipmentName.text = string.Empty;
 			}
@@ -196,28 +196,28 @@ public class EquipmentScreenV2 : UIEADBarWindow
 	{
 		string item = Localization.getString("TXT_GREEN");
 		string item2 = "0x00FF00";
-		int num = p_tier;
-		if (num == 1)
+		int tier = p_tier;
+		if (tier == 1)
 		{
 			item = Localization.getString("TXT_GREEN");
 			item2 = "0x00FF00";
 		}
-		else if (num == 2)
+		else if (tier == 2)
 		{
 			item = Localization.getString("TXT_BLUE");
 			item2 = "0x0000FF";
 		}
-		else if (num == 3)
+		else if (tier == 3)
 		{
 			item = Localization.getString("TXT_RED");
 			item2 = "0xFF0000";
 		}
-		else if (num == 4)
+		else if (tier == 4)
 		{
 			item = Localization.getString("TXT_ORANGE");
 			item2 = "0xFF6100";
 		}
-		else if (num == 5)
+		else if (tier == 5)
 		{
 			item = Localization.getString("TXT_DIAMOND");
 			item2 = "0xE6E8FA";
@@ -244,48 +244,48 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		int shoot = p_playerCard.shoot;
 		int pass = p_playerCard.pass;
 		int dunk = p_playerCard.dunk;
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
-		int num5 = 0;
-		int num6 = 0;
-		int num7 = 0;
-		UnityScript.Lang.Array array = new[] { speed, defense, awareness, rebound, shoot, pass, dunk };
+		int speedBonus = 0;
+		int defenseBonus = 0;
+		int awarenessBonus = 0;
+		int reboundBonus = 0;
+		int shootBonus = 0;
+		int passBonus = 0;
+		int dunkBonus = 0;
+		UnityScript.Lang.Array baseStats = new[] { speed, defense, awareness, rebound, shoot, pass, dunk };
 
-		UnityScript.Lang.Array array2 = p_selectedEquips;
+		UnityScript.Lang.Array equips = p_selectedEquips;
 		UILabel uILabel = null;
 		UILabel uILabel2 = null;
 		GearCard gearCard = null;
-		for (int i = 0; i < array2.length; i++)
+		for (int i = 0; i < equips.length; i++)
 		{
-			gearCard = array2[i] as GearCard;
+			gearCard = equips[i] as GearCard;
 			if (null != gearCard)
 			{
-				num += gearCard.speed;
-				num2 += gearCard.defense;
-				num3 += gearCard.vision;
-				num4 += gearCard.rebound;
-				num5 += gearCard.shoot;
-				num6 += gearCard.pass;
-				num7 += gearCard.dunk;
+				speedBonus += gearCard.speed;
+				defenseBonus += gearCard.defense;
+				awarenessBonus += gearCard.vision;
+				reboundBonus += gearCard.rebound;
+				shootBonus += gearCard.shoot;
+				passBonus += gearCard.pass;
+				dunkBonus += gearCard.dunk;
 			}
 		}
 
-		UnityScript.Lang.Array array3 = new[] { num, num2, num3, num4, num5, num6, num7 };
+		UnityScript.Lang.Array bonuses = new[] { speedBonus, defenseBonus, awarenessBonus, reboundBonus, shootBonus, passBonus, dunkBonus };
 		// The children of statBackground are read in the order speed, defense, awareness, rebound,
 		// shoot, pass, dunk. Child 1 of each row holds the base value and child 2 holds the
 		// "+bonus".
-		for (int i = 0; i < array.length; i++)
+		for (int i = 0; i < baseStats.length; i++)
 		{
 			uILabel = ((uIElements[i] as UIContainer).getChildAt(1) as UILabel);
 			uILabel2 = ((uIElements[i] as UIContainer).getChildAt(2) as UILabel);
-			uILabel.text = array[i].ToString();
-			uILabel2.text = "+" + array3[i];
+			uILabel.text = baseStats[i].ToString();
+			uILabel2.text = "+" + bonuses[i];
 			// With a zero bonus the "+0" label is hidden and the base value moves to x=15. For
 			// example, a gear total of 0 for shoot shows "57" alone, while a total of 4 shows "57"
 			// and "+4".
-			if (object.Equals(array3[i], 0))
+			if (object.Equals(bonuses[i], 0))
 			{
 				uILabel.x = 15f;
 				uILabel2.visible = false;
@@ -313,8 +313,8 @@ public class EquipmentScreenV2 : UIEADBarWindow
 	{
 		// The slot number is the last character of the button name, so "equipment2" gives 2. This
 		// only works while there are fewer than ten slots.
-		int num = UnityScript.Lang.UnityBuiltins.parseInt(p_button.name.Substring(p_button.name.Length - 1));
-		EnhancePlayerScreenV2.m_selectedEquipType = num;
+		int slotNumber = UnityScript.Lang.UnityBuiltins.parseInt(p_button.name.Substring(p_button.name.Length - 1));
+		EnhancePlayerScreenV2.m_selectedEquipType = slotNumber;
 		EnhancePlayerScreenV2.s_selectedEquipments = s_selectedEquips; 
 		EnhancePlayerScreenV2.s_selectedPlayerCard = s_selectedPlayerCard;
 		fadeOut(new ActionCallable(dispose));
@@ -326,7 +326,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		// Gear currently worn is collected before the slots are cleared, so the server can be told
 		// what was taken off.
 		UnityScript.Lang.Array equipCards = this.getEquipCards(s_selectedEquips);
-		System.Collections.Hashtable hashtable = (m_game.user as User).deck.apiData;
+		System.Collections.Hashtable deckApiData = (m_game.user as User).deck.apiData;
 		s_selectedEquips = this.getSelectedEquipsFromPlayerCard(null);
 		s_selectedPlayerCard.headCard = null;
 		s_selectedPlayerCard.armsCard = null;
@@ -336,11 +336,11 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		{
 			this.updatePlayerCards(s_selectedPlayerCard);
 		}
-		hashtable["playerCard"] = s_selectedPlayerCard;
-		hashtable["unequipCards"] = equipCards;
+		deckApiData["playerCard"] = s_selectedPlayerCard;
+		deckApiData["unequipCards"] = equipCards;
 		// When no gear was worn, the list is empty and only a popup is shown, with no request
 		// sent.
-		if (((hashtable["unequipCards"] as UnityScript.Lang.Array).length) > 0)
+		if (((deckApiData["unequipCards"] as UnityScript.Lang.Array).length) > 0)
 			m_game.handleMessage(0, GameState.TAKEOFF_GEAR_CARD_V2);
 		else
 			this.showPopup(Localization.getString("TXT_NO_EQUIPMENTS_TO_TAKEOFF"));
@@ -385,11 +385,11 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		{
 			this.updatePlayerCards(s_selectedPlayerCard);
 		}
-		System.Collections.Hashtable hashtable = (m_game.user as User).deck.apiData;
-		hashtable["playerCard"] = s_selectedPlayerCard;
-		hashtable["equipCards"] = this.getEquipCards(finalEquipCards);
+		System.Collections.Hashtable deckApiData = (m_game.user as User).deck.apiData;
+		deckApiData["playerCard"] = s_selectedPlayerCard;
+		deckApiData["equipCards"] = this.getEquipCards(finalEquipCards);
 
-		if ((hashtable["equipCards"] as UnityScript.Lang.Array).length > 0)
+		if ((deckApiData["equipCards"] as UnityScript.Lang.Array).length > 0)
 			m_game.handleMessage(0, GameState.ENHANCE_CARD_V2);
 		else
 			this.showPopup(Localization.getString("TXT_NO_EQUIPMENTS_TO_EQUIP"));
@@ -398,20 +398,20 @@ public class EquipmentScreenV2 : UIEADBarWindow
 	private void updatePlayerCards(PlayerCard p_playerCard)
 	{
 		m_selectCard = p_playerCard;
-		int num = 0;
+		int cardIndex = 0;
 		if (null != m_cards)
 		{
-			num = 0;
-			while (num < m_cards.length)
+			cardIndex = 0;
+			while (cardIndex < m_cards.length)
 			{
 				// Every entry of m_cards is cast to PlayerCard. A non-player card gives null here
 				// and throws when .id is read.
-				if ((m_cards[num] as PlayerCard).id == p_playerCard.id)
+				if ((m_cards[cardIndex] as PlayerCard).id == p_playerCard.id)
 				{
-					m_cards[num] = p_playerCard;
+					m_cards[cardIndex] = p_playerCard;
 					break;
 				}
-				num++;
+				cardIndex++;
 			}
 		}
 		updateAttributes(p_playerCard);
@@ -428,38 +428,38 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		{
 			return;
 		}
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
-		int num5 = 0;
-		int num6 = 0;
-		int num7 = 0;
-		UnityScript.Lang.Array array = new[]{ p_playerCard.headCard, p_playerCard.armsCard, p_playerCard.shoesCard };
+		int speedBonus = 0;
+		int defenseBonus = 0;
+		int awarenessBonus = 0;
+		int reboundBonus = 0;
+		int shootBonus = 0;
+		int passBonus = 0;
+		int dunkBonus = 0;
+		UnityScript.Lang.Array gearCards = new[]{ p_playerCard.headCard, p_playerCard.armsCard, p_playerCard.shoesCard };
 		GearCard gearCard = null;
 		int i = 0;
-		while (i < array.length)
+		while (i < gearCards.length)
 		{
-			gearCard = array[i] as GearCard;
+			gearCard = gearCards[i] as GearCard;
 			if (null != gearCard)
 			{
-				num += gearCard.speed;
-				num2 += gearCard.defense;
-				num3 += gearCard.vision;
-				num4 += gearCard.rebound;
-				num5 += gearCard.shoot;
-				num6 += gearCard.pass;
-				num7 += gearCard.dunk;
+				speedBonus += gearCard.speed;
+				defenseBonus += gearCard.defense;
+				awarenessBonus += gearCard.vision;
+				reboundBonus += gearCard.rebound;
+				shootBonus += gearCard.shoot;
+				passBonus += gearCard.pass;
+				dunkBonus += gearCard.dunk;
 			}
 			i++;
 		}
-		p_playerCard.bSpeed = num;
-		p_playerCard.bDefense = num2;
-		p_playerCard.bAwareness = num3;
-		p_playerCard.bRebound = num4;
-		p_playerCard.bShoot = num5;
-		p_playerCard.bPass = num6;
-		p_playerCard.bDunk = num7;
+		p_playerCard.bSpeed = speedBonus;
+		p_playerCard.bDefense = defenseBonus;
+		p_playerCard.bAwareness = awarenessBonus;
+		p_playerCard.bRebound = reboundBonus;
+		p_playerCard.bShoot = shootBonus;
+		p_playerCard.bPass = passBonus;
+		p_playerCard.bDunk = dunkBonus;
 	}
 
 	private void showPopup(string p_promptInfo)
@@ -471,33 +471,33 @@ public class EquipmentScreenV2 : UIEADBarWindow
 
 	private UnityScript.Lang.Array getEquipCards(UnityScript.Lang.Array p_selectedEquips)
 	{
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array equipCards = new UnityScript.Lang.Array();
 		for (int i = 0; i < p_selectedEquips.length; i++)
 			if (null != p_selectedEquips[i])
-				array.push(p_selectedEquips[i]);
+				equipCards.push(p_selectedEquips[i]);
 
-		return array;
+		return equipCards;
 	}
 
 	/// <summary>
 	/// Picks the highest-value card whose tier does not exceed the selected player's tier. Because
 	/// the check is &gt;=, a later card with equal value wins, and a value-0 card can still be
-	/// picked when num is 0. Returns null when the list is empty or nothing fits.
+	/// picked when bestValue is 0. Returns null when the list is empty or nothing fits.
 	/// </summary>
 	private GearCard getOptimalEquipment(UnityScript.Lang.Array p_equipmentsCard)
 	{
 		GearCard result = null;
-		int num = 0;
+		int bestValue = 0;
 		if (null != p_equipmentsCard && p_equipmentsCard.length != 0)
 		{
 			Card card = null;
 			for (int i = 0; i < p_equipmentsCard.length; i++)
 			{
 				card = p_equipmentsCard[i] as Card;
-				if (card.tier <= (s_selectedPlayerCard as PlayerCard).tier && card.value >= num)
+				if (card.tier <= (s_selectedPlayerCard as PlayerCard).tier && card.value >= bestValue)
 				{
 					result = p_equipmentsCard[i] as GearCard;
-					num = card.value;
+					bestValue = card.value;
 				}
 			}
 		}
@@ -506,7 +506,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 
 	private UnityScript.Lang.Array getEquipmentsByType(EquipmentType p_equipType, UnityScript.Lang.Array l_allEquipments)
 	{
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array matchingEquipments = new UnityScript.Lang.Array();
 		Card card = null;
 		for (int i = 0; i < l_allEquipments.length; i++)
 		{
@@ -514,33 +514,33 @@ public class EquipmentScreenV2 : UIEADBarWindow
 			// subtype is compared as an int, so the numbering of EquipmentType must match the card
 			// subtype values.
 			if ((int)card.subtype == (int)p_equipType)
-				array.push(card);
+				matchingEquipments.push(card);
 		}
-		return array;
+		return matchingEquipments;
 	}
 
 	private UnityScript.Lang.Array getAddAttributesValueFromPlayerCard(PlayerCard p_playerCard)
 	{
 		UnityScript.Lang.Array result = new[]{ 0, 0, 0, 0, 0, 0, 0 };
 
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
-		int num5 = 0;
-		int num6 = 0;
-		int num7 = 0;
+		int speed = 0;
+		int defense = 0;
+		int awareness = 0;
+		int rebound = 0;
+		int shoot = 0;
+		int pass = 0;
+		int dunk = 0;
 		if (null != p_playerCard)
 		{
-			num += p_playerCard.speed;
-			num2 += p_playerCard.defense;
-			num3 += p_playerCard.awareness;
-			num4 += p_playerCard.rebound;
-			num5 += p_playerCard.shoot;
-			num6 += p_playerCard.pass;
-			num7 += p_playerCard.dunk;
+			speed += p_playerCard.speed;
+			defense += p_playerCard.defense;
+			awareness += p_playerCard.awareness;
+			rebound += p_playerCard.rebound;
+			shoot += p_playerCard.shoot;
+			pass += p_playerCard.pass;
+			dunk += p_playerCard.dunk;
 		}
-		result = new[]{ num, num2, num3, num4, num5, num6, num7 };
+		result = new[]{ speed, defense, awareness, rebound, shoot, pass, dunk };
 		return result;
 	}
 
@@ -562,13 +562,13 @@ public class EquipmentScreenV2 : UIEADBarWindow
 	{
 		m_canClick = true;
 		ChooseCardPopup chooseCardPopup = m_game.getUI().showScreenOver(UIScreenFactory.CHOOSE_CARD_POPUP) as ChooseCardPopup;
-		System.Collections.Hashtable hashtable = new System.Collections.Hashtable();
+		System.Collections.Hashtable preselectedCards = new System.Collections.Hashtable();
 		// The current card is passed as a preselected key so the popup opens with it marked.
 		if (null != m_selectCard)
-			hashtable[m_selectCard] = true;
+			preselectedCards[m_selectCard] = true;
 
 		chooseCardPopup.addCloseCallback(new ClickCallable<System.Collections.Hashtable>(chooseFinished));
-		chooseCardPopup.populateData(m_cards, hashtable, 1);
+		chooseCardPopup.populateData(m_cards, preselectedCards, 1);
 	}
 
 	private void toCardContorl()
@@ -589,12 +589,12 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		// last key enumerated wins; an empty table clears the selection.
 		if (p_selectCard.Count > 0)
 		{
-			System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(p_selectCard.Keys);
-			while (enumerator.MoveNext())
+			System.Collections.IEnumerator keyEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(p_selectCard.Keys);
+			while (keyEnumerator.MoveNext())
 			{
-				object element = enumerator.Current;
+				object element = keyEnumerator.Current;
 				m_selectCard = element as Card;
-				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, element);
+				UnityScript.Lang.UnityRuntimeServices.Update(keyEnumerator, element);
 			}
 		}
 		else
@@ -615,20 +615,20 @@ public class EquipmentScreenV2 : UIEADBarWindow
 	/// </summary>
 	private UnityScript.Lang.Array getSelectedEquipsFromPlayerCard(PlayerCard p_playerCard)
 	{
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array selectedEquips = new UnityScript.Lang.Array();
 		if (null != p_playerCard)
 		{
-			array.push(p_playerCard.headCard as GearCard);
-			array.push(p_playerCard.armsCard as GearCard);
-			array.push(p_playerCard.shoesCard as GearCard);
+			selectedEquips.push(p_playerCard.headCard as GearCard);
+			selectedEquips.push(p_playerCard.armsCard as GearCard);
+			selectedEquips.push(p_playerCard.shoesCard as GearCard);
 		}
 		else
 		{
-			array.push(null);
-			array.push(null);
-			array.push(null);
+			selectedEquips.push(null);
+			selectedEquips.push(null);
+			selectedEquips.push(null);
 		}
-		return array;
+		return selectedEquips;
 	}
 
 	protected virtual void flipCard(UIButton p_button)
@@ -636,8 +636,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		if (null == m_selectCard)
 			return;
 
-		Card card = m_selectCard;
-		if (card.type != 4)
+		if (m_selectCard.type != 4)
 			return;
 		
 		CardFlip cardFlip = p_button as CardFlip;
