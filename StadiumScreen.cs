@@ -44,27 +44,27 @@ public class StadiumScreen : UIWindow
 		// before promotion tickers are added.
 		ticker.strings = new string[] { Localization.getString("TXT_TIPS_WELCOME"), string.Empty };
 		UnityScript.Lang.Array tickers = PromotionUtil.getTickers();
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(tickers);
-		while (enumerator.MoveNext())
+		IEnumerator tickerEnumerator = UnityRuntimeServices.GetEnumerator(tickers);
+		while (tickerEnumerator.MoveNext())
 		{
-			object current = enumerator.Current;
-			object obj = (!(current is string) ? RuntimeServices.Coerce(current, typeof(string)) : current);
+			object tickerEntry = tickerEnumerator.Current;
+			object coercedTicker = (!(tickerEntry is string) ? RuntimeServices.Coerce(tickerEntry, typeof(string)) : tickerEntry);
 			// Coerce non-string entries so a promotion ticker of another type still reaches the
 			// ticker as text.
-			string str = (string)obj;
+			string str = (string)coercedTicker;
 			ticker.addOnceString(str);
-			UnityRuntimeServices.Update(enumerator, str);
+			UnityRuntimeServices.Update(tickerEnumerator, str);
 		}
 		// Every key in onceStringMap is also added as a regular string, including ones registered
 		// before this screen.
-		IEnumerator enumerator1 = UnityRuntimeServices.GetEnumerator(ticker.onceStringMap.Keys);
-		while (enumerator1.MoveNext())
+		IEnumerator onceKeyEnumerator = UnityRuntimeServices.GetEnumerator(ticker.onceStringMap.Keys);
+		while (onceKeyEnumerator.MoveNext())
 		{
-			object current1 = enumerator1.Current;
-			object obj1 = (!(current1 is string) ? RuntimeServices.Coerce(current1, typeof(string)) : current1);
-			string str1 = (string)obj1;
+			object onceKey = onceKeyEnumerator.Current;
+			object coercedOnceKey = (!(onceKey is string) ? RuntimeServices.Coerce(onceKey, typeof(string)) : onceKey);
+			string str1 = (string)coercedOnceKey;
 			ticker.addString(str1);
-			UnityRuntimeServices.Update(enumerator1, str1);
+			UnityRuntimeServices.Update(onceKeyEnumerator, str1);
 		}
 	}
 
