@@ -163,9 +163,9 @@ public class ProfileViewV2 : UIContainer
 
 	private void toRefreshEnergy(UIButton p_button)
 	{
-		System.Collections.Hashtable hashtable = new System.Collections.Hashtable();
-		hashtable["userId"] = m_game.user.userId;
-		ServiceLayer.getService().refreshEnergy(hashtable, new CallableAction(refreshEnergy));
+		System.Collections.Hashtable request = new System.Collections.Hashtable();
+		request["userId"] = m_game.user.userId;
+		ServiceLayer.getService().refreshEnergy(request, new CallableAction(refreshEnergy));
 	}
 
 	/// <summary>
@@ -173,12 +173,12 @@ public class ProfileViewV2 : UIContainer
 	/// </summary>
 	private void refreshEnergy(string jsonString)
 	{
-		System.Collections.Hashtable hashtable = MiniJSON.MiniJSON.jsonDecode(jsonString) as System.Collections.Hashtable;
-		System.Collections.Hashtable hashtable2 = hashtable["jsonResponse"] as System.Collections.Hashtable;
-		int num = RuntimeServices.UnboxInt32(hashtable2["statusCode"]);
-		if (num == 0)
+		System.Collections.Hashtable result = MiniJSON.MiniJSON.jsonDecode(jsonString) as System.Collections.Hashtable;
+		System.Collections.Hashtable jsonResponse = result["jsonResponse"] as System.Collections.Hashtable;
+		int statusCode = RuntimeServices.UnboxInt32(jsonResponse["statusCode"]);
+		if (statusCode == 0)
 		{
-			System.Collections.Hashtable p_energyMap = hashtable2["response"] as System.Collections.Hashtable;
+			System.Collections.Hashtable p_energyMap = jsonResponse["response"] as System.Collections.Hashtable;
 			m_game.user.syncEnergy(p_energyMap);
 		}
 	}
