@@ -194,22 +194,22 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		// whether or not any candidate is found.
 		m_canClickFirst = true;
 		m_thirdCardBtn.visible = true;
-		Hashtable hashtable = new Hashtable();
+		Hashtable selected = new Hashtable();
 		if (!RuntimeServices.EqualityOperator(null, m_selectCard))
 		{
-			hashtable[m_selectCard] = true;
+			selected[m_selectCard] = true;
 		}
 		Deck deck = m_game.user.deck;
-		UnityScript.Lang.Array array = deck.lineup;
-		UnityScript.Lang.Array array2 = deck.deck;
+		UnityScript.Lang.Array lineup = deck.lineup;
+		UnityScript.Lang.Array reserve = deck.deck;
 		// Candidates are drawn from lineup and reserve together, so a main card can be matched
 		// with a copy sitting in either list.
-		UnityScript.Lang.Array array3 = array.Concat(array2);
-		UnityScript.Lang.Array array4 = new UnityScript.Lang.Array();
-		for (int i = 0; i < array3.length; i++)
+		UnityScript.Lang.Array allCards = lineup.Concat(reserve);
+		UnityScript.Lang.Array candidates = new UnityScript.Lang.Array();
+		for (int i = 0; i < allCards.length; i++)
 		{
-			Card card = array3[i] as Card;
-			int num = 0;
+			Card card = allCards[i] as Card;
+			int partnerCount = 0;
 			Card card2 = null;
 			// Type 3 cards of generation 3 or higher can never be a main card and are skipped
 			// before pairing.
@@ -217,19 +217,19 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 			{
 				continue;
 			}
-			for (int j = 0; j < array3.length; j++)
+			for (int j = 0; j < allCards.length; j++)
 			{
-				object obj = array3[j];
-				if (!(obj is Card))
+				object entry = allCards[j];
+				if (!(entry is Card))
 				{
-					obj = RuntimeServices.Coerce(obj, typeof(Card));
+					entry = RuntimeServices.Coerce(entry, typeof(Card));
 				}
-				Card card3 = (Card)obj;
+				Card card3 = (Card)entry;
 				// A card counts as evolvable only when another distinct card shares both baseId
 				// and generation; copies with cardState 1 do not count as partners.
 				if (!RuntimeServices.EqualityOperator(card, card3) && card.baseId == card3.baseId && card.generation == card3.generation && card3.cardState != 1)
 				{
-					num++;
+					partnerCount++;
 				}
 				// For a type 4 card, each gear in the pool that could power its slot adds the
 				// player's currently equipped gear for that slot as a candidate instead of the
@@ -255,9 +255,9 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 					}
 				}
 			}
-			if (num > 0)
+			if (partnerCount > 0)
 			{
-				bool flag = true;
+				bool qualifies = true;
 				if (card.type == 4)
 				{
 					PlayerCard playerCard2 = card as PlayerCard;
@@ -265,24 +265,24 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 					// maximum level; a gear match can still add their equipped gear above.
 					if (playerCard2.generation >= 4 || playerCard2.level < playerCard2.maxLevel)
 					{
-						flag = false;
+						qualifies = false;
 					}
 				}
-				if (flag)
+				if (qualifies)
 				{
-					array4.Add(card);
+					candidates.Add(card);
 				}
 			}
 			if (!RuntimeServices.EqualityOperator(card2, null))
 			{
-				array4.Add(card2);
+				candidates.Add(card2);
 			}
 		}
-		if (array4.length > 0)
+		if (candidates.length > 0)
 		{
 			ChooseCardPopup chooseCardPopup = m_game.getUI().showScreenOver(UIScreenFactory.CHOOSE_CARD_POPUP) as ChooseCardPopup;
-			array4 = deck.sortDeck(array4, 0);
-			chooseCardPopup.populateData(array4, hashtable, 1);
+			candidates = deck.sortDeck(candidates, 0);
+			chooseCardPopup.populateData(candidates, selected, 1);
 			chooseCardPopup.addCloseCallback(chooseFirstCardFinished);
 		}
 		else
@@ -295,10 +295,10 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 
 	private void popupChooseSecondCard()
 	{
-		Hashtable hashtable = new Hashtable();
+		Hashtable selected = new Hashtable();
 		if (!RuntimeServices.EqualityOperator(null, m_selectSecondCard))
 		{
-			hashtable[m_selectSecondCard] = true;
+			selected[m_selectSecondCard] = true;
 		}
 		// Same generation ceilings as the first-card filter: type 4 stops at 4 and type 3 at 3.
 		if ((m_selectCard.type == 4 && m_selectCard.generation >= 4) || (m_selectCard.type == 3 && m_selectCard.generation >= 3))
@@ -315,7 +315,7 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		{
 			Deck deck = m_game.user.deck;
 			m_feedCards = deck.sortDeck(m_feedCards, 0);
-			chooseCardPopup.populateData(m_feedCards, hashtable, 1);
+			chooseCardPopup.populateData(m_feedCards, selected, 1);
 		}
 	}
 
@@ -333,14 +333,14 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		{
 			return;
 		}
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(p_selectCard.Keys);
+		IEnumerator keyEnumerator = UnityRuntimeServices.GetEnumerator(p_selectCard.Keys);
 		// Keys are walked to the end, so with several keys the last one enumerated wins; Hashtable
 		// order is unspecified.
-		while (enumerator.MoveNext())
+		while (keyEnumerator.MoveNext())
 		{
-			object current = enumerator.Current;
-			m_selectCard = (current as Card);
-			UnityRuntimeServices.Update(enumerator, current);
+			object key = keyEnumerator.Current;
+			m_selectCard = (key as Card);
+			UnityRuntimeServices.Update(keyEnumerator, key);
 		}
 		m_firstCard.assignCard(m_selectCard);
 		// Flip states belong to the previous main card and are reset on every new choice.
@@ -351,48 +351,46 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		m_feedCards.Clear();
 		m_selectSecondCard = null;
 		m_secondCardBtn.visible = true;
-		UnityScript.Lang.Array feedCards = m_feedCards;
-		Card selectCard = m_selectCard;
 		Deck deck = m_game.user.deck;
 		// Unlike the first-card pool, feed cards come from the reserve deck only, not the lineup.
-		UnityScript.Lang.Array array = deck.deck;
-		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(array);
-		while (enumerator2.MoveNext())
+		UnityScript.Lang.Array reserve = deck.deck;
+		IEnumerator reserveEnumerator = UnityRuntimeServices.GetEnumerator(reserve);
+		while (reserveEnumerator.MoveNext())
 		{
-			object current2 = enumerator2.Current;
-			if (!(current2 is Card))
+			object entry = reserveEnumerator.Current;
+			if (!(entry is Card))
 			{
-				current2 = RuntimeServices.Coerce(current2, typeof(Card));
+				entry = RuntimeServices.Coerce(entry, typeof(Card));
 			}
-			Card card = (Card)current2;
+			Card card = (Card)entry;
 			// Same baseId and generation as the main card, excluding the main card itself; the
 			// cardState check used in the first filter is not applied here.
-			if (!RuntimeServices.EqualityOperator(card, selectCard) && selectCard.baseId == card.baseId && selectCard.generation == card.generation)
+			if (!RuntimeServices.EqualityOperator(card, m_selectCard) && m_selectCard.baseId == card.baseId && m_selectCard.generation == card.generation)
 			{
-				feedCards.Add(card);
-				UnityRuntimeServices.Update(enumerator2, card);
+				m_feedCards.Add(card);
+				UnityRuntimeServices.Update(reserveEnumerator, card);
 			}
 			PlayerCard playerCard = null;
 			GearCard gearCard = null;
-			if (selectCard.type == 4 && card.type == 3)
+			if (m_selectCard.type == 4 && card.type == 3)
 			{
-				playerCard = (selectCard as PlayerCard);
+				playerCard = (m_selectCard as PlayerCard);
 				gearCard = (card as GearCard);
-				UnityRuntimeServices.Update(enumerator2, card);
+				UnityRuntimeServices.Update(reserveEnumerator, card);
 				if (canPowerPlayerGear(playerCard, gearCard))
 				{
-					feedCards.Add(card);
-					UnityRuntimeServices.Update(enumerator2, card);
+					m_feedCards.Add(card);
+					UnityRuntimeServices.Update(reserveEnumerator, card);
 				}
 			}
 		}
 		// The first matching feed card is picked automatically so the evolve button can be pressed
 		// without opening the second popup.
-		if (feedCards.length > 0 && !RuntimeServices.EqualityOperator(null, feedCards[0]))
+		if (m_feedCards.length > 0 && !RuntimeServices.EqualityOperator(null, m_feedCards[0]))
 		{
-			Hashtable hashtable = new Hashtable();
-			hashtable[feedCards[0]] = true;
-			chooseSecondCardFinished(hashtable);
+			Hashtable selected = new Hashtable();
+			selected[m_feedCards[0]] = true;
+			chooseSecondCardFinished(selected);
 		}
 	}
 
@@ -400,12 +398,12 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 	{
 		if (p_selectCard.Count > 0)
 		{
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(p_selectCard.Keys);
-			while (enumerator.MoveNext())
+			IEnumerator keyEnumerator = UnityRuntimeServices.GetEnumerator(p_selectCard.Keys);
+			while (keyEnumerator.MoveNext())
 			{
-				object current = enumerator.Current;
-				m_selectSecondCard = (current as Card);
-				UnityRuntimeServices.Update(enumerator, current);
+				object key = keyEnumerator.Current;
+				m_selectSecondCard = (key as Card);
+				UnityRuntimeServices.Update(keyEnumerator, key);
 			}
 			m_secondCard.assignCard(m_selectSecondCard);
 			m_secondCardBtn.visible = false;
@@ -422,8 +420,7 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		{
 			return;
 		}
-		Card selectCard = m_selectCard;
-		if (selectCard.type == 4)
+		if (m_selectCard.type == 4)
 		{
 			// Only type 4 cards flip; the button must be a CardFlip for anything to happen.
 			CardFlip cardFlip = p_button as CardFlip;
@@ -624,13 +621,13 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		// Shared buffer polled every frame: each branch below consumes one server reply and clears
 		// the whole table, so at most one reply kind is normally handled per frame and later keys
 		// in the same frame are dropped.
-		object obj = apiData["cards"];
-		if (!(obj is UnityScript.Lang.Array))
+		object cardsValue = apiData["cards"];
+		if (!(cardsValue is UnityScript.Lang.Array))
 		{
-			obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
+			cardsValue = RuntimeServices.Coerce(cardsValue, typeof(UnityScript.Lang.Array));
 		}
-		UnityScript.Lang.Array array = (UnityScript.Lang.Array)obj;
-		if (!RuntimeServices.EqualityOperator(null, array))
+		UnityScript.Lang.Array cards = (UnityScript.Lang.Array)cardsValue;
+		if (!RuntimeServices.EqualityOperator(null, cards))
 		{
 			m_needRefresh = false;
 			popupChooseFirstCard();
@@ -638,8 +635,8 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		}
 		if (!RuntimeServices.EqualityOperator(null, apiData["isSuccess"]))
 		{
-			bool flag = RuntimeServices.UnboxBoolean(apiData["isSuccess"]);
-			if (flag)
+			bool isSuccess = RuntimeServices.UnboxBoolean(apiData["isSuccess"]);
+			if (isSuccess)
 			{
 				Card card = apiData["evolvedCard"] as Card;
 				// A successful reply without an evolved card is left in the buffer untouched, so
@@ -647,13 +644,13 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 				if (!RuntimeServices.EqualityOperator(null, card))
 				{
 					m_evolvedCard = card;
-					evolveFinished(flag);
+					evolveFinished(isSuccess);
 					apiData.Clear();
 				}
 			}
 			else
 			{
-				evolveFinished(flag);
+				evolveFinished(isSuccess);
 				apiData.Clear();
 			}
 		}
@@ -667,9 +664,9 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 		Card card3 = apiData["choseCard"] as Card;
 		if (!RuntimeServices.EqualityOperator(null, card3))
 		{
-			Hashtable hashtable = new Hashtable();
-			hashtable[card3] = true;
-			chooseFirstCardFinished(hashtable);
+			Hashtable selected = new Hashtable();
+			selected[card3] = true;
+			chooseFirstCardFinished(selected);
 			apiData.Clear();
 		}
 	}
