@@ -180,9 +180,8 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 		{
 			return;
 		}
-		Card target = m_selectCard;
 		// Only cards of type 4 can be flipped.
-		if (target.type == 4)
+		if (m_selectCard.type == 4)
 		{
 			CardFlip m_cardFlip = p_button as CardFlip;
 			if (null != m_cardFlip)
@@ -254,10 +253,10 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 		}
 		Array allCard = new Array();
 		Card card;
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(m_cards);
-		while (enumerator.MoveNext())
+		IEnumerator cardEnumerator = UnityRuntimeServices.GetEnumerator(m_cards);
+		while (cardEnumerator.MoveNext())
 		{
-			card = (Card)enumerator.Current;
+			card = (Card)cardEnumerator.Current;
 			allCard.Add(card);
 		}
 		m_popup.addCloseCallback(chooseCardFinished);
@@ -271,31 +270,31 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 		m_clickFeedCardNum = 0;
 		// The popup receives a copy of the selection, so cancelling or editing in the popup does
 		// not change m_selectFeedCardMap until chooseFeedCardFinished replaces it.
-		object obj = m_selectFeedCardMap.Clone();
-		if (!(obj is Hashtable))
+		object clone = m_selectFeedCardMap.Clone();
+		if (!(clone is Hashtable))
 		{
-			obj = RuntimeServices.Coerce(obj, typeof(Hashtable));
+			clone = RuntimeServices.Coerce(clone, typeof(Hashtable));
 		}
-		Hashtable cloneMap = (Hashtable)obj;
+		Hashtable cloneMap = (Hashtable)clone;
 		Array allCard = new Array();
 		InfoPopup m_popup = null;
 		Array deckCards = m_game.user.deckCards;
 		Card dcard;
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(deckCards);
-		while (enumerator.MoveNext())
+		IEnumerator deckEnumerator = UnityRuntimeServices.GetEnumerator(deckCards);
+		while (deckEnumerator.MoveNext())
 		{
-			object obj2 = enumerator.Current;
-			if (!(obj2 is Card))
+			object entry = deckEnumerator.Current;
+			if (!(entry is Card))
 			{
-				obj2 = RuntimeServices.Coerce(obj2, typeof(Card));
+				entry = RuntimeServices.Coerce(entry, typeof(Card));
 			}
-			dcard = (Card)obj2;
+			dcard = (Card)entry;
 			// Candidates exclude the card being trained and keep only cards of type 4, the same
 			// type used for trainable player cards in refreshCards.
 			if (!(dcard == m_selectCard) && 4 == dcard.type)
 			{
 				allCard.Add(dcard);
-				UnityRuntimeServices.Update(enumerator, dcard);
+				UnityRuntimeServices.Update(deckEnumerator, dcard);
 			}
 		}
 		// With no candidates, a store offer is shown instead. A maxed target card gets a "cannot
@@ -402,8 +401,8 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 			// valid for slots 1 to 6 only. The number is then used as a "popup open" guard: while
 			// it is nonzero, further slot clicks are ignored. popupChooseFeedCard resets it to 0
 			// as soon as it runs.
-			int num = int.Parse(name.Substring(name.IndexOf(baseViewName) + baseViewName.Length, 1));
-			m_clickFeedCardNum = num;
+			int slot = int.Parse(name.Substring(name.IndexOf(baseViewName) + baseViewName.Length, 1));
+			m_clickFeedCardNum = slot;
 			this.popupChooseFeedCard();
 		}
 	}
@@ -417,12 +416,12 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 	{
 		if (p_selectCard.Count > 0)
 		{
-			object obj;
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(p_selectCard.Keys);
-			while (enumerator.MoveNext())
+			object key;
+			IEnumerator keyEnumerator = UnityRuntimeServices.GetEnumerator(p_selectCard.Keys);
+			while (keyEnumerator.MoveNext())
 			{
-				obj = enumerator.Current;
-				m_selectCard = obj as Card;
+				key = keyEnumerator.Current;
+				m_selectCard = key as Card;
 			}
 			m_firstCard.assignCard(m_selectCard);
 			if (null != m_selectPanel && m_selectPanel.visible)
@@ -454,49 +453,49 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 	/// </summary>
 	private void refreshFeedCards()
 	{
-		int num = 0;
-		int num2 = 0;
+		int gainedExp = 0;
+		int cost = 0;
 		if (null != m_selectFeedCardMap)
 		{
-			int num3 = 1;
+			int slot = 1;
 			string baseViewName = "feedCard";
 			string btnString = "Btn";
 			string imgString = "addImage";
 			UIButton btn = null;
 			UICard border = null;
 			UIImage addImage = null;
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(m_selectFeedCardMap.Keys);
-			while (enumerator.MoveNext())
+			IEnumerator keyEnumerator = UnityRuntimeServices.GetEnumerator(m_selectFeedCardMap.Keys);
+			while (keyEnumerator.MoveNext())
 			{
-				object obj = enumerator.Current;
-				if (!(obj is Card))
+				object key = keyEnumerator.Current;
+				if (!(key is Card))
 				{
-					obj = RuntimeServices.Coerce(obj, typeof(Card));
+					key = RuntimeServices.Coerce(key, typeof(Card));
 				}
-				Card fCard = (Card)obj;
-				if (num3 > 6)
+				Card fCard = (Card)key;
+				if (slot > 6)
 				{
 					break;
 				}
-				btn = (UIButton)getView(baseViewName + num3 + btnString);
-				border = (UICard)getView(baseViewName + num3);
+				btn = (UIButton)getView(baseViewName + slot + btnString);
+				border = (UICard)getView(baseViewName + slot);
 				btn.visible = false;
 				border.visible = true;
 				border.assignCard(fCard);
-				UnityRuntimeServices.Update(enumerator, fCard);
-				num += fCard.trainingExp;
-				UnityRuntimeServices.Update(enumerator, fCard);
+				UnityRuntimeServices.Update(keyEnumerator, fCard);
+				gainedExp += fCard.trainingExp;
+				UnityRuntimeServices.Update(keyEnumerator, fCard);
 				// The cost per fed card is the trained card's trainingCost, not the fed card's.
 				// Example: trainingCost 200 with three fed cards gives a cost of 600, whatever the
 				// fed cards are.
-				num2 += m_selectCard.trainingCost;
-				num3++;
+				cost += m_selectCard.trainingCost;
+				slot++;
 			}
-			for (; num3 <= 6; num3++)
+			for (; slot <= 6; slot++)
 			{
-				btn = (UIButton)getView(baseViewName + num3 + btnString);
-				border = (UICard)getView(baseViewName + num3);
-				addImage = (UIImage)getView(imgString + num3);
+				btn = (UIButton)getView(baseViewName + slot + btnString);
+				border = (UICard)getView(baseViewName + slot);
+				addImage = (UIImage)getView(imgString + slot);
 				btn.visible = true;
 				border.visible = false;
 				if (null != m_selectCard)
@@ -514,25 +513,25 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 		// experience show 300 with a wish on.
 		if (m_withWish)
 		{
-			num *= 2;
+			gainedExp *= 2;
 		}
 		int level = target.level;
-		// num4 is the experience the card would have after training. It is compared against the
+		// expectedExp is the experience the card would have after training. It is compared against the
 		// total experience needed for the next level, so the bar's target is always exactly one
 		// level up, even when the gain would span several levels.
-		int num4 = target.exp + num;
+		int expectedExp = target.exp + gainedExp;
 		int playerTotalExpToReach = CardConstants.instance().getPlayerTotalExpToReach(level + 1);
 		m_levelBar.setExp(target.exp, playerTotalExpToReach);
-		m_levelBar.expectExp = num4;
-		m_moneyLabel.text = RuntimeServices.op_Addition(num2, string.Empty);
+		m_levelBar.expectExp = expectedExp;
+		m_moneyLabel.text = RuntimeServices.op_Addition(cost, string.Empty);
 		// onClickTrian checks the wallet against this stored value. It must be refreshed whenever
 		// the selection or the wish changes, or the coin check would use a stale cost.
-		m_moneyCost = num2;
-		m_addExpLabel.text = RuntimeServices.op_Addition(num, string.Empty);
-		m_needExpLabel.text = RuntimeServices.op_Addition(playerTotalExpToReach - num4, string.Empty);
+		m_moneyCost = cost;
+		m_addExpLabel.text = RuntimeServices.op_Addition(gainedExp, string.Empty);
+		m_needExpLabel.text = RuntimeServices.op_Addition(playerTotalExpToReach - expectedExp, string.Empty);
 		// The remaining experience is clamped to "0" once the gain reaches past the next level. An
 		// exact match already gives 0 from the subtraction.
-		if (num4 > playerTotalExpToReach)
+		if (expectedExp > playerTotalExpToReach)
 		{
 			m_needExpLabel.text = "0";
 		}
@@ -633,16 +632,16 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 		}
 		m_firstCard.assignCard(card);
 		int level = card.level;
-		int num = CardConstants.instance().getPlayerTotalExpToReach(level + 1);
+		int playerTotalExpToReach = CardConstants.instance().getPlayerTotalExpToReach(level + 1);
 		// After training, the cost, the added experience and the preview are reset to zero until
 		// new feed cards are chosen.
 		m_levelBar.expectExp = 0;
-		m_levelBar.setExp(card.exp, num);
+		m_levelBar.setExp(card.exp, playerTotalExpToReach);
 		m_moneyLabel.text = RuntimeServices.op_Addition(0, string.Empty);
 		m_moneyCost = 0;
 		m_addExpLabel.text = RuntimeServices.op_Addition(0, string.Empty);
-		m_needExpLabel.text = RuntimeServices.op_Addition(num - card.exp, string.Empty);
-		if (card.exp > num)
+		m_needExpLabel.text = RuntimeServices.op_Addition(playerTotalExpToReach - card.exp, string.Empty);
+		if (card.exp > playerTotalExpToReach)
 		{
 			m_needExpLabel.text = "0";
 		}
@@ -677,41 +676,41 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 		Array lineup = m_game.user.lineup;
 		PlayerCard temp = null;
 		Card card;
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(deckCards);
-		while (enumerator.MoveNext())
+		IEnumerator deckEnumerator = UnityRuntimeServices.GetEnumerator(deckCards);
+		while (deckEnumerator.MoveNext())
 		{
-			object obj = enumerator.Current;
-			if (!(obj is Card))
+			object deckEntry = deckEnumerator.Current;
+			if (!(deckEntry is Card))
 			{
-				obj = RuntimeServices.Coerce(obj, typeof(Card));
+				deckEntry = RuntimeServices.Coerce(deckEntry, typeof(Card));
 			}
-			card = (Card)obj;
+			card = (Card)deckEntry;
 			temp = card as PlayerCard;
-			UnityRuntimeServices.Update(enumerator, card);
+			UnityRuntimeServices.Update(deckEnumerator, card);
 			if (!(null == temp) && 4 == temp.type && temp.level < temp.maxLevel)
 			{
 				m_cards.Add(card);
-				UnityRuntimeServices.Update(enumerator, card);
+				UnityRuntimeServices.Update(deckEnumerator, card);
 			}
 		}
 		m_cards = m_game.user.deck.sortDeck(m_cards, 0);
 		Array newCards = new Array();
 		Card card2;
-		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(lineup);
-		while (enumerator2.MoveNext())
+		IEnumerator lineupEnumerator = UnityRuntimeServices.GetEnumerator(lineup);
+		while (lineupEnumerator.MoveNext())
 		{
-			object obj2 = enumerator2.Current;
-			if (!(obj2 is Card))
+			object lineupEntry = lineupEnumerator.Current;
+			if (!(lineupEntry is Card))
 			{
-				obj2 = RuntimeServices.Coerce(obj2, typeof(Card));
+				lineupEntry = RuntimeServices.Coerce(lineupEntry, typeof(Card));
 			}
-			card2 = (Card)obj2;
+			card2 = (Card)lineupEntry;
 			temp = card2 as PlayerCard;
-			UnityRuntimeServices.Update(enumerator2, card2);
+			UnityRuntimeServices.Update(lineupEnumerator, card2);
 			if (!(null == temp) && 4 == temp.type && temp.level < temp.maxLevel)
 			{
 				newCards.Add(card2);
-				UnityRuntimeServices.Update(enumerator2, card2);
+				UnityRuntimeServices.Update(lineupEnumerator, card2);
 			}
 		}
 		m_cards = newCards.Concat(m_cards);
