@@ -70,10 +70,10 @@ public class StoreRevealAnimation : UIContainer
 		this.x = this.x + UIElement.s_fixedX / UIElement.s_screenXFactor;
 		// Timing values come from a bundled JSON resource and are read as strings and parsed to
 		// floats when used; a missing key fails at the first use.
-		object obj = MiniJSON.MiniJSON.jsonDecode((UnityEngine.Resources.Load("MockData/storeAnimateTiming") as TextAsset).text);
-		object obj1 = (!(obj is Hashtable) ? RuntimeServices.Coerce(obj, typeof(Hashtable)) : obj);
-		Hashtable hashtables = (Hashtable)obj1;
-		this.m_timingData = hashtables;
+		object decodedTiming = MiniJSON.MiniJSON.jsonDecode((UnityEngine.Resources.Load("MockData/storeAnimateTiming") as TextAsset).text);
+		object coercedTiming = (!(decodedTiming is Hashtable) ? RuntimeServices.Coerce(decodedTiming, typeof(Hashtable)) : decodedTiming);
+		Hashtable timingData = (Hashtable)coercedTiming;
+		this.m_timingData = timingData;
 		UIButton item = this.getView("darkener") as UIButton;
 		item.addClickCallback(new ActionCallable(this.dispose));
 		this.m_cardBack = this.getView("cardBack") as UIImage;
@@ -109,17 +109,17 @@ public class StoreRevealAnimation : UIContainer
 		this.m_array = p_array;
 		// The difference from the user's current count gives the amount gained, for example 7
 		// boosts after purchase against 5 held shows "+2".
-		int num = p_boosts - this.m_game.user.boosts;
-		if (num > 0)
+		int boostsGained = p_boosts - this.m_game.user.boosts;
+		if (boostsGained > 0)
 		{
 			this.m_hasBoosts = true;
-			this.m_boostNum = num;
+			this.m_boostNum = boostsGained;
 		}
-		int num1 = p_clocks - this.m_game.user.clockResets;
-		if (num1 > 0)
+		int clocksGained = p_clocks - this.m_game.user.clockResets;
+		if (clocksGained > 0)
 		{
 			this.m_hasClocks = true;
-			this.m_clockNum = num1;
+			this.m_clockNum = clocksGained;
 		}
 		this.m_energyNum = p_energyUnlock;
 		// The passed flags replace the flags set above, so only the counts from the difference
@@ -133,11 +133,11 @@ public class StoreRevealAnimation : UIContainer
 	public virtual void startAnimation(UnityScript.Lang.Array p_array, int p_boosts, int p_energyUnlock, bool p_hasBoosts, bool p_hasEnergyUnlock)
 	{
 		this.m_array = p_array;
-		int num = p_boosts - this.m_game.user.boosts;
-		if (num > 0)
+		int boostsGained = p_boosts - this.m_game.user.boosts;
+		if (boostsGained > 0)
 		{
 			this.m_hasBoosts = true;
-			this.m_boostNum = num;
+			this.m_boostNum = boostsGained;
 		}
 		this.m_energyNum = p_energyUnlock;
 		this.m_hasBoosts = p_hasBoosts;
@@ -150,27 +150,27 @@ public class StoreRevealAnimation : UIContainer
 		this.m_array = p_array;
 		// When renamings are not gained, m_hasRenaming is cleared explicitly, unlike boosts and
 		// clocks, which keep any earlier value.
-		int num = p_renamings - this.m_game.user.renaming;
-		if (num <= 0)
+		int renamingsGained = p_renamings - this.m_game.user.renaming;
+		if (renamingsGained <= 0)
 		{
 			this.m_hasRenaming = false;
 		}
 		else
 		{
 			this.m_hasRenaming = true;
-			this.m_renaming = num;
+			this.m_renaming = renamingsGained;
 		}
-		int num1 = p_boosts - this.m_game.user.boosts;
-		if (num1 > 0)
+		int boostsGained = p_boosts - this.m_game.user.boosts;
+		if (boostsGained > 0)
 		{
 			this.m_hasBoosts = true;
-			this.m_boostNum = num1;
+			this.m_boostNum = boostsGained;
 		}
-		int num2 = p_clocks - this.m_game.user.clockResets;
-		if (num2 > 0)
+		int clocksGained = p_clocks - this.m_game.user.clockResets;
+		if (clocksGained > 0)
 		{
 			this.m_hasClocks = true;
-			this.m_clockNum = num2;
+			this.m_clockNum = clocksGained;
 		}
 		this.m_energyNum = p_energyUnlock;
 		this.m_hasBoosts = p_hasBoosts;
@@ -195,10 +195,10 @@ public class StoreRevealAnimation : UIContainer
 		else
 		{
 			this.m_particleTable.draw();
-			float single = this.startShine();
+			float riseTime = this.startShine();
 			// The next reward appears at 85% of the spinner's rise time, so it overlaps the end of
 			// the shine.
-			base.tweenTo(0.01f, single * 0.85f, new UnityScript.Lang.Array(), new ActionCallable(this.showNextReward), 0);
+			base.tweenTo(0.01f, riseTime * 0.85f, new UnityScript.Lang.Array(), new ActionCallable(this.showNextReward), 0);
 		}
 	}
 
@@ -337,9 +337,9 @@ public class StoreRevealAnimation : UIContainer
 	private void showNextCard()
 	{
 		// Taking the card from the front consumes m_array; the reveal loop ends when it is empty.
-		object obj = this.m_array.Shift();
-		Card card = obj as Card;
-		bool flag = this.m_game.user.deck.hasDoubles(card, true);
+		object nextItem = this.m_array.Shift();
+		Card card = nextItem as Card;
+		bool isDouble = this.m_game.user.deck.hasDoubles(card, true);
 		UIRotateContainer uIRotateContainer = new UIRotateContainer();
 		this.m_uiCard = new UICard();
 		this.m_bottomCards.push(uIRotateContainer);
@@ -352,7 +352,7 @@ public class StoreRevealAnimation : UIContainer
 		uIRotateContainer.height = this.m_cardBack.height;
 		this.m_uiCard.showMedals = false;
 		// The second argument marks whether this card is a double of one already in the deck.
-		this.m_uiCard.assignCard(card, flag);
+		this.m_uiCard.assignCard(card, isDouble);
 		this.m_uiCard.addClickCallback(new ActionCallable(this.dispose));
 		ICallable r = new ActionCallable(this.sortBottom);
 		base.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(), r, 0);
@@ -375,35 +375,35 @@ public class StoreRevealAnimation : UIContainer
 			}
 		}
 		int length = this.m_bottomCards.length;
-		float single = 0.35f;
+		float bottomScale = 0.35f;
 		// Evenly spaced slots, for example width 960 with 3 items gives a spacing of 240 and
 		// centres at 240, 480 and 720.
-		float single1 = this.simulatedWidth * 1f / ((float)(length + 1) * 1f);
+		float spacing = this.simulatedWidth * 1f / ((float)(length + 1) * 1f);
 		for (int i = 0; i < this.m_bottomCards.length; i++)
 		{
 			object item = this.m_bottomCards[i];
 			UIRotateContainer rot = item as UIRotateContainer;
-			float width = single1 * (float)(i + 1) - rot.width * 0.5f;
+			float width = spacing * (float)(i + 1) - rot.width * 0.5f;
 			// Items sit above the bottom edge by 0.7 of their height, which is 1 minus 0.35 plus
 			// 0.05.
-			float simulatedScreenHeight = UIElement.simulatedScreenHeight - rot.height * ((1f - single) + 0.05f);
+			float simulatedScreenHeight = UIElement.simulatedScreenHeight - rot.height * ((1f - bottomScale) + 0.05f);
 			UIRotateContainer uIRotateContainer = rot;
-			Hashtable[] hashtableArray = new Hashtable[] { new Hashtable()
+			Hashtable[] tweens = new Hashtable[] { new Hashtable()
 			{
 				{ "target", TargetVar.X },
 				{ "value", width }
 			}, null, null };
-			hashtableArray[1] = new Hashtable()
+			tweens[1] = new Hashtable()
 			{
 				{ "target", TargetVar.Y },
 				{ "value", simulatedScreenHeight }
 			};
-			hashtableArray[2] = new Hashtable()
+			tweens[2] = new Hashtable()
 			{
 				{ "target", TargetVar.scale },
-				{ "value", single }
+				{ "value", bottomScale }
 			};
-			uIRotateContainer.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(hashtableArray), null, 2);
+			uIRotateContainer.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(tweens), null, 2);
 		}
 		this.startShineSequence();
 	}
@@ -414,11 +414,11 @@ public class StoreRevealAnimation : UIContainer
 		{
 			return;
 		}
-		int num = 5;
+		int rowSize = 5;
 		// Row count is one more than the full rows, plus one more for a partial row. For example,
 		// 7 items gives 7/5+1+1 = 3, so there is always at least one spare row of spacing.
-		int length = this.m_bottomCards.length / num + 1;
-		if (this.m_bottomCards.length % num > 0)
+		int length = this.m_bottomCards.length / rowSize + 1;
+		if (this.m_bottomCards.length % rowSize > 0)
 		{
 			length++;
 		}
@@ -426,33 +426,33 @@ public class StoreRevealAnimation : UIContainer
 		{
 			object item = this.m_bottomCards[i];
 			UIRotateContainer rot = item as UIRotateContainer;
-			int num1 = i / num + 1;
+			int row = i / rowSize + 1;
 			// Items in this row: 5 except in the last partial row, for example item 6 of 7 is in
 			// row 2, which holds 2 items.
-			int num2 = Mathf.Min(num, this.m_bottomCards.length - (num1 - 1) * num);
+			int itemsInRow = Mathf.Min(rowSize, this.m_bottomCards.length - (row - 1) * rowSize);
 			// Scale that fits the card back into the height of a row with 45% spare space.
-			float single = UIElement.simulatedScreenHeight * 1f / ((float)length * 1.45f) / this.m_cardBack.height;
-			float single1 = this.simulatedWidth * 1f / ((float)(num2 + 1) * 1f);
+			float rowScale = UIElement.simulatedScreenHeight * 1f / ((float)length * 1.45f) / this.m_cardBack.height;
+			float spacing = this.simulatedWidth * 1f / ((float)(itemsInRow + 1) * 1f);
 			float simulatedScreenHeight = UIElement.simulatedScreenHeight * 1f / ((float)length * 1f);
-			float num3 = single1 * (float)(i % num + 1) - rot.width * 0.5f;
-			float num4 = simulatedScreenHeight * (float)num1 - rot.height * 0.5f;
+			float targetX = spacing * (float)(i % rowSize + 1) - rot.width * 0.5f;
+			float targetY = simulatedScreenHeight * (float)row - rot.height * 0.5f;
 			UIRotateContainer uIRotateContainer = rot;
-			Hashtable[] hashtableArray = new Hashtable[] { new Hashtable()
+			Hashtable[] tweens = new Hashtable[] { new Hashtable()
 			{
 				{ "target", TargetVar.X },
-				{ "value", num3 }
+				{ "value", targetX }
 			}, null, null };
-			hashtableArray[1] = new Hashtable()
+			tweens[1] = new Hashtable()
 			{
 				{ "target", TargetVar.Y },
-				{ "value", num4 }
+				{ "value", targetY }
 			};
-			hashtableArray[2] = new Hashtable()
+			tweens[2] = new Hashtable()
 			{
 				{ "target", TargetVar.scale },
-				{ "value", single }
+				{ "value", rowScale }
 			};
-			uIRotateContainer.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(hashtableArray), null, 2);
+			uIRotateContainer.tweenTo(0.75f, (float)0, new UnityScript.Lang.Array(tweens), null, 2);
 		}
 	}
 
@@ -462,137 +462,135 @@ public class StoreRevealAnimation : UIContainer
 	/// </summary>
 	private float startShine()
 	{
-		Hashtable hashtables = this.m_timingData;
-		float single = UnityBuiltins.parseFloat(hashtables["spinnerStartScale"].ToString());
-		float single1 = UnityBuiltins.parseFloat(hashtables["spinnerStartAlpha"].ToString());
-		float single2 = UnityBuiltins.parseFloat(hashtables["spinnerStartDelay"].ToString());
-		float single3 = UnityBuiltins.parseFloat(hashtables["spinnerEndScale"].ToString());
-		float single4 = UnityBuiltins.parseFloat(hashtables["spinnerEndAlpha"].ToString());
-		float single5 = UnityBuiltins.parseFloat(hashtables["spinnerAnimateTime"].ToString());
-		float single6 = UnityBuiltins.parseFloat(hashtables["spinnerDownTime"].ToString());
-		float single7 = UnityBuiltins.parseFloat(hashtables["burstStartAlpha"].ToString());
-		float single8 = UnityBuiltins.parseFloat(hashtables["burstStartScale"].ToString());
-		float single9 = UnityBuiltins.parseFloat(hashtables["burstStartDelay"].ToString());
-		float single10 = UnityBuiltins.parseFloat(hashtables["burstEndAlpha"].ToString());
-		float single11 = UnityBuiltins.parseFloat(hashtables["burstEndScale"].ToString());
-		float single12 = UnityBuiltins.parseFloat(hashtables["burstAnimateTime"].ToString());
-		float single13 = UnityBuiltins.parseFloat(hashtables["burstDownTime"].ToString());
+		float spinnerStartScale = UnityBuiltins.parseFloat(this.m_timingData["spinnerStartScale"].ToString());
+		float spinnerStartAlpha = UnityBuiltins.parseFloat(this.m_timingData["spinnerStartAlpha"].ToString());
+		float spinnerStartDelay = UnityBuiltins.parseFloat(this.m_timingData["spinnerStartDelay"].ToString());
+		float spinnerEndScale = UnityBuiltins.parseFloat(this.m_timingData["spinnerEndScale"].ToString());
+		float spinnerEndAlpha = UnityBuiltins.parseFloat(this.m_timingData["spinnerEndAlpha"].ToString());
+		float spinnerAnimateTime = UnityBuiltins.parseFloat(this.m_timingData["spinnerAnimateTime"].ToString());
+		float spinnerDownTime = UnityBuiltins.parseFloat(this.m_timingData["spinnerDownTime"].ToString());
+		float burstStartAlpha = UnityBuiltins.parseFloat(this.m_timingData["burstStartAlpha"].ToString());
+		float burstStartScale = UnityBuiltins.parseFloat(this.m_timingData["burstStartScale"].ToString());
+		float burstStartDelay = UnityBuiltins.parseFloat(this.m_timingData["burstStartDelay"].ToString());
+		float burstEndAlpha = UnityBuiltins.parseFloat(this.m_timingData["burstEndAlpha"].ToString());
+		float burstEndScale = UnityBuiltins.parseFloat(this.m_timingData["burstEndScale"].ToString());
+		float burstAnimateTime = UnityBuiltins.parseFloat(this.m_timingData["burstAnimateTime"].ToString());
+		float burstDownTime = UnityBuiltins.parseFloat(this.m_timingData["burstDownTime"].ToString());
 		UISpinner uISpinner = this.m_spinner;
 		uISpinner.wipeTweens();
 		// Each tween is queued from the start values, the object is then set to the end values so
 		// the next tween is queued from them, and finally set back to the start values so the
 		// shine begins from there.
-		uISpinner.scale = single;
-		uISpinner.alpha = single1;
+		uISpinner.scale = spinnerStartScale;
+		uISpinner.alpha = spinnerStartAlpha;
 		UISpinner uISpinner1 = uISpinner;
-		float single14 = single5;
-		float single15 = single2;
-		Hashtable[] hashtableArray = new Hashtable[] { new Hashtable()
+		float spinnerGrowDuration = spinnerAnimateTime;
+		float spinnerGrowDelay = spinnerStartDelay;
+		Hashtable[] spinnerGrowTweens = new Hashtable[] { new Hashtable()
 		{
 			{ "target", TargetVar.scale },
-			{ "value", single3 }
+			{ "value", spinnerEndScale }
 		}, null };
-		hashtableArray[1] = new Hashtable()
+		spinnerGrowTweens[1] = new Hashtable()
 		{
 			{ "target", TargetVar.alpha },
-			{ "value", single4 }
+			{ "value", spinnerEndAlpha }
 		};
-		uISpinner1.tweenTo(single14, single15, new UnityScript.Lang.Array(hashtableArray), null, 0);
-		uISpinner.scale = single3;
-		uISpinner.alpha = single4;
+		uISpinner1.tweenTo(spinnerGrowDuration, spinnerGrowDelay, new UnityScript.Lang.Array(spinnerGrowTweens), null, 0);
+		uISpinner.scale = spinnerEndScale;
+		uISpinner.alpha = spinnerEndAlpha;
 		UISpinner uISpinner2 = uISpinner;
-		float single16 = single6;
-		float single17 = single2 + single5;
-		Hashtable[] hashtableArray1 = new Hashtable[] { new Hashtable()
+		float spinnerShrinkDuration = spinnerDownTime;
+		float spinnerShrinkDelay = spinnerStartDelay + spinnerAnimateTime;
+		Hashtable[] spinnerShrinkTweens = new Hashtable[] { new Hashtable()
 		{
 			{ "target", TargetVar.scale },
 			{ "value", 0.05f }
 		}, null };
-		hashtableArray1[1] = new Hashtable()
+		spinnerShrinkTweens[1] = new Hashtable()
 		{
 			{ "target", TargetVar.alpha },
 			{ "value", 0.01f }
 		};
 		// The shrink starts when the grow ends, which is at startDelay plus animateTime.
-		uISpinner2.tweenTo(single16, single17, new UnityScript.Lang.Array(hashtableArray1), null, 2);
-		uISpinner.scale = single;
-		uISpinner.alpha = single1;
+		uISpinner2.tweenTo(spinnerShrinkDuration, spinnerShrinkDelay, new UnityScript.Lang.Array(spinnerShrinkTweens), null, 2);
+		uISpinner.scale = spinnerStartScale;
+		uISpinner.alpha = spinnerStartAlpha;
 		UIRotateContainer itemInstance = this.getView("burstRotator") as UIRotateContainer;
 		itemInstance.wipeTweens();
-		itemInstance.alpha = single7;
-		itemInstance.scale = single8;
+		itemInstance.alpha = burstStartAlpha;
+		itemInstance.scale = burstStartScale;
 		UIRotateContainer uIRotateContainer = itemInstance;
-		float single18 = single12;
-		float single19 = single9;
-		Hashtable[] hashtableArray2 = new Hashtable[] { new Hashtable()
+		float burstGrowDuration = burstAnimateTime;
+		float burstGrowDelay = burstStartDelay;
+		Hashtable[] burstGrowTweens = new Hashtable[] { new Hashtable()
 		{
 			{ "target", TargetVar.scale },
-			{ "value", single11 }
+			{ "value", burstEndScale }
 		}, null };
-		hashtableArray2[1] = new Hashtable()
+		burstGrowTweens[1] = new Hashtable()
 		{
 			{ "target", TargetVar.alpha },
-			{ "value", single10 }
+			{ "value", burstEndAlpha }
 		};
-		uIRotateContainer.tweenTo(single18, single19, new UnityScript.Lang.Array(hashtableArray2), null, 0);
-		itemInstance.scale = single11;
-		itemInstance.alpha = single10;
+		uIRotateContainer.tweenTo(burstGrowDuration, burstGrowDelay, new UnityScript.Lang.Array(burstGrowTweens), null, 0);
+		itemInstance.scale = burstEndScale;
+		itemInstance.alpha = burstEndAlpha;
 		UIRotateContainer singleSingle = itemInstance;
-		float single20 = single13;
-		float single21 = single9 + single12;
-		Hashtable[] hashtableArray3 = new Hashtable[] { new Hashtable()
+		float burstShrinkDuration = burstDownTime;
+		float burstShrinkDelay = burstStartDelay + burstAnimateTime;
+		Hashtable[] burstShrinkTweens = new Hashtable[] { new Hashtable()
 		{
 			{ "target", TargetVar.scale },
 			{ "value", 0.05f }
 		}, null };
-		hashtableArray3[1] = new Hashtable()
+		burstShrinkTweens[1] = new Hashtable()
 		{
 			{ "target", TargetVar.alpha },
 			{ "value", 0.01f }
 		};
-		singleSingle.tweenTo(single20, single21, new UnityScript.Lang.Array(hashtableArray3), null, 2);
-		itemInstance.scale = single8;
-		itemInstance.alpha = single7;
+		singleSingle.tweenTo(burstShrinkDuration, burstShrinkDelay, new UnityScript.Lang.Array(burstShrinkTweens), null, 2);
+		itemInstance.scale = burstStartScale;
+		itemInstance.alpha = burstStartAlpha;
 		// The explosion sprite plays when the burst reaches full size.
-		base.tweenTo(0, single9 + single12, new UnityScript.Lang.Array(), new ActionCallable(this.playSprite), 0);
+		base.tweenTo(0, burstStartDelay + burstAnimateTime, new UnityScript.Lang.Array(), new ActionCallable(this.playSprite), 0);
 		// The caller times the next reward from this value, so it must cover the spinner's delay
 		// plus its grow time.
-		return single2 + single5;
+		return spinnerStartDelay + spinnerAnimateTime;
 	}
 
 	private void drawParticles(object p_data, int p_index)
 	{
 		UIImage view = this.m_particleTable.getView(RuntimeServices.op_Addition("particle.", p_index)) as UIImage;
-		Hashtable hashtables = this.m_timingData;
 		Vector2 item = (Vector2)this.m_particleTable.drawPoints[p_index];
 		view.x = item.x;
 		view.y = item.y;
 		view.alpha = UnityBuiltins.parseFloat(this.m_timingData["particleStartAlpha"].ToString());
 		view.scale = UnityBuiltins.parseFloat(this.m_timingData["particleStartScale"].ToString());
-		float single = UnityBuiltins.parseFloat(this.m_timingData["particleEndAlpha"].ToString());
-		float single1 = UnityBuiltins.parseFloat(this.m_timingData[RuntimeServices.op_Addition(RuntimeServices.op_Addition("particle", p_index), "Delay")].ToString());
-		float single2 = UnityBuiltins.parseFloat(this.m_timingData["particleAnimateTime"].ToString());
+		float particleEndAlpha = UnityBuiltins.parseFloat(this.m_timingData["particleEndAlpha"].ToString());
+		float particleDelay = UnityBuiltins.parseFloat(this.m_timingData[RuntimeServices.op_Addition(RuntimeServices.op_Addition("particle", p_index), "Delay")].ToString());
+		float particleAnimateTime = UnityBuiltins.parseFloat(this.m_timingData["particleAnimateTime"].ToString());
 		float width = this.m_cardBack.x + this.m_cardBack.width * 0.5f;
 		float simulatedScreenHeight = this.m_cardBack.y + this.m_cardBack.height * 0.5f;
 		UIImage uIImage = view;
-		float single3 = single2;
-		float single4 = single1;
-		Hashtable[] hashtableArray = new Hashtable[] { new Hashtable()
+		float tweenDuration = particleAnimateTime;
+		float tweenDelay = particleDelay;
+		Hashtable[] tweens = new Hashtable[] { new Hashtable()
 		{
 			{ "target", TargetVar.alpha },
-			{ "value", single }
+			{ "value", particleEndAlpha }
 		}, null, null };
-		hashtableArray[1] = new Hashtable()
+		tweens[1] = new Hashtable()
 		{
 			{ "target", TargetVar.X },
 			{ "value", width }
 		};
-		hashtableArray[2] = new Hashtable()
+		tweens[2] = new Hashtable()
 		{
 			{ "target", TargetVar.Y },
 			{ "value", simulatedScreenHeight }
 		};
-		uIImage.tweenTo(single3, single4, new UnityScript.Lang.Array(hashtableArray), null, 1);
+		uIImage.tweenTo(tweenDuration, tweenDelay, new UnityScript.Lang.Array(tweens), null, 1);
 		// Each particle is hidden at first and fades in while moving from its draw point to the
 		// centre of the card back.
 		view.alpha = 0f;
