@@ -104,37 +104,37 @@ public class PlayoffLeaguePopup : UIWindowWithBar
 
     private void drawPlayoff()
     {
-        Array array = (Array) (this.m_leagueData["playoffStandingsVos"] as ArrayList).ToArray();
-        Hashtable hashtable = null;
-        Hashtable hashtable2 = null;
-        int num = 0;
+        Array standings = (Array) (this.m_leagueData["playoffStandingsVos"] as ArrayList).ToArray();
+        Hashtable row = null;
+        Hashtable match = null;
+        int matchIndex = 0;
         // In a three-round playoff the first four matches are the round of eight; each match
         // yields two rows, home then away, so eight rows in all.
         if (this.m_totalRound == 3)
         {
-            while (num < 4)
+            while (matchIndex < 4)
             {
-                hashtable2 = (Hashtable) array[num];
-                int num5 = UnityBuiltins.parseInt(hashtable2["homeTeamScore"].ToString());
-                int num6 = UnityBuiltins.parseInt(hashtable2["awayTeamScore"].ToString());
+                match = (Hashtable) standings[matchIndex];
+                int homeScore = UnityBuiltins.parseInt(match["homeTeamScore"].ToString());
+                int awayScore = UnityBuiltins.parseInt(match["awayTeamScore"].ToString());
                 // A 0:0 score is taken as not yet played, so both teams stay marked as winners and
                 // neither gets a bracket line.
-                bool flag3 = (num5 == 0) && (num6 == 0);
-                hashtable = new Hashtable();
-                hashtable["teamId"] = hashtable2["homeTeamId"];
-                hashtable["teamLogo"] = hashtable2["homeTeamLogoId"];
-                hashtable["teamName"] = hashtable2["homeTeamName"];
-                hashtable["winner"] = flag3 || (num5 > num6);
-                hashtable["line"] = num5 > num6;
-                this.m_playoff8.Add(hashtable);
-                hashtable = new Hashtable();
-                hashtable["teamId"] = hashtable2["awayTeamId"];
-                hashtable["teamLogo"] = hashtable2["awayTeamLogoId"];
-                hashtable["teamName"] = hashtable2["awayTeamName"];
-                hashtable["winner"] = flag3 || (num5 < num6);
-                hashtable["line"] = num5 < num6;
-                this.m_playoff8.Add(hashtable);
-                num++;
+                bool unplayed = (homeScore == 0) && (awayScore == 0);
+                row = new Hashtable();
+                row["teamId"] = match["homeTeamId"];
+                row["teamLogo"] = match["homeTeamLogoId"];
+                row["teamName"] = match["homeTeamName"];
+                row["winner"] = unplayed || (homeScore > awayScore);
+                row["line"] = homeScore > awayScore;
+                this.m_playoff8.Add(row);
+                row = new Hashtable();
+                row["teamId"] = match["awayTeamId"];
+                row["teamLogo"] = match["awayTeamLogoId"];
+                row["teamName"] = match["awayTeamName"];
+                row["winner"] = unplayed || (homeScore < awayScore);
+                row["line"] = homeScore < awayScore;
+                this.m_playoff8.Add(row);
+                matchIndex++;
             }
         }
         else
@@ -143,37 +143,37 @@ public class PlayoffLeaguePopup : UIWindowWithBar
         }
         // The rest of the matches, starting after the first four in a three-round playoff or at
         // zero otherwise, fill the top table.
-        for (int j = num; j < array.length; j++)
+        for (int j = matchIndex; j < standings.length; j++)
         {
-            hashtable2 = (Hashtable) array[j];
-            int num8 = UnityBuiltins.parseInt(hashtable2["homeTeamScore"].ToString());
-            int num9 = UnityBuiltins.parseInt(hashtable2["awayTeamScore"].ToString());
-            bool flag4 = (num8 == 0) && (num9 == 0);
-            hashtable = new Hashtable();
-            hashtable["teamId"] = hashtable2["homeTeamId"];
-            hashtable["teamLogo"] = hashtable2["homeTeamLogoId"];
-            hashtable["teamName"] = hashtable2["homeTeamName"];
-            hashtable["winner"] = flag4 || (num8 > num9);
-            hashtable["line"] = num8 > num9;
-            this.m_playoff4.Add(hashtable);
-            hashtable = new Hashtable();
-            hashtable["teamId"] = hashtable2["awayTeamId"];
-            hashtable["teamLogo"] = hashtable2["awayTeamLogoId"];
-            hashtable["teamName"] = hashtable2["awayTeamName"];
-            hashtable["winner"] = flag4 || (num8 < num9);
-            hashtable["line"] = num8 < num9;
-            this.m_playoff4.Add(hashtable);
+            match = (Hashtable) standings[j];
+            int homeScore = UnityBuiltins.parseInt(match["homeTeamScore"].ToString());
+            int awayScore = UnityBuiltins.parseInt(match["awayTeamScore"].ToString());
+            bool unplayed = (homeScore == 0) && (awayScore == 0);
+            row = new Hashtable();
+            row["teamId"] = match["homeTeamId"];
+            row["teamLogo"] = match["homeTeamLogoId"];
+            row["teamName"] = match["homeTeamName"];
+            row["winner"] = unplayed || (homeScore > awayScore);
+            row["line"] = homeScore > awayScore;
+            this.m_playoff4.Add(row);
+            row = new Hashtable();
+            row["teamId"] = match["awayTeamId"];
+            row["teamLogo"] = match["awayTeamLogoId"];
+            row["teamName"] = match["awayTeamName"];
+            row["winner"] = unplayed || (homeScore < awayScore);
+            row["line"] = homeScore < awayScore;
+            this.m_playoff4.Add(row);
         }
         // Pads the top table to seven rows with empty tables so unplayed slots still draw. For
         // example, two matches give four rows and three empty rows are added.
         if (this.m_playoff4.length < 7)
         {
-            int num10 = this.m_playoff4.length;
-            while (num10 < 7)
+            int rowCount = this.m_playoff4.length;
+            while (rowCount < 7)
             {
-                hashtable = new Hashtable();
-                this.m_playoff4.Add(hashtable);
-                num10++;
+                row = new Hashtable();
+                this.m_playoff4.Add(row);
+                rowCount++;
             }
         }
         if (this.m_totalRound == 3)
