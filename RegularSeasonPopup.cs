@@ -49,28 +49,28 @@ public class RegularSeasonPopup : UIWindowWithBar
         UISwipePane swipePane = (UISwipePane) this.getView("swipepane");
         UIContainer p_container = (UIContainer) this.getView("listWrap");
         // The first row sits at y 50 and each later row is 65 below the one before it.
-        float num = 50f;
-        float num2 = 65f;
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(p_teamList);
-        while (enumerator.MoveNext())
+        float rowY = 50f;
+        float rowSpacing = 65f;
+        IEnumerator teamEnumerator = UnityRuntimeServices.GetEnumerator(p_teamList);
+        while (teamEnumerator.MoveNext())
         {
-            Hashtable table = (Hashtable) enumerator.Current;
+            Hashtable table = (Hashtable) teamEnumerator.Current;
             UIContainer item = UIContainer.createUI(UIContainer.loadFile("UIData/LeagueProgressItem"), true);
-            item.y = num;
-            IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(item.children);
-            while (enumerator2.MoveNext())
+            item.y = rowY;
+            IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(item.children);
+            while (childEnumerator.MoveNext())
             {
-                UIContainer container2 = (UIContainer) enumerator2.Current;
+                UIContainer container2 = (UIContainer) childEnumerator.Current;
                 // Team id 0 is the player's own team: its background is highlighted, its stars and
                 // vs count are hidden, and its rank is copied to the header.
-                bool flag = UnityBuiltins.parseInt(table["teamId"].ToString()) == 0;
-                int num4 = UnityBuiltins.parseInt(table["win"].ToString());
-                int num5 = UnityBuiltins.parseInt(table["lose"].ToString());
-                int num6 = UnityBuiltins.parseInt(table["star"].ToString());
+                bool isOwnTeam = UnityBuiltins.parseInt(table["teamId"].ToString()) == 0;
+                int wins = UnityBuiltins.parseInt(table["win"].ToString());
+                int losses = UnityBuiltins.parseInt(table["lose"].ToString());
+                int stars = UnityBuiltins.parseInt(table["star"].ToString());
                 string name = container2.name;
                 if (name == "itemBg")
                 {
-                    if (flag)
+                    if (isOwnTeam)
                     {
                         ((UIImage) container2).image = "League/Progress/progress_list_user";
                     }
@@ -92,7 +92,7 @@ public class RegularSeasonPopup : UIWindowWithBar
                     {
                         // Star n is hidden when the team has fewer than n stars; for example, 2
                         // stars hides only star3.
-                        if (flag || (1 > num6))
+                        if (isOwnTeam || (1 > stars))
                         {
                             container2.visible = false;
                         }
@@ -100,7 +100,7 @@ public class RegularSeasonPopup : UIWindowWithBar
                     }
                     if (name == "star2")
                     {
-                        if (flag || (2 > num6))
+                        if (isOwnTeam || (2 > stars))
                         {
                             container2.visible = false;
                         }
@@ -108,7 +108,7 @@ public class RegularSeasonPopup : UIWindowWithBar
                     }
                     if (name == "star3")
                     {
-                        if (flag || (3 > num6))
+                        if (isOwnTeam || (3 > stars))
                         {
                             container2.visible = false;
                         }
@@ -118,31 +118,31 @@ public class RegularSeasonPopup : UIWindowWithBar
                     {
                         if (name == "winLose")
                         {
-                            ((UILabel) container2).text = num4.ToString() + "/" + num5.ToString();
+                            ((UILabel) container2).text = wins.ToString() + "/" + losses.ToString();
                         }
                         else if (name == "percent")
                         {
                             // Win percentage uses integer division and is 0 when no games were
                             // played; 2 wins and 1 loss gives 66.
-                            int num8 = (num4 + num5) != 0 ? ((num4 * 100) / (num4 + num5)) : 0;
-                            ((UILabel) container2).text = num8.ToString() + "%";
+                            int winPercent = (wins + losses) != 0 ? ((wins * 100) / (wins + losses)) : 0;
+                            ((UILabel) container2).text = winPercent.ToString() + "%";
                         }
                         continue;
                     }
-                    if (!flag)
+                    if (!isOwnTeam)
                     {
                         ((UILabel) container2).text = table["vsTimes"].ToString() + "/2";
                     }
                     continue;
                 }
                 ((UILabel) container2).text = table["rank"].ToString();
-                if (flag)
+                if (isOwnTeam)
                 {
                     ((UILabel) this.getView("leagueRank")).text = table["rank"].ToString();
                 }
             }
             p_container.addElement(item);
-            num += num2;
+            rowY += rowSpacing;
         }
         // Eight rows fit without scrolling; each extra row adds 65 to the scroll height plus a 30
         // margin, so 10 teams give 160.
@@ -185,8 +185,8 @@ public class RegularSeasonPopup : UIWindowWithBar
 
     private int sortByRank(Hashtable p_a, Hashtable p_b)
     {
-        int num = RuntimeServices.UnboxInt32(p_a["rank"]);
-        int num2 = RuntimeServices.UnboxInt32(p_b["rank"]);
-        return (num - num2);
+        int rankA = RuntimeServices.UnboxInt32(p_a["rank"]);
+        int rankB = RuntimeServices.UnboxInt32(p_b["rank"]);
+        return (rankA - rankB);
     }
 }
