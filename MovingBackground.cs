@@ -109,10 +109,10 @@ public class MovingBackground : UIContainer
 	private void updateStep(double p_alpha)
 	{
 		this.updateHeading(p_alpha);
-		double num = m_heading.x * MOVE_SPEED * p_alpha;
-		double num2 = m_heading.y * MOVE_SPEED * p_alpha;
-		m_startX = (float)((double)m_startX + num);
-		m_startY = (float)((double)m_startY + num2);
+		double stepX = m_heading.x * MOVE_SPEED * p_alpha;
+		double stepY = m_heading.y * MOVE_SPEED * p_alpha;
+		m_startX = (float)((double)m_startX + stepX);
+		m_startY = (float)((double)m_startY + stepY);
 		m_background.x = m_startX;
 		m_background.y = m_startY;
 		// The test runs after the move, so a step that lands inside the 0.5 radius switches the
@@ -129,9 +129,9 @@ public class MovingBackground : UIContainer
 	/// </summary>
 	private bool atTarget()
 	{
-		double num = m_target.x - m_startX;
-		double num2 = m_target.y - m_startY;
-		double f = Mathf.Sqrt((float)(num * num + num2 * num2));
+		double dx = m_target.x - m_startX;
+		double dy = m_target.y - m_startY;
+		double f = Mathf.Sqrt((float)(dx * dx + dy * dy));
 		return (((double)f < 0.5) ? 1 : 0) != 0;
 	}
 
@@ -171,13 +171,13 @@ public class MovingBackground : UIContainer
 		f *= p_alpha;
 		// The sign sets whether the 2D rotation below runs clockwise or counter-clockwise toward
 		// the target.
-		double num = m_heading.sign(targetDirection);
-		double num2 = Mathf.Cos((float)(f * num));
-		double num3 = Mathf.Sin((float)(f * num));
+		double turnSign = m_heading.sign(targetDirection);
+		double cosTurn = Mathf.Cos((float)(f * turnSign));
+		double sinTurn = Mathf.Sin((float)(f * turnSign));
 		// The old x is kept because the y line needs it after x has been overwritten.
 		double headingX = m_heading.x;
-		m_heading.x = (float)(headingX * num2 - (double)m_heading.y * num3);
-		m_heading.y = (float)(headingX * num3 + (double)m_heading.y * num2);
+		m_heading.x = (float)(headingX * cosTurn - (double)m_heading.y * sinTurn);
+		m_heading.y = (float)(headingX * sinTurn + (double)m_heading.y * cosTurn);
 		// Normalizes again so float drift does not change the length of the heading over many
 		// steps.
 		m_heading.normalize();
@@ -194,12 +194,12 @@ public class MovingBackground : UIContainer
 		m_startX = m_background.x;
 		m_startY = m_background.y;
 		m_movingTime = Time.time;
-		float num = RuntimeServices.UnboxSingle(m_moveTargets[m_targetIndex]);
-		float num2 = RuntimeServices.UnboxSingle(m_moveTargets[m_targetIndex + 1]);
-		m_targetX = m_originX + num * MOVE_DIST * UIElement.XFactor;
-		m_targetY = m_originY + num2 * MOVE_DIST * UIElement.YFactor;
-		m_target.x = num * MOVE_DIST;
-		m_target.y = num2 * MOVE_DIST;
+		float pairX = RuntimeServices.UnboxSingle(m_moveTargets[m_targetIndex]);
+		float pairY = RuntimeServices.UnboxSingle(m_moveTargets[m_targetIndex + 1]);
+		m_targetX = m_originX + pairX * MOVE_DIST * UIElement.XFactor;
+		m_targetY = m_originY + pairY * MOVE_DIST * UIElement.YFactor;
+		m_target.x = pairX * MOVE_DIST;
+		m_target.y = pairY * MOVE_DIST;
 		m_distX = m_targetX - m_startX;
 		m_distY = m_targetY - m_startY;
 		// Wraps to the first pair after the last, so with 8 entries the index goes 0, 2, 4, 6, 0.
