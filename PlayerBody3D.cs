@@ -12,12 +12,9 @@ public class PlayerBody3D
 	
 	public PlayerBody3D(Root3D p_root3D, Player p_player)
 	{
-		PlayerBody3D self_;
-		
-		self_ = this;
 		m_root3D = p_root3D;
 		m_player = p_player;
-		self_.init();
+		this.init();
 	}
 	
 	public virtual void unload()
@@ -58,7 +55,7 @@ public class PlayerBody3D
 		UnityEngine.Component[] renderers;
 		int k;
 		int length;
-		int num;
+		int boneCount;
 		UnityEngine.Transform[] bones;
 		int j;
 
@@ -68,9 +65,9 @@ public class PlayerBody3D
 			UnityEngine.SkinnedMeshRenderer meshRenderer;
 
 			meshRenderer = renderers[k] as UnityEngine.SkinnedMeshRenderer;
-			num = meshRenderer.bones.Length;
-			bones = new UnityEngine.Transform[num];
-			for (j = 0; j < num; j += 1)
+			boneCount = meshRenderer.bones.Length;
+			bones = new UnityEngine.Transform[boneCount];
+			for (j = 0; j < boneCount; j += 1)
 			{
 				bones[j] = getBoneByName(meshRenderer.bones[j].name);
 			}
@@ -115,9 +112,6 @@ public class PlayerBody3D
 	
 	private void init()
 	{
-		PlayerBody3D self_;
-
-		self_ = this;
 		initBody();
 		m_body = new Body();
 		// Negative ids hold skin and jersey, positive ids hold hair and gear slots; ids 2 to 4
@@ -128,7 +122,7 @@ public class PlayerBody3D
 		m_body.regSection(new Bodysection(2, new GearResponser(this)));
 		m_body.regSection(new Bodysection(3, new GearResponser(this)));
 		m_body.regSection(new Bodysection(4, new GearResponser(this)));
-		self_.apply();
+		this.apply();
 		ShaderUtility.normal(m_gameObject);
 	}
 	
@@ -167,7 +161,7 @@ public class PlayerBody3D
 		UnityEngine.Transform bone;
 		int j;
 		int length;
-		int num;
+		int boneCount;
 		int i;
 
 		m_gameObject = m_root3D.createFromResource("Prefabs/GenericPlayer");
@@ -190,10 +184,10 @@ public class PlayerBody3D
 		// GetComponentsInChildren includes the root itself, so the root appears both at index 0
 		// and at index 1.
 		transforms = bone.GetComponentsInChildren(typeof(UnityEngine.Transform));
-		num = transforms.Length + 1;
-		m_bones = new UnityEngine.Transform[num];
+		boneCount = transforms.Length + 1;
+		m_bones = new UnityEngine.Transform[boneCount];
 		m_bones[0] = bone;
-		for (i = 0; i < num - 1; i += 1)
+		for (i = 0; i < boneCount - 1; i += 1)
 		{
 			m_bones[i + 1] = transforms[i] as UnityEngine.Transform;
 		}
