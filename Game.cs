@@ -240,27 +240,27 @@ public class Game : MonoBehaviour {
         /// </summary>
         private void onShareFinished(string p_string)
         {
-                Hashtable hashtable = MiniJSON.MiniJSON.jsonDecode(p_string) as Hashtable;
-                int num = UnityBuiltins.parseInt(hashtable["code"].ToString());
-                string text = null;
-                Hashtable hashtable2;
-                if (num == 200)
+                Hashtable reply = MiniJSON.MiniJSON.jsonDecode(p_string) as Hashtable;
+                int code = UnityBuiltins.parseInt(reply["code"].ToString());
+                string resultText = null;
+                Hashtable taskParams;
+                if (code == 200)
                 {
-                        text = Localization.getString("TXT_SHARE_SUCCESS");
-                        hashtable2 = new Hashtable();
-                        hashtable2["userId"] = this.user.userId;
-                        ServiceLayer.getService().shareTask(hashtable2, new StringCallback(onCallShareFinished));
+                        resultText = Localization.getString("TXT_SHARE_SUCCESS");
+                        taskParams = new Hashtable();
+                        taskParams["userId"] = this.user.userId;
+                        ServiceLayer.getService().shareTask(taskParams, new StringCallback(onCallShareFinished));
                 }
                 else
                 {
-                        text = Localization.getString("TXT_SHARE_FAIL");
+                        resultText = Localization.getString("TXT_SHARE_FAIL");
                 }
                 // Reuses an error popup that is already on the over layer before creating a new
                 // one; the found popup gets the new button text too.
                 ErrorPopup errorPopup = (ErrorPopup)this.getUI().findOverScreenByName("errorPopup");
                 if (errorPopup == null)
                 {
-                        errorPopup = new ErrorPopup(this, Localization.getString("TXT_LABEL_ERROR"), text, true);
+                        errorPopup = new ErrorPopup(this, Localization.getString("TXT_LABEL_ERROR"), resultText, true);
                 }
                 errorPopup.setButtonText(Localization.getString("TXT_LABEL_CLOSE"));
                 this.getUI().overLayer.addElement(errorPopup);
@@ -299,31 +299,31 @@ public class Game : MonoBehaviour {
                         Hashtable dictionary = MiniJSON.MiniJSON.jsonDecode(message) as Hashtable;
                         if (dictionary ["trade_no"] != null)
                         {
-                                string text = dictionary ["out_trade_no"] as string;
-                                string text2 = dictionary ["trade_no"] as string;
-                                string text3 = dictionary ["sign"] as string;
-                                object[] objectArray1 = new object[] { text, text2, text3 };
+                                string outTradeNo = dictionary ["out_trade_no"] as string;
+                                string tradeNo = dictionary ["trade_no"] as string;
+                                string sign = dictionary ["sign"] as string;
+                                object[] objectArray1 = new object[] { outTradeNo, tradeNo, sign };
                                 // Argument order is out_trade_no, trade_no, sign, matching the
                                 // three slots used in the cancel case.
                                 this.m_appPurchaseCallback.Call(objectArray1);
                         }
                         else if (dictionary ["userId"] != null)
                         {
-                                Hashtable hashtable = dictionary;
-                                string text4 = hashtable ["userId"] as string;
-                                string text5 = hashtable ["userName"] as string;
-                                string text6 = hashtable ["token"] as string;
+                                Hashtable loginResult = dictionary;
+                                string userId = loginResult ["userId"] as string;
+                                string userName = loginResult ["userName"] as string;
+                                string token = loginResult ["token"] as string;
                                 // Only writes the account cache when all three login fields are
                                 // present, so a partial reply keeps the previous cache.
-                                if (!string.IsNullOrEmpty(text4) && !string.IsNullOrEmpty(text5) && !string.IsNullOrEmpty(text6))
+                                if (!string.IsNullOrEmpty(userId) && !string.IsNullOrEmpty(userName) && !string.IsNullOrEmpty(token))
                                 {
                                         Hashtable param = new Hashtable();
                                         // Each field is stored as Base64 of its UTF-8 bytes, so
                                         // code reading AccountCache.txt has to decode them; for
                                         // example "ab" is stored as "YWI=".
-                                        param["userId"] = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text4));
-                                        param["userName"] = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text5));
-                                        param["token"] = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text6));
+                                        param["userId"] = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(userId));
+                                        param["userName"] = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(userName));
+                                        param["token"] = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(token));
                                         param["isGuest"] = false;
                                         String serializedStr = MiniJSON.MiniJSON.jsonEncode(param);
                                         System.IO.File.WriteAllText(this.account_file_path, serializedStr);
@@ -421,10 +421,10 @@ public class Game : MonoBehaviour {
 
         public virtual void OnApplicationFocus(bool flag)
         {
-                bool flag2 = true;
+                bool focusGained = true;
                 // Energy is refreshed only when focus is gained and the user's max energy is
                 // known; before the profile loads it is 0.
-                if (flag == flag2 && this.m_user.maxEnergy > 0)
+                if (flag == focusGained && this.m_user.maxEnergy > 0)
                 {
                         this.m_user.refreshEnergy();
                 }
@@ -462,29 +462,29 @@ public class Game : MonoBehaviour {
         /// </summary>
         private void onCallFinish(string p_string)
         {
-                Hashtable hashtable = MiniJSON.MiniJSON.jsonDecode(p_string) as Hashtable;
-                if (hashtable != null)
+                Hashtable body = MiniJSON.MiniJSON.jsonDecode(p_string) as Hashtable;
+                if (body != null)
                 {
-                        Hashtable hashtable2 = hashtable["jsonResponse"] as Hashtable;
+                        Hashtable jsonResponse = body["jsonResponse"] as Hashtable;
                         ArrayList arrayList = null;
-                        // A body without "jsonResponse" makes hashtable2 null and this lookup
+                        // A body without "jsonResponse" makes jsonResponse null and this lookup
                         // throws.
-                        if (null != hashtable2["response"])
+                        if (null != jsonResponse["response"])
                         {
-                                arrayList = (hashtable2["response"] as ArrayList);
+                                arrayList = (jsonResponse["response"] as ArrayList);
                         }
                         if (null != arrayList)
                         {
                                 ArrayList arrayList2 = new ArrayList();
-                                Hashtable hashtable3;
+                                Hashtable eventData;
                                 OperationEventVo operationEventVo;
-                                IEnumerator enumerator = arrayList.GetEnumerator();
-                                while (enumerator.MoveNext())
+                                IEnumerator eventEnumerator = arrayList.GetEnumerator();
+                                while (eventEnumerator.MoveNext())
                                 {
-                                        Hashtable je = (Hashtable)enumerator.Current;
-                                        hashtable3 = je;
+                                        Hashtable je = (Hashtable)eventEnumerator.Current;
+                                        eventData = je;
                                         operationEventVo = new OperationEventVo();
-                                        operationEventVo.deserialize(hashtable3);
+                                        operationEventVo.deserialize(eventData);
                                         arrayList2.Add(operationEventVo);
                                 }
                                 this.m_user.activityList = arrayList2;
@@ -601,12 +601,12 @@ public class Game : MonoBehaviour {
         /// </summary>
         public virtual bool canInteract()
         {
-                bool flag = !((object)this.m_gameController.state is MatchOptionScreenState);
-                if (flag)
+                bool allowed = !((object)this.m_gameController.state is MatchOptionScreenState);
+                if (allowed)
                 {
-                        flag = !((object)this.m_gameController.state is ErrorState);
+                        allowed = !((object)this.m_gameController.state is ErrorState);
                 }
-                return flag;
+                return allowed;
         }
 
         public virtual bool isUseMobageService()
@@ -727,10 +727,10 @@ public class Game : MonoBehaviour {
         /// </summary>
         public virtual void Update()
         {
-                int num = (int)(Time.deltaTime * 1000);
-                TimeUtil.update(num);
-                this.m_gameController.update(num);
-                this.m_tutorial.update(num);
+                int deltaMs = (int)(Time.deltaTime * 1000);
+                TimeUtil.update(deltaMs);
+                this.m_gameController.update(deltaMs);
+                this.m_tutorial.update(deltaMs);
                 this.m_service.update();
                 if (Input.GetKeyUp(KeyCode.Escape))
                 {
@@ -748,8 +748,8 @@ public class Game : MonoBehaviour {
                                 // and add no second popup.
                                 if (this.m_yesnoPopup == null)
                                 {
-                                        string text = Localization.getString("TXT_LABEL_QUITSURE");
-                                        this.m_yesnoPopup = new YesNoPopup(this, text);
+                                        string quitText = Localization.getString("TXT_LABEL_QUITSURE");
+                                        this.m_yesnoPopup = new YesNoPopup(this, quitText);
                                         this.m_uiLayer.errorLayer.addElement(this.m_yesnoPopup);
                                         this.m_yesnoPopup.addCloseFunction(new VoidCallback(onTipopupClosed));
                                         this.isAddedQuit = true;
