@@ -34,7 +34,7 @@ public class InlinePurchaseScreen : UIWindow
     {
         var itemId = "" + m_storeItemId;
         var userId = m_game.user.userId + "";
-        ServiceLayer.getService().purchaseItem(itemId, new PurchaseResultCallable(onPurchaseFinished), userId);
+        ServiceLayer.getService().purchaseItem(itemId, onPurchaseFinished, userId);
     }
 
     /// <summary>
