@@ -321,16 +321,24 @@ public class SplashScreen : UIContainer
     }
 
     /// <summary>
+    /// The network error whose close handler fetches the server list again.
+    /// </summary>
+    private void showServerListError()
+    {
+        ErrorPopup errPopup = new ErrorPopup(m_game, Localization.getString("TXT_LABEL_BADNETWORK"),
+            Localization.getString("TXT_LABEL_CANNOTCONECT"));
+        errPopup.addCloseFunction(new CallableAdapter((Action)getServerList));
+        m_game.getUI().overLayer.addElement(errPopup);
+    }
+
+    /// <summary>
     /// An empty response shows a network error whose close handler fetches the list again. A
     /// non-zero statusCode shows the same error and retries only when it is closed.
     /// </summary>
     void serverCallback(string jsonCode)
     {
         if (jsonCode == null || jsonCode == string.Empty) {
-            ErrorPopup errPopup = new ErrorPopup(m_game, Localization.getString("TXT_LABEL_BADNETWORK"),
-                Localization.getString("TXT_LABEL_CANNOTCONECT"));
-            errPopup.addCloseFunction(new CallableAdapter((Action)getServerList));
-            m_game.getUI().overLayer.addElement(errPopup);
+            showServerListError();
             return;
         }
 
@@ -338,10 +346,7 @@ public class SplashScreen : UIContainer
         Hashtable gameServerResponce = gameServerInfo["jsonResponse"] as Hashtable;
         int gameServerCode = Convert.ToInt32(gameServerResponce["statusCode"]);
         if (gameServerCode != ServiceLayer.SERVER_SUCCESS) {
-            ErrorPopup errPopup = new ErrorPopup(m_game, Localization.getString("TXT_LABEL_BADNETWORK"),
-                Localization.getString("TXT_LABEL_CANNOTCONECT"));
-            errPopup.addCloseFunction(new CallableAdapter((Action)getServerList));
-            m_game.getUI().overLayer.addElement(errPopup);
+            showServerListError();
             return;
         }
         Hashtable gameServerJson = gameServerResponce["response"] as Hashtable;
