@@ -254,12 +254,9 @@ public class CardView : UIWindow {
 		/// 1 and 2 show one or two buttons; 0 hides both buttons; any other value does nothing.
 		/// </summary>
 		public virtual void showButtons(int p_num){
-			if(p_num == 1){
+			if(p_num == 1 || p_num == 2){
 				m_button1.visible = true;
-				showTwoButtons(false);
-			}else if(p_num == 2){
-				m_button1.visible = true;
-				showTwoButtons(true);
+				showTwoButtons(p_num == 2);
 			}else if(p_num == 0){
 				m_button1.visible = false;
 				m_button2.visible = false;
