@@ -74,7 +74,6 @@ public class NewUser : NoOverScreens {
 				// The world map on the way wipes the over layer, the tutorial screen with it.
 				if(null == screen.parent) base.enter(p_controller);
 				container.visible = false;
-				deleteIndicator();
 				var btn = season.getView("gameButton") as UIButton;
 				centerOnButton(btn);
 				screen.addElementFront(m_indicator);
