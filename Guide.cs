@@ -7,9 +7,9 @@ using System;
 [System.Serializable]
 public class Guide {
 	[NonSerialized]
-	static public string CURR_ACTION = NOACTION;
-	[NonSerialized]
 	static public string NOACTION = "NO ACTION";
+	[NonSerialized]
+	static public string CURR_ACTION = NOACTION;
 
 	private int m_id;
 	private string m_completeIDs;
